@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using CaltaDex;
-using CaltaDex.Action;
 using CaltaDex.UI;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
-using ActionUtility = CaltaDex.ActionUtility;
 
 namespace Labyrinth
 {

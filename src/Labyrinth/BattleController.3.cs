@@ -1,15 +1,7 @@
 using CaltaDex;
 using DG.Tweening;
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using Button = UnityEngine.UI.Button;
-using TMPro;
 using Image = UnityEngine.UI.Image;
-using Text = UnityEngine.UI.Text;
 using CaltaDex.UI;
-using DG.Tweening.Core;
 
 namespace Labyrinth
 {
@@ -19,33 +11,8 @@ namespace Labyrinth
     /// both sides. Every HP change writes to the shared state in MapListManager first and only then
     /// animates the bar, so the stored HP always leads the gauge.
     /// </summary>
-    public class BattleController : UIBaseObjectController
+    public partial class BattleController : UIBaseObjectController
     {
-        [SerializeField] private ImageController battleBgDungeonArea;
-        [SerializeField] private ImageController chaosGaugeBar;
-        [SerializeField] private ImageController infoHpBer;
-        [SerializeField] private ImageController enemyHpBer;
-        [SerializeField] private ImageController infoFoodGaugeBar;
-        [SerializeField] private ImageController enemyImage;
-        [SerializeField] private ButtonController battleButtonCansell;
-        [SerializeField] private List<TextMeshProUGUI> damageTextList;      // 0,Enemydamg  1,playerdamg
-        [SerializeField] private List<ImageController> battleIconList;
-        [SerializeField] private List<ImageController> EbattleIconList;
-        [SerializeField] private List<ImageController> battleActionAreaList;
-        [SerializeField] private List<ButtonController> skillAreaList;  // スキル押していいかどうか
-        [SerializeField] private List<TextMeshProUGUI> enemyHpTextList; // 0,HP 1,Max 
-        [SerializeField] private List<TextMeshProUGUI> battleEnemyActionTextList;
-        [SerializeField] private List<TextMeshProUGUI> hpTextList;      // 0,HP 1,MAX 2,chaos
-        [SerializeField] private List<TextMeshProUGUI> apTextList;      // AP
-        [SerializeField] private List<TextMeshProUGUI> enemyStateTextList;     // 敵のステータス 0,攻撃　1,攻撃デバフバフ上昇状況 2,防御 3.防御デバフバフ上昇状況 
-
-        private Dictionary<int, int> selectSkillList;
-
-        private const string infodirectoryName = "info/";
-        private const string battledirectoryName = "battle/";
-
-        private Tween hpgauge;
-
         // スキル押すと呼ばれる
         public void PlayerMove()
         {

@@ -1,12 +1,7 @@
-using System;
 using UnityEngine;
-using TMPro;
 using UnityEngine.UI;
 using CaltaDex;
 using CaltaDex.UI;
-using AssetBundles;
-using Labyrinth;
-using UnityEngine.Events;
 using DG.Tweening;
 
 namespace Labyrinth

@@ -1,14 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using DG.Tweening;
-using TMPro;
 using CaltaDex;
-using CaltaDex.UI;
-using CaltaDex.Sound;
-using CaltaDex.Asset;
-using ModestTree;
 
 namespace Labyrinth
 {

@@ -1,11 +1,7 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using CaltaDex;
 using CaltaDex.UI;
-using Labyrinth.Input;
-using TMPro;
-using DG.Tweening;
 
 namespace Labyrinth
 {

@@ -1,9 +1,7 @@
 using System.Collections;
 using CaltaDex;
 using CaltaDex.UI;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Labyrinth
 {
@@ -177,7 +175,7 @@ namespace Labyrinth
 				// Probability decides the roll, and its result is read back through GetDeBuffFlg;
 				// the debuff lands only when that flag is set. The enemyData lookup above is not
 				// used afterwards.
-				this.Probability(0f);
+				Probability(0f);
 				if (MapListManager.Instance.s_date.GetDeBuffFlg)
 				{
 					float num7 = 0f;
@@ -248,7 +246,7 @@ namespace Labyrinth
 					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
 				}
 				Enemy enemyData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEnemy().Find((Enemy x) => x.id == MapListManager.Instance.s_enemyData.battleEnemyId);
-				this.Probability(0f);
+				Probability(0f);
 				if (MapListManager.Instance.s_date.GetDeBuffFlg)
 				{
 					// For the defence debuff the sound plays only on a hit, while the attack

@@ -1,15 +1,9 @@
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using CaltaDex;
-using CaltaDex.AdvisorWindow;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
-using Xft;
-using DG.Tweening;
 
 namespace Labyrinth
 {

@@ -3,40 +3,25 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using DG.Tweening;
-using DanielLochner.Assets.SimpleScrollSnap;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.GPS;
-using CaltaDex.Address;
-using CaltaDex.Logging;
-using UnityEngine.SceneManagement;
 using TMPro;
-using UnityEngine.Networking;
 
 namespace Labyrinth
 {
     public partial class BattleController : UIBaseObjectController
     {
-        /// <summary>
-        /// Only NONE is declared, so state, next_state and battlePhase all start at the same value
-        /// and no other phase can be assigned yet.
-        /// </summary>
-        public enum State
-        {
-            NONE = 0,
-        }
-
         //バトル画面
         [SerializeField]
-        State state = State.NONE;
+        State state = State.None;
         /// <summary>
-        /// Not serialized, so it returns to NONE every time the scene loads, while state above can
+        /// Not serialized, so it returns to None every time the scene loads, while state above can
         /// keep whatever value is set in the Inspector.
         /// </summary>
-        State next_state = State.NONE;
+        State next_state = State.None;
         /// <summary>
         /// Unity does not serialize auto-properties, so this never shows in the Inspector and
-        /// always starts as NONE.
+        /// always starts as None.
         /// </summary>
         public State battlePhase { get; set; }
         [SerializeField]
@@ -94,7 +79,7 @@ namespace Labyrinth
         /// </summary>
         string perturnDeBuffColor = "#d50000";
         [SerializeField]
-        List<TextMeshProUGUI> damageTextList = null;
+        List<TextMeshProUGUI> damageTextList = null;      // 0,Enemydamg  1,playerdamg
         [SerializeField]
         List<TextMeshProUGUI> windowEnemyActionTextList = null;
         [SerializeField]
@@ -106,25 +91,25 @@ namespace Labyrinth
         [SerializeField]
         List<ImageController> battleActionAreaList = null;
         [SerializeField]
-        List<ButtonController> skillAreaList = null;
+        List<ButtonController> skillAreaList = null;  // スキル押していいかどうか
         [SerializeField]
         List<ImageController> itemAreaList = null;
         [SerializeField]
-        List<TextMeshProUGUI> enemyHpTextList = null;
+        List<TextMeshProUGUI> enemyHpTextList = null; // 0,HP 1,Max
         [SerializeField]
         List<TextMeshProUGUI> battleUiTextList = null;
         [SerializeField]
         List<TextMeshProUGUI> battleEnemyActionTextList = null;
         [SerializeField]
-        List<TextMeshProUGUI> hpTextList = null;
+        List<TextMeshProUGUI> hpTextList = null;      // 0,HP 1,MAX 2,chaos
         [SerializeField]
-        List<TextMeshProUGUI> apTextList = null;
+        List<TextMeshProUGUI> apTextList = null;      // AP
         [SerializeField]
         List<TextMeshProUGUI> foodTextList = null;
         [SerializeField]
         List<TextMeshProUGUI> stateTextList = null;
         [SerializeField]
-        List<TextMeshProUGUI> enemyStateTextList = null;
+        List<TextMeshProUGUI> enemyStateTextList = null;     // 敵のステータス 0,攻撃　1,攻撃デバフバフ上昇状況 2,防御 3.防御デバフバフ上昇状況
         [SerializeField]
         List<TextMeshProUGUI> infoSkillWindowList = null;
         [SerializeField]

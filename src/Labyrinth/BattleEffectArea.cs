@@ -1,6 +1,4 @@
-using UnityEngine;
 using CaltaDex;
-using DG.Tweening;
 
 namespace Labyrinth
 {

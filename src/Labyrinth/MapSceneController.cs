@@ -1,14 +1,7 @@
-using System;
-using System.IO;
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Asset;
-using CaltaDex.UI;
 using DG.Tweening;
-using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.UI;
 
 namespace Labyrinth
 {

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Xml.Serialization;
 using CaltaDex;
 using CaltaDex.UI;
 using UnityEngine;
-using DG.Tweening;
 using System.Linq;
-using CaltaDex.Asset;
-using System.Xml.Schema;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace Labyrinth
 {

@@ -2,7 +2,7 @@ namespace CaltaDex.System
 {
     using Labyrinth;
     using global::System.Collections.Generic;
-    using Labyrinth.MapList;
+    using static Labyrinth.MapList;
 
     public class GameOrderAnalysis
     {

@@ -3,12 +3,9 @@ namespace CaltaDex.UI
     using CaltaDex.AdvSystem;
     using Labyrinth;
     using global::System;
-    using global::System.Collections;
     using global::System.Collections.Generic;
     using global::System.IO;
-    using global::System.Linq;
     using UnityEngine;
-    using UnityEngine.Events;
     using SceneManager = CaltaDex.AdvSystem.SceneManager;
 
     /// <summary>

@@ -1,0 +1,64 @@
+using CaltaDex.UI;
+using DG.Tweening;
+using UnityEngine;
+
+namespace CaltaDex.AdvSystem
+{
+	/// <summary>
+	/// Scene wrapper that creates the TitleController and forwards the scene calls to it.
+	/// </summary>
+	public class TitleSceneController : SceneBase
+	{
+		TitleController controller; // シーンコントローラ
+
+		// シーン作成
+		public override void Create()
+		{
+			controller = UIManager.Create<TitleController>(SystemUtility_Game.GetScenePrefabParent(), "TitleSceneController");
+		}
+
+		// 初期化
+		public override void Initialize()
+		{
+			controller.Initialize();
+		}
+
+		// 更新
+		public override void UpdateScene()
+		{
+			controller.UpdateScene();
+		}
+
+		// 破棄
+		public override void Destroy()
+		{
+			Object.Destroy(controller.gameObject);
+		}
+
+		// アルファ値が変更できるコンポーネントを取得
+		public override CanvasGroup GetCanvasGroup()
+		{
+			return controller.GetComponent<CanvasGroup>();
+		}
+
+		// フェード
+		public override Tweener Fade(float endValue, float duration)
+		{
+			CanvasGroup canvasGroup = controller.GetComponent<CanvasGroup>();
+			canvasGroup.alpha = endValue == 1f ? 0f : canvasGroup.alpha;
+			return canvasGroup.DOFade(endValue, duration);
+		}
+
+		// アクティブ状態を切り替え
+		public override void SetActive(bool flag)
+		{
+			controller.gameObject.SetActive(flag);
+		}
+
+		// アクティブ状態を取得
+		public override bool GetActive()
+		{
+			return controller.gameObject.activeSelf;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace CaltaDex
+{
+	/// <summary>
+	/// One save file's contents.
+	/// </summary>
+	public class PackSaveData
+	{
+		// 変数
+		public SaveVariableData saveVariableData;
+
+		// シーンとマップの状態
+		public SaveListManager saveListManager;
+	}
+}

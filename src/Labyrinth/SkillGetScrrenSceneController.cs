@@ -1,0 +1,52 @@
+using CaltaDex.AdvSystem;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Labyrinth
+{
+	/// <summary>
+	/// スキル獲得画面
+	/// </summary>
+	public class SkillGetScrrenSceneController : SceneBase
+	{
+		public override void Create()
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override void Initialize()
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override void UpdateScene()
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override void Destroy()
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override CanvasGroup GetCanvasGroup()
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override Tweener Fade(float endValue, float duration)
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override void SetActive(bool flag)
+		{
+			throw new global::System.NotImplementedException();
+		}
+
+		public override bool GetActive()
+		{
+			throw new global::System.NotImplementedException();
+		}
+	}
+}
