@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics, as Unity games do: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	// Starts the game as the host does and drives it with the host's commands.
+	public static class TestGame
+	{
+		// A clean engine and framework (statics back to their start values), a fresh save folder,
+		// then the boot and its first frame.
+		public static void Boot(bool debug = false, int seed = 1)
+		{
+			PlayerLoop.Reset();
+			foreach (Type type in typeof(CaltaDex.GameManager).Assembly.GetTypes())
+			{
+				if (!type.IsGenericTypeDefinition && type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			}
+			UnityEngine.Random.InitState(seed);
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "labyrinth-test-" + Guid.NewGuid().ToString("N"));
+			Host.Program.Boot(debug);
+		}
+
+		// Runs host commands (each followed by one frame) and returns what they printed.
+		public static string Run(params string[] commands)
+		{
+			StringWriter output = new StringWriter();
+			foreach (string command in commands) Host.Program.Run(command, output);
+			return output.ToString();
+		}
+	}
+}
