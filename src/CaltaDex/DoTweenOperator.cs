@@ -1,3 +1,5 @@
+using DG.Tweening;
+using UnityEngine;
 using UnityEngine.UI;
 
 namespace CaltaDex
@@ -21,10 +23,16 @@ namespace CaltaDex
 			}
 		}
 
-		// 画像のアルファ値をフェード
+		// フェード時間 (秒)
+		private const float FadeTime = 0.5f;
+
+		// 画像のアルファ値をフェード (startAlpha から endAlpha へ)
 		public void SetFadeAlpha(Image image, float startAlpha, float endAlpha)
 		{
-			throw new global::System.NotImplementedException();
+			Color color = image.color;
+			color.a = startAlpha;
+			image.color = color;
+			image.DOFade(endAlpha, FadeTime);
 		}
 	}
 }

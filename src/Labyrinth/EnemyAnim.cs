@@ -1,9 +1,11 @@
+using UnityEngine;
+
 namespace Labyrinth
 {
 	/// <summary>
-	/// Enemy animation (BattleController declares a field of this type but never uses it).
+	/// 敵のアニメーション (BattleController declares a field of this type but never uses it).
 	/// </summary>
-	public class EnemyAnim
+	public class EnemyAnim : MonoBehaviour
 	{
 	}
 }

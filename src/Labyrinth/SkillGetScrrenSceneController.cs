@@ -1,3 +1,4 @@
+using CaltaDex;
 using CaltaDex.AdvSystem;
 using DG.Tweening;
 using UnityEngine;
@@ -5,48 +6,60 @@ using UnityEngine;
 namespace Labyrinth
 {
 	/// <summary>
-	/// スキル獲得画面
+	/// スキル獲得画面: wraps SkillGetScrrenController as BattleSceneController wraps BattleController.
 	/// </summary>
 	public class SkillGetScrrenSceneController : SceneBase
 	{
+		SkillGetScrrenController controller; // シーンコントローラ
+
+		// シーン作成
 		public override void Create()
 		{
-			throw new global::System.NotImplementedException();
+			controller = UIManager.Create<SkillGetScrrenController>(SystemUtility_Game.GetScenePrefabParent(), "SkillGetScrrenSceneController");
 		}
 
+		// 初期化
 		public override void Initialize()
 		{
-			throw new global::System.NotImplementedException();
+			controller.Initialize();
 		}
 
+		// 更新
 		public override void UpdateScene()
 		{
-			throw new global::System.NotImplementedException();
+			controller.UpdateScene();
 		}
 
+		// 破棄
 		public override void Destroy()
 		{
-			throw new global::System.NotImplementedException();
+			Object.Destroy(controller.gameObject);
 		}
 
+		// アルファ値が変更できるコンポーネントを取得
 		public override CanvasGroup GetCanvasGroup()
 		{
-			throw new global::System.NotImplementedException();
+			return controller.GetComponent<CanvasGroup>();
 		}
 
+		// フェード
 		public override Tweener Fade(float endValue, float duration)
 		{
-			throw new global::System.NotImplementedException();
+			CanvasGroup canvasGroup = controller.GetComponent<CanvasGroup>();
+			canvasGroup.alpha = endValue == 1.0f ? 0.0f : 1.0f;
+			return canvasGroup.DOFade(endValue, duration);
 		}
 
+		// アクティブ状態を切り替え
 		public override void SetActive(bool flag)
 		{
-			throw new global::System.NotImplementedException();
+			controller.gameObject.SetActive(flag);
 		}
 
+		// アクティブ状態を取得
 		public override bool GetActive()
 		{
-			throw new global::System.NotImplementedException();
+			return controller.gameObject.activeSelf;
 		}
 	}
 }
