@@ -1,3 +1,4 @@
+using CaltaDex.UI;
 using UnityEngine;
 
 namespace CaltaDex
@@ -16,16 +17,22 @@ namespace CaltaDex
 		// シーンプレハブの親の名前 (GameManager creates it at boot)
 		public const string ScenePrefabParentName = "Canvas";
 
-		// システムボタンのクリック音
+		// システムボタンのクリック音 (the UI row of that name)
 		public static void ButtonClick(string name)
 		{
-			throw new global::System.NotImplementedException();
+			PlaySysSE(SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(name).uigissndclickfileName);
 		}
 
-		// システムボタンの選択音
+		// システムボタンの選択音 (the UI row of that name)
 		public static void NormalButtonSelect(string name)
 		{
-			throw new global::System.NotImplementedException();
+			PlaySysSE(SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(name).uigissndcursorfilename);
+		}
+
+		private static void PlaySysSE(string fileName)
+		{
+			SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(fileName);
+			SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
 		}
 	}
 }

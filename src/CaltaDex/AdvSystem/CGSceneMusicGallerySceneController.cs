@@ -1,51 +1,19 @@
-using DG.Tweening;
-using UnityEngine;
-
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
-	/// CG・シーン・音楽ギャラリー画面 (the tab comes from SceneManager.SceneType)
+	/// CG・シーン・音楽ギャラリー画面: shows the tab that SceneManager.SceneType names
 	/// </summary>
-	public class CGSceneMusicGallerySceneController : SceneBase
+	public class CGSceneMusicGallerySceneController : ScreenSceneBase
 	{
-		public override void Create()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
+		// 初期化: 開くタブだけ表示
 		public override void Initialize()
 		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void UpdateScene()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void Destroy()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override CanvasGroup GetCanvasGroup()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override Tweener Fade(float endValue, float duration)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void SetActive(bool flag)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override bool GetActive()
-		{
-			throw new global::System.NotImplementedException();
+			base.Initialize();
+			string tab = SingletonMonoBehaviour<SceneManager>.Instance.SceneType.ToString();
+			foreach (string name in new[] { "Visual", "Event", "Music" })
+			{
+				view.transform.Find(name).gameObject.SetActive(name == tab);
+			}
 		}
 	}
 }

@@ -1,51 +1,9 @@
-using DG.Tweening;
-using UnityEngine;
-
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
-	/// 設定画面
+	/// 設定画面 (opens over the title or the map and closes back)
 	/// </summary>
-	public class ConfigSceneController : SceneBase
+	public class ConfigSceneController : ScreenSceneBase
 	{
-		public override void Create()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void Initialize()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void UpdateScene()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void Destroy()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override CanvasGroup GetCanvasGroup()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override Tweener Fade(float endValue, float duration)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void SetActive(bool flag)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override bool GetActive()
-		{
-			throw new global::System.NotImplementedException();
-		}
 	}
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
@@ -5,10 +8,16 @@ namespace CaltaDex.AdvSystem
 	/// </summary>
 	public class LoadSprites
 	{
-		// ポップアップメニューの画像を読み込み
+		// 読み込んだ画像 (resource path -> sprite)
+		private readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
+
+		// ポップアップメニューの画像を読み込み (menu/)
 		public void PopupMenuSprites()
 		{
-			throw new global::System.NotImplementedException();
+			foreach (string name in new[] { "btn_save", "btn_load", "btn_menu", "btn_config", "btn_qsave", "btn_qload" })
+			{
+				sprites["menu/" + name] = Resources.Load<Sprite>("menu/" + name);
+			}
 		}
 	}
 }

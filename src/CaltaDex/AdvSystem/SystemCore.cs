@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
@@ -5,10 +7,10 @@ namespace CaltaDex.AdvSystem
 	/// </summary>
 	public class SystemCore
 	{
-		// 終了確認
+		// 終了
 		public void Check_Exit()
 		{
-			throw new global::System.NotImplementedException();
+			Application.Quit();
 		}
 	}
 }

@@ -218,6 +218,7 @@ namespace CaltaDex
 	/// </summary>
 	public class UiDataSourse
 	{
+		public string uigisname;
 		public string uigismodulename;
 		public float uigisdispX;
 		public float uigisdispY;

@@ -1,3 +1,6 @@
+using System.IO;
+using UnityEngine;
+
 namespace CaltaDex.System
 {
 	/// <summary>
@@ -5,16 +8,16 @@ namespace CaltaDex.System
 	/// </summary>
 	public static class SaveUtility
 	{
-		// セーブデータのフォルダ
+		// セーブデータのフォルダ (made when missing)
 		public static string SaveDataPath
 		{
-			get { throw new global::System.NotImplementedException(); }
+			get { return Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "SaveData")).FullName; }
 		}
 
-		// セーブ種別と番号からファイル名を作成
+		// セーブ種別と番号からファイルのパスを作成 ("Save", "12" -> SaveDataPath/Save012.dat)
 		public static string RenameSaveFileName(string type, string number)
 		{
-			throw new global::System.NotImplementedException();
+			return Path.Combine(SaveDataPath, type + number.PadLeft(3, '0') + ".dat");
 		}
 	}
 }

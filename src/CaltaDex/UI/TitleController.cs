@@ -536,9 +536,8 @@ namespace CaltaDex.UI
 
             foreach (var path in filePath)
             {
-                // This split uses "\" only, so on a path that uses "/" the whole path is tested by
-                // StartsWith and fails unless it begins with "Save".
-                var splitPath = path.Split(pattern_1[0]);
+                // The file name is what follows the last "/" or "\".
+                var splitPath = path.Split(pattern_0[0], pattern_1[0]);
                 string nameFile = splitPath[splitPath.Length - 1];
                 if (!nameFile.StartsWith("Save"))
                 {
