@@ -47,7 +47,7 @@ namespace CaltaDex
 		// ラベル名からシナリオファイルのパスを取得
 		public string returnGlobalLabel(string label)
 		{
-			throw new global::System.NotImplementedException();
+			return AdvSystem.ScriptParser.FindLabelFile(label);
 		}
 	}
 }

@@ -10,5 +10,14 @@ namespace CaltaDex
 
 		// シーンとマップの状態
 		public SaveListManager saveListManager;
+
+		// シナリオファイル名
+		public string scenarioFileName;
+
+		// シナリオの現在の行
+		public int scenarioCurrentNum;
+
+		// 現在のテキスト
+		public string textCurrent;
 	}
 }

@@ -13,10 +13,16 @@ namespace CaltaDex.AdvSystem
 		// メインカメラ (set up at boot)
 		public Camera mainCamera { get; private set; } = new GameObject("MainCamera").AddComponent<Camera>();
 
-		// シナリオファイルを読み込み (from a save when saveType and saveNumber are given)
+		// シナリオファイルを読み込み (from a save when saveType and saveNumber are given); the
+		// AdventureSceneController runs it from its first update.
 		public void LoadScenarioFile(string fileName, string label, string saveType = "", int saveNumber = -1, bool flag = false)
 		{
-			throw new global::System.NotImplementedException();
+			if (string.IsNullOrEmpty(fileName) && !string.IsNullOrEmpty(saveType) && saveNumber >= 0)
+			{
+				// セーブスロットから再開: the save and load issue reads the slot here.
+				throw new global::System.NotImplementedException("LoadScenarioFile from a save slot");
+			}
+			ScriptParser.Load(fileName, label);
 		}
 
 		// メインカメラの表示切替
@@ -25,10 +31,12 @@ namespace CaltaDex.AdvSystem
 			mainCamera.gameObject.SetActive(active);
 		}
 
-		// セーブデータからコマンドの状態を復元
+		// セーブデータからコマンドの状態を復元: the file, its current line and the current text
 		public void ResetCommndClassList(PackSaveData data)
 		{
-			throw new global::System.NotImplementedException();
+			ScriptParser.Load(data.scenarioFileName, string.Empty);
+			ScriptParser.nowCurrentNum = data.scenarioCurrentNum;
+			GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.TextCurrentValue.SetTextCurrent(data.textCurrent);
 		}
 	}
 }

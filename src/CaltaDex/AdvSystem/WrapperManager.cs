@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
@@ -15,14 +17,22 @@ namespace CaltaDex.AdvSystem
 	}
 
 	/// <summary>
-	/// The adventure's graphics (backgrounds, characters).
+	/// The adventure's graphics: the GraphicController object, which the adventure creates and
+	/// which outlives it until the next screen (the map and the battle remove it too).
 	/// </summary>
 	public class GraphicWrapper
 	{
+		// 画像の表示先の名前
+		public const string GraphicControllerName = "GraphicController";
+
 		// 表示中の画像をすべて破棄
 		public void Destroy()
 		{
-			throw new global::System.NotImplementedException();
+			GameObject graphicController = GameObject.Find(GraphicControllerName);
+			if (graphicController != null)
+			{
+				Object.Destroy(graphicController);
+			}
 		}
 	}
 
@@ -31,10 +41,10 @@ namespace CaltaDex.AdvSystem
 	/// </summary>
 	public class SelectWrapper
 	{
-		// 選択肢メニューを削除
+		// 選択肢メニューを削除: the scenario format has no choice command, so no menu is ever
+		// shown and there is nothing to remove.
 		public void DeleteMenu()
 		{
-			throw new global::System.NotImplementedException();
 		}
 	}
 

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace CaltaDex.UI
 {
 	/// <summary>
@@ -5,10 +7,30 @@ namespace CaltaDex.UI
 	/// </summary>
 	public class AdventureController : UIBaseObjectController
 	{
-		// メッセージウィンドウを取得
+		// 表示中のアドベンチャー画面
+		private static AdventureController current;
+
+		// メッセージウィンドウ
+		[SerializeField]
+		private MessageWindowController messageWindow = null;
+
+		private void Awake()
+		{
+			current = this;
+		}
+
+		protected override void OnDestroy()
+		{
+			if (current == this)
+			{
+				current = null;
+			}
+		}
+
+		// メッセージウィンドウを取得 (of the adventure screen on show; null when none)
 		public static MessageWindowController GetMessageWindow()
 		{
-			throw new global::System.NotImplementedException();
+			return current == null ? null : current.messageWindow;
 		}
 	}
 }
