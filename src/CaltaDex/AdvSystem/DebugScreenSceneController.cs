@@ -13,9 +13,10 @@ namespace CaltaDex.AdvSystem
 	{
 		CanvasGroup view; // 画面
 
-		// シーン作成
+		// シーン作成 (the adventure's graphics, which SetMap and SetBattle keep on this path, go)
 		public override void Create()
 		{
+			GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
 			view = UIManager.Create<CanvasGroup>(SystemUtility_Game.GetScenePrefabParent(), "DebugScreenSceneController", "DebugScreen");
 		}
 
