@@ -15,10 +15,7 @@ namespace Tests
 		private static SceneManager Boot(bool debug = false)
 		{
 			TestGame.Boot(debug);
-			SceneManager scenes = SceneManager.Instance;
-			// The title is closed first (until the start issue's title view is merged, this throws).
-			try { scenes.RemoveScene(scenes.OpenScenes[0]); } catch (NullReferenceException) { }
-			return scenes;
+			return SceneManager.Instance;
 		}
 
 		private static void Open(string file, string label = "")

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,14 +12,19 @@ namespace Tests
 	// Starts the game as the host does and drives it with the host's commands.
 	public static class TestGame
 	{
-		// A clean engine and framework (statics back to their start values), a fresh save folder,
+		// A clean engine and framework (every static back to its start value), a fresh save folder,
 		// then the boot and its first frame.
 		public static void Boot(bool debug = false, int seed = 1)
 		{
 			PlayerLoop.Reset();
 			foreach (Type type in typeof(CaltaDex.GameManager).Assembly.GetTypes())
 			{
-				if (!type.IsGenericTypeDefinition && type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+				if (type.IsGenericTypeDefinition) continue;
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				}
+				type.TypeInitializer?.Invoke(null, null);
 			}
 			UnityEngine.Random.InitState(seed);
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "labyrinth-test-" + Guid.NewGuid().ToString("N"));
