@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using CaltaDex;
 
@@ -50,52 +51,105 @@ namespace Labyrinth
 		// D変数
 		public List<MapList.D_VariableValue> d_variableValue = new List<MapList.D_VariableValue>();
 
-		// キャライベントを設定
+		// クリア済みキャライベントを設定: クリア変数 (D変数) が 1 のキャライベントを s_clearCharaEvent に登録
 		public void CharaEventData()
 		{
-			throw new global::System.NotImplementedException();
+			foreach (CharaEvent charaEvent in DataBaseHolder_Game.Instance.GetCharaEvent())
+			{
+				MapList.D_VariableValue clear = d_variableValue.Find(x => x.variablename == charaEvent.clearvariable);
+				if (clear != null && clear.variablevalue == 1 && !s_clearCharaEvent.ContainsKey(charaEvent.id))
+				{
+					MapList.S_ClearCharaEvent cleared = new MapList.S_ClearCharaEvent();
+					cleared.SetClearCharaEvent(charaEvent);
+					s_clearCharaEvent.Add(charaEvent.id, cleared);
+				}
+			}
 		}
 
-		// ターンを進める
+		// ターンを進める (日付クラスの時間とターン)
 		public void NextTurn()
 		{
-			throw new global::System.NotImplementedException();
+			s_date.NextDay();
 		}
 
-		// D変数を設定
+		// D変数を設定: ゲーム変数を数値で写す (group 0: インゲーム、1: 永続、数値でない値は 0)
 		public void SetD_VariableValue()
 		{
-			throw new global::System.NotImplementedException();
+			d_variableValue.Clear();
+			AddVariables(0, GlobalManager.Instance.GetAllIngames());
+			AddVariables(1, GlobalManager.Instance.GetAllPermans());
 		}
 
-		// アイテムを所持リストに追加
+		private void AddVariables(int group, Dictionary<string, string> variables)
+		{
+			foreach (KeyValuePair<string, string> variable in variables)
+			{
+				int value;
+				int.TryParse(variable.Value, out value);
+				d_variableValue.Add(new MapList.D_VariableValue(group, variable.Key, value));
+			}
+		}
+
+		// アイテムを所持リストに追加 (key: 1 から順に)
 		public void SetHaveItem(Item item)
 		{
-			throw new global::System.NotImplementedException();
+			int num = s_haveItemList.Count + 1;
+			MapList.S_HaveItemList haveItem = new MapList.S_HaveItemList();
+			haveItem.SetS_Item(item, num);
+			s_haveItemList.Add(num, haveItem);
 		}
 
-		// アイテムを設定
+		// 所持アイテムの効果をプレイヤーに反映 (攻撃・防御の補正、混沌・毒の無効、攻撃時のＡＰ回復、バフの延長)
 		public void SetItem()
 		{
-			throw new global::System.NotImplementedException();
+			int atk = 0, def = 0, antiChaos = 0, antiPoison = 0, atkCountAp = 0, extension = 0;
+			foreach (MapList.S_HaveItemList haveItem in s_haveItemList.Values)
+			{
+				Item item = DataBaseHolder_Game.Instance.GetItem().Find(x => x.id == haveItem.id);
+				atk += item.atkbuff;
+				def += item.defbuff;
+				antiChaos = Math.Max(antiChaos, item.antichaos);
+				antiPoison = Math.Max(antiPoison, item.antipoison);
+				atkCountAp = Math.Max(atkCountAp, item.atkcounttoap);
+				extension += item.buffextensionturn;
+			}
+			s_playerState.SetItemAtkBuff(atk);
+			s_playerState.SetItemDefBuff(def);
+			s_playerState.SetAntiChaos(antiChaos);
+			s_playerState.SetAntiPoison(antiPoison);
+			s_playerState.SetitematkcounttoAp(atkCountAp);
+			s_playerState.SetItemBuffExtensionTurn(extension);
 		}
 
-		// スクリプトからアイテムを追加
+		// スクリプトからアイテムを追加 (itemNum: アイテムID)
 		public void SetItemSctipt(int itemNum)
 		{
-			throw new global::System.NotImplementedException();
+			SetHaveItem(DataBaseHolder_Game.Instance.GetItem().Find(x => x.id == itemNum));
 		}
 
-		// 階層の部屋を設定
+		// 階層の部屋を設定: その階層の部屋を表の順に 1 から番号付け
 		public void SetRoomData(int floorId)
 		{
-			throw new global::System.NotImplementedException();
+			if (s_floorRoomList == null)
+			{
+				s_floorRoomList = new Dictionary<int, MapList.S_FloorRoomList>();
+			}
+			int num = 0;
+			foreach (Room room in DataBaseHolder_Game.Instance.GetRoom().FindAll(x => x.floorid == floorId))
+			{
+				num++;
+				MapList.S_FloorRoomList floorRoom = new MapList.S_FloorRoomList();
+				floorRoom.SetS_FloorRoom(room, num);
+				s_floorRoomList[num] = floorRoom;
+			}
 		}
 
-		// 部屋のイベントを設定
+		// 部屋のイベントを設定 (key: 部屋番号)
 		public void SetRoomEvent(CaltaDex.Event eventData, int roomNum)
 		{
-			throw new global::System.NotImplementedException();
+			MapList.S_RoomEventList roomEvent = new MapList.S_RoomEventList();
+			roomEvent.SetS_EventData(eventData);
+			s_roomEventList[roomNum] = roomEvent;
 		}
 
 		// セーブデータから復元
@@ -104,16 +158,19 @@ namespace Labyrinth
 			throw new global::System.NotImplementedException();
 		}
 
-		// スキルを所持リストに追加
+		// スキルを所持リストに追加 (key: 1 から順に)
 		public void SetSkill(Skill skill)
 		{
-			throw new global::System.NotImplementedException();
+			int num = s_haveSkillList.Count + 1;
+			MapList.S_HaveSkillList haveSkill = new MapList.S_HaveSkillList();
+			haveSkill.SetS_Skill(skill, num);
+			s_haveSkillList.Add(num, haveSkill);
 		}
 
-		// スクリプトからスキルを追加
+		// スクリプトからスキルを追加 (skillNum: スキルID)
 		public void SetSkillSctipt(int skillNum)
 		{
-			throw new global::System.NotImplementedException();
+			SetSkill(DataBaseHolder_Game.Instance.GetSkill().Find(x => x.id == skillNum));
 		}
 	}
 }

@@ -1,67 +1,80 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
 
 namespace CaltaDex
 {
 	/// <summary>
-	/// The game's data tables.
+	/// The game's data tables: Resources/db/&lt;record class&gt;.csv, read on first use.
 	/// </summary>
 	public class DataBaseHolder_Game : SingletonMonoBehaviour<DataBaseHolder_Game>
 	{
-		public List<Skill> GetSkill()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		private List<Skill> skill;
+		private List<Item> item;
+		private List<Enemy> enemy;
+		private List<EnemyAction> enemyAction;
+		private List<Room> room;
+		private List<Floor> floor;
+		private List<Event> events;
+		private List<CharaEvent> charaEvent;
+		private List<G_Text> g_Text;
+		private List<G_Uigis> g_Uigis;
+		private List<G_FontSetting> g_FontSetting;
 
-		public List<Item> GetItem()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Skill> GetSkill() { return skill ??= Load<Skill>(); }
 
-		public List<Enemy> GetEnemy()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Item> GetItem() { return item ??= Load<Item>(); }
 
-		public List<EnemyAction> GetEnemyAction()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Enemy> GetEnemy() { return enemy ??= Load<Enemy>(); }
 
-		public List<Room> GetRoom()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<EnemyAction> GetEnemyAction() { return enemyAction ??= Load<EnemyAction>(); }
 
-		public List<Floor> GetFloor()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Room> GetRoom() { return room ??= Load<Room>(); }
 
-		public List<Event> GetEvent()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Floor> GetFloor() { return floor ??= Load<Floor>(); }
 
-		public List<CharaEvent> GetCharaEvent()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<Event> GetEvent() { return events ??= Load<Event>(); }
 
-		public List<G_Text> GetG_Text()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		public List<CharaEvent> GetCharaEvent() { return charaEvent ??= Load<CharaEvent>(); }
 
-		// UI設定を名前で取得
+		public List<G_Text> GetG_Text() { return g_Text ??= Load<G_Text>(); }
+
+		// UI設定を名前で取得 (null: no row)
 		public G_Uigis GetG_Uigis(string name)
 		{
-			throw new global::System.NotImplementedException();
+			return (g_Uigis ??= Load<G_Uigis>()).Find(x => x.uigismodulename == name);
 		}
 
 		// フォント設定を名前で取得
 		public G_FontSetting GetG_FontSetting(string name)
 		{
-			throw new global::System.NotImplementedException();
+			return (g_FontSetting ??= Load<G_FontSetting>()).Find(x => x.name == name);
+		}
+
+		// db/<型名>.csv を読み込み: 1行目が項目名、以降1行1レコード (値にカンマは使わない)
+		private static List<T> Load<T>() where T : new()
+		{
+			List<T> list = new List<T>();
+			string[] lines = Resources.Load<TextAsset>("db/" + typeof(T).Name).text.Replace("\r", "").Split('\n');
+			string[] header = lines[0].Split(',');
+			for (int i = 1; i < lines.Length; i++)
+			{
+				if (lines[i].Length == 0)
+				{
+					continue;
+				}
+				string[] values = lines[i].Split(',');
+				T row = new T();
+				for (int c = 0; c < header.Length; c++)
+				{
+					FieldInfo field = typeof(T).GetField(header[c]);
+					field.SetValue(row, Convert.ChangeType(values[c], field.FieldType, CultureInfo.InvariantCulture));
+				}
+				list.Add(row);
+			}
+			return list;
 		}
 	}
 }

@@ -51,6 +51,13 @@ namespace CaltaDex
 		public int food;
 		public int heal;
 		public int value1;
+		// 所持中の効果 (MapListManager.SetItem)
+		public int atkbuff;
+		public int defbuff;
+		public int antichaos;
+		public int antipoison;
+		public int atkcounttoap;
+		public int buffextensionturn;
 	}
 
 	/// <summary>
@@ -199,10 +206,18 @@ namespace CaltaDex
 	}
 
 	/// <summary>
-	/// ゲームのUI設定 (no field is read by the game)
+	/// ゲームのUI設定 (DBUtility_Labyrinth: position, visibility, sprite, text colour by name)
 	/// </summary>
 	public class G_Uigis
 	{
+		public string uigismodulename;
+		public float uigisdispX;
+		public float uigisdispY;
+		public bool uigisvisible;
+		// 画像ファイル名 (under the directory the caller gives; empty: none)
+		public string uigisimagefilename;
+		// 文字色 (#rrggbb; empty: none)
+		public string uigistextcolor;
 	}
 
 	/// <summary>
@@ -210,6 +225,7 @@ namespace CaltaDex
 	/// </summary>
 	public class G_FontSetting
 	{
+		public string name;
 		public string materialpreset;
 	}
 
