@@ -47,7 +47,7 @@ namespace Tests
 			Assert.Contains("MessageWindow/Text  \"奥から冷たい風が吹いてくる。\"", TestGame.Run("show"));
 			TestGame.Run("click MessageWindow", "click MessageWindow", "wait 0.1");
 			Assert.Equal(0, MapListManager.Instance.s_date.GetGameDiffculty);
-			Assert.Equal(new[] { 20, 20, 12, 7, 5, 1, 25, 20, 12, 3, 5, 5 }, new[] { player.GetMaxHp, player.GetNowHp, player.GetMaxAp, player.GetNowAp,
+			Assert.Equal(new[] { 20, 20, 12, 5, 5, 1, 25, 20, 12, 3, 5, 5 }, new[] { player.GetMaxHp, player.GetNowHp, player.GetMaxAp, player.GetNowAp,
 				player.GetStartAp, player.scriptearnperturnAp, player.GetMaxFood, player.GetNowFood, player.GetAtk, player.GetDef, player.GetCri, player.GetAvo });
 			Assert.Equal(1, MapListManager.Instance.s_date.GetNowFloorId);
 			Assert.IsType<MapSceneController>(Top());

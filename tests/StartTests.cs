@@ -40,9 +40,9 @@ namespace Tests
 			TestGame.Boot();
 			TestGame.Run("enter title_btn_exit");
 			Assert.Equal("Sound/SE/sys_cursor", PlayingSysSe());
-			SystemUtility_Game.ButtonClick("btn_save");
+			SystemUtility_Game.ButtonClick("map_btn_save");
 			Assert.Equal("Sound/SE/sys_click", PlayingSysSe());
-			SystemUtility_Game.NormalButtonSelect("btn_save");
+			SystemUtility_Game.NormalButtonSelect("map_btn_save");
 			Assert.Equal("Sound/SE/sys_cursor", PlayingSysSe());
 		}
 

@@ -26,11 +26,12 @@ namespace CaltaDex.UI
 			IsInteractive = interactive;
 		}
 
-		// 押せるか (false: no event fires)
+		// 押せるか (false: no enter, up or click fires)
 		public bool IsInteractive { get; private set; } = true;
 
 		public void OnPointerEnter(PointerEventData eventData) { if (IsInteractive) onEnter.Invoke(); }
-		public void OnPointerExit(PointerEventData eventData) { if (IsInteractive) onExit.Invoke(); }
+		// The pointer leaving is passed on even when off, so what its entering showed is hidden again.
+		public void OnPointerExit(PointerEventData eventData) { onExit.Invoke(); }
 		public void OnPointerUp(PointerEventData eventData) { if (IsInteractive) onUp.Invoke(); }
 		public void OnPointerClick(PointerEventData eventData) { if (IsInteractive) onClick.Invoke(); }
 	}
