@@ -24,8 +24,6 @@ namespace Labyrinth
 
 		Enemy boss;
 		Skill skill;
-		// 入れ替えダイアログを開いた
-		bool dialogOpened = false;
 
 		// 初期化
 		public void Initialize()
@@ -41,15 +39,6 @@ namespace Labyrinth
 			okButton.onClick.AddListener(GetSkill);
 		}
 
-		// 更新: the dialog opened over this screen has closed
-		public void UpdateScene()
-		{
-			if (dialogOpened)
-			{
-				GoOn();
-			}
-		}
-
 		// スキルを獲得 (空きスロットがなければ入れ替えダイアログ)
 		void GetSkill()
 		{
@@ -63,16 +52,15 @@ namespace Labyrinth
 			}
 			else
 			{
+				// 入れ替えダイアログは RewardSkill1 のスキルを選んだスロットに入れ、閉じたら先へ進む
 				MapListManager.Instance.s_playerState.SetRewardSkill1(skill.id);
-				DialogManager_Labyrinth.Instance.SkillSelectDialogCreate("mgs_skill_overwrite");
-				dialogOpened = true;
+				DialogManager_Labyrinth.Instance.SkillSelectDialogCreate("mgs_skill_overwrite", GoOn);
 			}
 		}
 
 		// 勝利後の遷移 (マップ、または label_win のシナリオ)
 		void GoOn()
 		{
-			dialogOpened = false;
 			if (boss.label_win == "0")
 			{
 				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController());

@@ -24,10 +24,9 @@ namespace Labyrinth
 			controller.Initialize();
 		}
 
-		// 更新
+		// 更新 (the screen waits for its button)
 		public override void UpdateScene()
 		{
-			controller.UpdateScene();
 		}
 
 		// 破棄
