@@ -62,6 +62,9 @@ namespace CaltaDex
 			return permans;
 		}
 
+		// ローカル変数をすべて取得 (name -> value)
+		public Dictionary<string, string> GetAllLocals() { return locals; }
+
 		// 永続変数ファイルを読み込み (no file: the values stay)
 		public void ReadSavePermansFile()
 		{

@@ -10,5 +10,8 @@ namespace CaltaDex
 
 		// シーンとマップの状態
 		public SaveListManager saveListManager;
+
+		// 現在のテキスト
+		public string textCurrent;
 	}
 }

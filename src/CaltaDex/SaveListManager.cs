@@ -1,3 +1,6 @@
+using CaltaDex.AdvSystem;
+using Labyrinth;
+
 namespace CaltaDex
 {
 	/// <summary>
@@ -5,19 +8,22 @@ namespace CaltaDex
 	/// </summary>
 	public class SaveListManager
 	{
-		// マップリストの状態 (serialized by MapListManager)
-		public string mapSaveList;
+		// マップリストの状態 (the whole MapListManager, private members included)
+		public MapListManager mapSaveList;
+
+		// セーブしたシーン (the class name of the scene opened with SetScene)
+		public string sceneName;
 
 		// アドベンチャー中のセーブか
 		public bool IsAdventure()
 		{
-			throw new global::System.NotImplementedException();
+			return sceneName == nameof(AdventureSceneController);
 		}
 
 		// マップ中のセーブか
 		public bool IsMap()
 		{
-			throw new global::System.NotImplementedException();
+			return sceneName == nameof(MapSceneController);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using CaltaDex;
 
 namespace Labyrinth
@@ -98,10 +99,13 @@ namespace Labyrinth
 			throw new global::System.NotImplementedException();
 		}
 
-		// セーブデータから復元
-		public void SetSaveList(string mapSaveList)
+		// セーブデータから復元 (every instance field of the saved state)
+		public void SetSaveList(MapListManager mapSaveList)
 		{
-			throw new global::System.NotImplementedException();
+			foreach (FieldInfo field in typeof(MapListManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				field.SetValue(this, field.GetValue(mapSaveList));
+			}
 		}
 
 		// スキルを所持リストに追加

@@ -1,51 +1,52 @@
-using DG.Tweening;
-using UnityEngine;
+using CaltaDex.UI;
+using TMPro;
 
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
-	/// セーブ・ロード画面 (the tab comes from SceneManager.SceneType)
+	/// セーブ・ロード画面 (the tab comes from SceneManager.SceneType): a FilePanelController a
+	/// slot. On the Save tab a click saves into that slot; on the Load tab a click on a used slot
+	/// loads it (empty slots are off). The CloseButton closes it back.
 	/// </summary>
-	public class SaveLoadSceneController : SceneBase
+	public class SaveLoadSceneController : ScreenSceneBase
 	{
-		public override void Create()
-		{
-			throw new global::System.NotImplementedException();
-		}
+		private SceneManager.TabType tab; // 開いたタブ
+		private FilePanelController[] panels; // スロット 1 から順に
 
+		// 初期化: タブ名とスロット
 		public override void Initialize()
 		{
-			throw new global::System.NotImplementedException();
+			base.Initialize();
+			tab = SingletonMonoBehaviour<SceneManager>.Instance.SceneType;
+			view.transform.Find("Title").GetComponent<TextMeshProUGUI>().SetText(tab.ToString());
+			panels = view.GetComponentsInChildren<FilePanelController>();
+			for (int i = 0; i < panels.Length; i++)
+			{
+				int number = i + 1;
+				panels[i].GetComponent<ButtonController>().onClick.AddListener(() => PanelClick(number));
+				SetupPanel(number);
+			}
 		}
 
-		public override void UpdateScene()
+		// スロットを表示 (Load: only a used slot can be clicked)
+		private void SetupPanel(int number)
 		{
-			throw new global::System.NotImplementedException();
+			bool used = panels[number - 1].Setup(AdvSystemUtility.SaveType, number);
+			panels[number - 1].GetComponent<ButtonController>().SetInteractive(tab == SceneManager.TabType.Save || used);
 		}
 
-		public override void Destroy()
+		// スロットのクリック
+		private void PanelClick(int number)
 		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override CanvasGroup GetCanvasGroup()
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override Tweener Fade(float endValue, float duration)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override void SetActive(bool flag)
-		{
-			throw new global::System.NotImplementedException();
-		}
-
-		public override bool GetActive()
-		{
-			throw new global::System.NotImplementedException();
+			if (tab == SceneManager.TabType.Save)
+			{
+				AdvSystemUtility.GetInstance().SaveGame(AdvSystemUtility.SaveType, number);
+				SetupPanel(number);
+			}
+			else
+			{
+				AdvSystemUtility.GetInstance().LoadGame(AdvSystemUtility.SaveType, number);
+			}
 		}
 	}
 }

@@ -19,7 +19,8 @@ namespace CaltaDex.AdvSystem
 			Load = 0,
 			Visual,
 			Event,
-			Music
+			Music,
+			Save
 		}
 
 		// 次に開く画面のタブ

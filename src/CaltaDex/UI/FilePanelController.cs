@@ -1,7 +1,12 @@
+using System.IO;
+using CaltaDex.System;
+using TMPro;
+using UnityEngine;
+
 namespace CaltaDex.UI
 {
 	/// <summary>
-	/// A save file panel of the save/load screen.
+	/// A save file panel of the save/load screen: shows the slot's saved text and date.
 	/// </summary>
 	public class FilePanelController : UIBaseObjectController
 	{
@@ -11,6 +16,20 @@ namespace CaltaDex.UI
 			NormalSave = 0,
 			QuickSave,
 			AutoSave
+		}
+
+		[SerializeField] private TextMeshProUGUI saveText; // セーブ時のテキスト
+		[SerializeField] private TextMeshProUGUI dateText; // セーブ日時
+
+		// セーブファイルの内容を表示 (false: an empty slot, shown blank)
+		public bool Setup(string type, int number)
+		{
+			string fileName = SaveUtility.RenameSaveFileName(type, number.ToString());
+			PackSaveData data;
+			bool used = new DataEncrypt().ReadAndDecript(fileName, out data);
+			saveText.SetText(used ? data.textCurrent : string.Empty);
+			dateText.SetText(used ? File.GetLastWriteTime(fileName).ToString("yyyy/MM/dd HH:mm") : string.Empty);
+			return used;
 		}
 	}
 }
