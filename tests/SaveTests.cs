@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.System;
@@ -11,9 +13,97 @@ namespace Tests
 	// Save files, the save/load screen, quick save and load, Continue.
 	public class SaveTests
 	{
+		private static MapListManager Map { get { return MapListManager.Instance; } }
+
 		private static string SlotFile(int number)
 		{
 			return SaveUtility.RenameSaveFileName("Save", number.ToString());
+		}
+
+		// The title's debug map (key Z), then the spring drunk: HP 110 -> 120, food 15 -> 14, room 3.
+		private static void OpenMapAndDrink(bool drink = true)
+		{
+			TestGame.Run("key Z", "wait 1");
+			if (drink) TestGame.Run("click Room803/map_room", "click map_event_sel1", "click notice_close", "wait 2");
+		}
+
+		// Quit and start again with the same save folder: a fresh game on the title.
+		private static void Restart()
+		{
+			string data = Application.persistentDataPath;
+			TestGame.Boot(true);
+			Application.persistentDataPath = data;
+			SceneManager.Instance.SetScene(new TitleSceneController());
+		}
+
+		private static string Scenes()
+		{
+			return string.Join(", ", SceneManager.Instance.OpenScenes.Select(x => x.GetType().Name));
+		}
+
+		[Fact]
+		public void ASaveOnTheMapLoadsFromTheTitlesLoadScreenIntoTheSameMap()
+		{
+			TestGame.Boot(true);
+			OpenMapAndDrink();
+			TestGame.Run("click map_btn_save", "click FilePanel1", "click SaveLoadSceneController/CloseButton", "wait 1");
+			string saved = TestGame.Run("show");
+			Restart();
+			Assert.Equal(0, Map.s_playerState.GetNowRoomId);
+			Assert.Contains("FilePanel1/Text  \"MODE：HARD/階層：地下8階", TestGame.Run("click title_btn_load", "show"));
+			Assert.Equal(saved, TestGame.Run("click FilePanel1", "wait 1", "show"));
+			Assert.Equal(3, Map.s_playerState.GetNowRoomId);
+			Assert.Equal(120, Map.s_playerState.GetNowHp);
+		}
+
+		[Fact]
+		public void ContinueRestoresTheNewestSaveAndPermanentVariablesAreKept()
+		{
+			TestGame.Boot(true);
+			OpenMapAndDrink(false);
+			GlobalManager.Instance.GetAllPermans()["$perm_test"] = "1";
+			AdvSystemUtility.GetInstance().SaveGame("Save", 1);
+			OpenMapAndDrink();
+			AdvSystemUtility.GetInstance().SaveGame("Save", 2);
+			File.SetLastWriteTime(SlotFile(1), DateTime.Now.AddMinutes(1));
+			Restart();
+			Assert.Equal("1", GlobalManager.Instance.GetAllPermans()["$perm_test"]);
+			string screen = TestGame.Run("click title_btn_restart", "wait 1", "show");
+			Assert.Equal("MapSceneController", Scenes());
+			Assert.Contains("info_hp_now  \"110\"", screen);
+			Assert.Contains("info_difficulty  \"HARD\"", screen);
+			Assert.Equal(8, Map.s_date.GetNowFloorId);
+		}
+
+		[Fact]
+		public void QuickLoadRestoresTheQuickSaveOrGivesANoticeWhenThereIsNone()
+		{
+			TestGame.Boot(true);
+			OpenMapAndDrink(false);
+			Assert.Contains("notice_message  \"クイックセーブがありません\"", TestGame.Run("click map_btn_qload", "show"));
+			Assert.False(StatusManager.isSceneFromQuickLoad);
+			Assert.Contains("notice_message  \"クイックセーブしました\"", TestGame.Run("click notice_close", "click map_btn_qsave", "show"));
+			TestGame.Run("click notice_close", "click Room803/map_room", "click map_event_sel1", "click notice_close");
+			Assert.Equal(120, Map.s_playerState.GetNowHp);
+			string screen = TestGame.Run("click map_btn_qload", "wait 1", "show");
+			Assert.Equal("MapSceneController", Scenes());
+			Assert.Equal(110, Map.s_playerState.GetNowHp);
+			Assert.Contains("Room803/map_room  [icon/map_icon_spring]  (button)", screen);
+		}
+
+		[Fact]
+		public void AnAdventureSaveResumesAtItsLine()
+		{
+			TestGame.Boot();
+			TestGame.Run("click title_btn_start", "wait 1", "click MessageWindow");
+			AdvSystemUtility.GetInstance().SaveButton_Click();
+			Assert.Contains("FilePanel1/Text  \"奥から冷たい風が吹いてくる。\"", TestGame.Run("click FilePanel1", "show"));
+			TestGame.Run("click SaveLoadSceneController/CloseButton", "click MessageWindow", "click MessageWindow");
+			Restart();
+			string screen = TestGame.Run("click title_btn_restart", "wait 1", "show");
+			Assert.Equal("AdventureSceneController", Scenes());
+			Assert.Contains("MessageWindow/Text  \"奥から冷たい風が吹いてくる。\"", screen);
+			Assert.Contains("MessageWindow/Text  \"覚悟を決めて、一歩を踏み出した。\"", TestGame.Run("click MessageWindow", "show"));
 		}
 
 		[Fact]

@@ -19,8 +19,14 @@ namespace CaltaDex.AdvSystem
 		{
 			if (string.IsNullOrEmpty(fileName) && !string.IsNullOrEmpty(saveType) && saveNumber >= 0)
 			{
-				// セーブスロットから再開: the save and load issue reads the slot here.
-				throw new global::System.NotImplementedException("LoadScenarioFile from a save slot");
+				// セーブスロットから再開: そのファイルの保存した行から
+				PackSaveData data;
+				if (new DataEncrypt().ReadAndDecript(CaltaDex.System.SaveUtility.RenameSaveFileName(saveType, saveNumber.ToString()), out data))
+				{
+					ScriptParser.Load(data.scenarioFileName, string.Empty);
+					ScriptParser.nowCurrentNum = data.scenarioCurrentNum;
+				}
+				return;
 			}
 			ScriptParser.Load(fileName, label);
 		}

@@ -83,6 +83,9 @@ namespace CaltaDex.AdvSystem
 			PackSaveData data = new PackSaveData();
 			data.saveVariableData = new SaveVariableData { saveIngames = variables.GetAllIngames(), saveLocalVariable = variables.GetAllLocals() };
 			data.saveListManager = new SaveListManager { mapSaveList = MapListManager.Instance, sceneName = SingletonMonoBehaviour<SceneManager>.Instance.OpenScenes[0].GetType().Name };
+			data.scenarioFileName = GameManager.Instance.AdvSystemCore.ScriptParser.fileName;
+			data.scenarioCurrentNum = GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum;
+			data.textCurrent = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.TextCurrentValue.TextCurrent;
 			new DataEncrypt().EncryptAndWrite(SaveUtility.RenameSaveFileName(type, number.ToString()), data);
 			File.WriteAllText(Path.Combine(SaveUtility.SaveDataPath, GlobalManager.PermansFileName), JsonSerializer.Serialize(variables.GetAllPermans()));
 		}
