@@ -1,7 +1,6 @@
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
-using DG.Tweening;
 using TMPro;
 using UnityEngine;
 
@@ -11,17 +10,10 @@ namespace Labyrinth
 	/// 宝箱獲得画面: shows the item of the treasure id, puts it in the item slots when one is
 	/// free, and a click goes back to the map.
 	/// </summary>
-	public class TreasureGetScrrenSceneController : SceneBase
+	public class TreasureGetScrrenSceneController : ScreenSceneBase
 	{
-		private UIBaseObjectController controller;
-
 		private const string directoryName = "map/";
 		private const string icondirectoryName = "icon/";
-
-		public override void Create()
-		{
-			controller = UIManager.Create<UIBaseObjectController>(SystemUtility_Game.GetScenePrefabParent(), "TreasureGetScrrenSceneController", "TreasureGetScrrenSceneController");
-		}
 
 		public override void Initialize()
 		{
@@ -58,40 +50,9 @@ namespace Labyrinth
 			});
 		}
 
-		public override void UpdateScene()
-		{
-		}
-
-		public override void Destroy()
-		{
-			Object.Destroy(controller.gameObject);
-		}
-
-		public override CanvasGroup GetCanvasGroup()
-		{
-			return controller.GetComponent<CanvasGroup>();
-		}
-
-		public override Tweener Fade(float endValue, float duration)
-		{
-			CanvasGroup group = controller.GetComponent<CanvasGroup>();
-			group.alpha = endValue == 1 ? 0 : group.alpha;
-			return group.DOFade(endValue, duration);
-		}
-
-		public override void SetActive(bool flag)
-		{
-			controller.gameObject.SetActive(flag);
-		}
-
-		public override bool GetActive()
-		{
-			return controller.gameObject.activeSelf;
-		}
-
 		private T Find<T>(string path)
 		{
-			return controller.transform.Find(path).GetComponent<T>();
+			return view.transform.Find(path).GetComponent<T>();
 		}
 	}
 }

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
-	/// A plain screen opened over another with AddScene: its view is Prefabs/(class name).json
-	/// (root with CanvasGroup), and its "CloseButton" closes it back to the scene below.
+	/// A plain screen: its view is Prefabs/(class name).json (root with CanvasGroup); opened over
+	/// another with AddScene, its "CloseButton" closes it back to the scene below.
 	/// </summary>
 	public abstract class ScreenSceneBase : SceneBase
 	{
