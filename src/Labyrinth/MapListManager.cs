@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using CaltaDex;
 
 namespace Labyrinth
@@ -152,10 +153,13 @@ namespace Labyrinth
 			s_roomEventList[roomNum] = roomEvent;
 		}
 
-		// セーブデータから復元
-		public void SetSaveList(string mapSaveList)
+		// セーブデータから復元 (every instance field of the saved state)
+		public void SetSaveList(MapListManager mapSaveList)
 		{
-			throw new global::System.NotImplementedException();
+			foreach (FieldInfo field in typeof(MapListManager).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				field.SetValue(this, field.GetValue(mapSaveList));
+			}
 		}
 
 		// スキルを所持リストに追加 (key: 1 から順に)
