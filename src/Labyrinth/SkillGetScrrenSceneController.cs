@@ -1,64 +1,73 @@
+using System.IO;
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using DG.Tweening;
-using UnityEngine;
+using CaltaDex.UI;
+using TMPro;
 
 namespace Labyrinth
 {
 	/// <summary>
-	/// スキル獲得画面: wraps SkillGetScrrenController as BattleSceneController wraps BattleController.
+	/// スキル獲得画面: shows the reward skill of the defeated enemy and gives it on OK; with the skill
+	/// slots full, the overwrite dialog lets the player pick the skill to replace. Then the game goes
+	/// on as after a win without a reward skill (the map, or the scenario of label_win).
 	/// </summary>
-	public class SkillGetScrrenSceneController : SceneBase
+	public class SkillGetScrrenSceneController : ScreenSceneBase
 	{
-		SkillGetScrrenController controller; // シーンコントローラ
+		private const string icondirectoryName = "icon/";
 
-		// シーン作成
-		public override void Create()
-		{
-			controller = UIManager.Create<SkillGetScrrenController>(SystemUtility_Game.GetScenePrefabParent(), "SkillGetScrrenSceneController");
-		}
+		private Enemy boss;
+		private Skill skill;
 
-		// 初期化
 		public override void Initialize()
 		{
-			controller.Initialize();
+			boss = DataBaseHolder_Game.Instance.GetEnemy().Find(x => x.id == MapListManager.Instance.s_enemyData.battleEnemyId);
+			skill = DataBaseHolder_Game.Instance.GetSkill().Find(x => x.id == boss.rewardskillid1);
+			Find<ImageController>("skillget_icon").SetupComponent(icondirectoryName + skill.icon);
+			Find<TextMeshProUGUI>("skillget_name").SetText(skill.name);
+			Find<TextMeshProUGUI>("skillget_level").SetText(skill.level.ToString());
+			Find<TextMeshProUGUI>("skillget_text").SetText(DataBaseHolder_Game.Instance.GetG_Text().Find(x => x.id == skill.textid).message);
+			Find<TextMeshProUGUI>("skillget_ap").SetText(skill.ap.ToString());
+			ButtonController ok = Find<ButtonController>("skillget_btn_ok");
+			ok.onClick.AddListener(delegate ()
+			{
+				AudioManager.Instance.SysSeSetUp_ForGame("system_click", 0);
+				AudioManager.Instance.PlaySysSE(0);
+				ok.SetInteractive(false);
+				// スキル枠に空きがあればそのまま獲得、なければ入れ替えダイアログ (RewardSkill1 のスキルを
+				// 選んだ枠に入れる) が閉じてから先へ進む
+				if (MapListManager.Instance.s_haveSkillList.Count < MapListManager.Instance.s_playerState.GetMaxSkillSlot)
+				{
+					MapListManager.Instance.SetSkill(skill);
+					GoOn();
+				}
+				else
+				{
+					MapListManager.Instance.s_playerState.SetRewardSkill1(skill.id);
+					DialogManager_Labyrinth.Instance.SkillSelectDialogCreate("mgs_skill_overwrite", GoOn);
+				}
+			});
 		}
 
-		// 更新 (the screen waits for its button)
-		public override void UpdateScene()
+		// 勝利後の遷移 (マップ、または label_win のシナリオ)
+		private void GoOn()
 		{
+			if (boss.label_win == "0")
+			{
+				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController());
+			}
+			else
+			{
+				StatusManager.isSceneFromGame = true;
+				string label = boss.label_win.Replace(":", "");
+				string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
+				GameManager.Instance.AdvSystemCore.LoadScenarioFile(Path.GetFileName(path), label, "");
+				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController());
+			}
 		}
 
-		// 破棄
-		public override void Destroy()
+		private T Find<T>(string path)
 		{
-			Object.Destroy(controller.gameObject);
-		}
-
-		// アルファ値が変更できるコンポーネントを取得
-		public override CanvasGroup GetCanvasGroup()
-		{
-			return controller.GetComponent<CanvasGroup>();
-		}
-
-		// フェード
-		public override Tweener Fade(float endValue, float duration)
-		{
-			CanvasGroup canvasGroup = controller.GetComponent<CanvasGroup>();
-			canvasGroup.alpha = endValue == 1.0f ? 0.0f : 1.0f;
-			return canvasGroup.DOFade(endValue, duration);
-		}
-
-		// アクティブ状態を切り替え
-		public override void SetActive(bool flag)
-		{
-			controller.gameObject.SetActive(flag);
-		}
-
-		// アクティブ状態を取得
-		public override bool GetActive()
-		{
-			return controller.gameObject.activeSelf;
+			return view.transform.Find(path).GetComponent<T>();
 		}
 	}
 }
