@@ -1,8 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Reflection;
-using UnityEngine;
 
 namespace CaltaDex
 {
@@ -53,28 +49,10 @@ namespace CaltaDex
 			return (g_FontSetting ??= Load<G_FontSetting>()).Find(x => x.name == name);
 		}
 
-		// db/<型名>.csv を読み込み: 1行目が項目名、以降1行1レコード (値にカンマは使わない)
+		// db/<型名>.csv を読み込み
 		private static List<T> Load<T>() where T : new()
 		{
-			List<T> list = new List<T>();
-			string[] lines = Resources.Load<TextAsset>("db/" + typeof(T).Name).text.Replace("\r", "").Split('\n');
-			string[] header = lines[0].Split(',');
-			for (int i = 1; i < lines.Length; i++)
-			{
-				if (lines[i].Length == 0)
-				{
-					continue;
-				}
-				string[] values = lines[i].Split(',');
-				T row = new T();
-				for (int c = 0; c < header.Length; c++)
-				{
-					FieldInfo field = typeof(T).GetField(header[c]);
-					field.SetValue(row, Convert.ChangeType(values[c], field.FieldType, CultureInfo.InvariantCulture));
-				}
-				list.Add(row);
-			}
-			return list;
+			return DataBaseHolder.ReadTable<T>(typeof(T).Name);
 		}
 	}
 }
