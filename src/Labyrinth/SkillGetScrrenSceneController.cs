@@ -64,10 +64,5 @@ namespace Labyrinth
 				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController());
 			}
 		}
-
-		private T Find<T>(string path)
-		{
-			return view.transform.Find(path).GetComponent<T>();
-		}
 	}
 }

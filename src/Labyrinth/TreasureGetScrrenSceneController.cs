@@ -49,10 +49,5 @@ namespace Labyrinth
 				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController(), SceneManager.FadeType.Black);
 			});
 		}
-
-		private T Find<T>(string path)
-		{
-			return view.transform.Find(path).GetComponent<T>();
-		}
 	}
 }

@@ -29,7 +29,7 @@ namespace CaltaDex.AdvSystem
 				button.SetActive(true);
 				button.GetComponent<ButtonController>().onClick.AddListener(() => Jump(file));
 			}
-			view.transform.Find("BackToTitle").GetComponent<ButtonController>().onClick.AddListener(Back);
+			Find<ButtonController>("BackToTitle").onClick.AddListener(Back);
 		}
 
 		// シナリオを実行

@@ -18,7 +18,7 @@ namespace CaltaDex.AdvSystem
 		{
 			base.Initialize();
 			tab = SingletonMonoBehaviour<SceneManager>.Instance.SceneType;
-			view.transform.Find("Title").GetComponent<TextMeshProUGUI>().SetText(tab.ToString());
+			Find<TextMeshProUGUI>("Title").SetText(tab.ToString());
 			panels = view.GetComponentsInChildren<FilePanelController>();
 			for (int i = 0; i < panels.Length; i++)
 			{

@@ -21,7 +21,13 @@ namespace CaltaDex.AdvSystem
 		// 初期化: 閉じるボタン
 		public override void Initialize()
 		{
-			view.transform.Find("CloseButton").GetComponent<ButtonController>().onClick.AddListener(() => SingletonMonoBehaviour<SceneManager>.Instance.RemoveScene(this));
+			Find<ButtonController>("CloseButton").onClick.AddListener(() => SingletonMonoBehaviour<SceneManager>.Instance.RemoveScene(this));
+		}
+
+		// ビューの部品を取得
+		protected T Find<T>(string path)
+		{
+			return view.transform.Find(path).GetComponent<T>();
 		}
 
 		// 更新
