@@ -28,9 +28,8 @@ namespace Host
 			}
 			Boot(debug);
 			string line;
-			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+			while ((line = Console.ReadLine()) != null && Run(line, Console.Out))
 			{
-				if (!Run(line, Console.Out)) break;
 			}
 			return 0;
 		}

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace TMPro
 {
-	public class TextMeshProUGUI : Behaviour
+	public class TextMeshProUGUI : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;

@@ -5,47 +5,42 @@ namespace UnityEngine
 {
 	public enum RenderMode
 	{
-		ScreenSpaceOverlay = 0,
 		ScreenSpaceCamera = 1,
 		WorldSpace = 2
 	}
 
-	public sealed class Canvas : Behaviour
+	public sealed class Canvas : Component
 	{
 		public RenderMode renderMode { get; set; }
 		public Camera worldCamera { get; set; }
 	}
 
-	public sealed class CanvasGroup : Behaviour
+	public sealed class CanvasGroup : Component
 	{
 		public float alpha { get; set; } = 1f;
 	}
 
-	public sealed class Camera : Behaviour { }
+	public sealed class Camera : Component { }
 
-	public class Animator : Behaviour { }
+	public sealed class Animator : Component { }
 
 	// Playback state only: Play sets isPlaying until Stop or Pause.
-	public sealed class AudioSource : Behaviour
+	public sealed class AudioSource : Component
 	{
 		private bool paused;
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
-		public float time { get; set; }
 		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
-			time = 0;
 			paused = false;
 			isPlaying = clip is not null;
 		}
 
 		public void Stop()
 		{
-			time = 0;
 			paused = false;
 			isPlaying = false;
 		}

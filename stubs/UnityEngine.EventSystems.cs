@@ -1,58 +1,42 @@
 // Stand-in for Unity's UnityEngine.EventSystems pointer events, written for this project's console
 // host: the handler interfaces the game implements, and static helpers with which the host delivers
-// a click (enter, down, up, click, exit) or a single enter/exit to the handlers on one object, as
-// Unity's EventSystem would; only active objects and enabled components receive events.
+// a click (enter, up, click, exit) or a single enter/exit to the handlers on one object, as Unity's
+// EventSystem would; an object that is no longer active receives no further events.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler { }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
+	public class PointerEventData { }
 
-	public class PointerEventData : BaseEventData
+	public static class EventSystem
 	{
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-	}
-
-	public class EventSystem : Behaviour
-	{
-		// Enter, down, up, click, exit: false if the object was not active.
-		public static bool Click(GameObject target)
+		public static void Click(GameObject target)
 		{
-			if (!Send<IPointerEnterHandler>(target, (h, e) => h.OnPointerEnter(e))) return false;
-			Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
+			Enter(target);
 			Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e));
 			Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
-			Send<IPointerExitHandler>(target, (h, e) => h.OnPointerExit(e));
-			return true;
+			Exit(target);
 		}
 
-		public static bool Enter(GameObject target) { return Send<IPointerEnterHandler>(target, (h, e) => h.OnPointerEnter(e)); }
-		public static bool Exit(GameObject target) { return Send<IPointerExitHandler>(target, (h, e) => h.OnPointerExit(e)); }
+		public static void Enter(GameObject target) { Send<IPointerEnterHandler>(target, (h, e) => h.OnPointerEnter(e)); }
+		public static void Exit(GameObject target) { Send<IPointerExitHandler>(target, (h, e) => h.OnPointerExit(e)); }
 
-		// Delivers one event to each enabled handler on target; false if target is not active.
-		private static bool Send<T>(GameObject target, Action<T, PointerEventData> call) where T : class, IEventSystemHandler
+		// Delivers one event to each handler on target while it is active; an exception is logged
+		// and swallowed, as Unity does.
+		private static void Send<T>(GameObject target, Action<T, PointerEventData> call)
 		{
-			if (target is null || target.destroyed || !target.inScene || !target.activeInHierarchy) return false;
-			var data = new PointerEventData(null);
-			foreach (Component c in new List<Component>(target.components))
+			var data = new PointerEventData();
+			foreach (Component c in target.components.ToArray())
 			{
-				if (!(c is T handler) || c.destroyed || !ReferenceEquals(c.go, target) || !target.activeInHierarchy) continue;
-				if (c is Behaviour b && !b.enabledFlag) continue;
+				if (!(c is T handler) || !target.activeInHierarchy) continue;
 				try { call(handler, data); }
-				catch (Exception ex) { PlayerLoop.Report(ex); }
+				catch (Exception ex) { Debug.LogException(ex); }
 			}
-			return true;
 		}
 	}
 }

@@ -1,76 +1,48 @@
-// Stand-in for Unity's UnityEngine object model (Object, GameObject, Component, Behaviour,
-// MonoBehaviour, Transform, RectTransform), written for this project's console host: the scene is
-// a set of GameObject trees held in memory, with Unity's rules for activation, Instantiate (deep
-// copy with references remapped into the copy), Destroy (at the end of the frame, after which the
-// object compares equal to null) and Transform paths. Nothing is rendered.
+// Stand-in for Unity's UnityEngine object model (Object, GameObject, Component, MonoBehaviour,
+// Transform, RectTransform), written for this project's console host: the scene is a set of
+// GameObject trees held in memory, with Unity's rules for activation, Instantiate (deep copy with
+// references remapped into the copy), Destroy (at the end of the frame, after which the object
+// compares equal to null) and Transform paths. Nothing is rendered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	public class Object
 	{
-		private string objectName = "";
-		// Destroy was called; the object goes at the end of the frame.
-		internal bool destroyPending;
 		// Destroyed: from now on the object compares equal to null, as in Unity.
 		internal bool destroyed;
 
-		public virtual string name
-		{
-			get { return objectName; }
-			set { objectName = value ?? ""; }
-		}
+		public virtual string name { get; set; }
 
 		// Unity's null check: a destroyed object equals null.
 		public static bool operator ==(Object a, Object b)
 		{
-			bool aNull = a is null, bNull = b is null;
-			if (aNull && bNull) return true;
-			if (bNull) return a.destroyed;
-			if (aNull) return b.destroyed;
+			if (a is null) return b is null || b.destroyed;
+			if (b is null) return a.destroyed;
 			return ReferenceEquals(a, b);
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public static implicit operator bool(Object o) { return o is not null && !o.destroyed; }
+		public override bool Equals(object other) { return other is Object o ? this == o : other is null && destroyed; }
 
-		public override bool Equals(object other)
-		{
-			if (other is Object o) return this == o;
-			return other is null && destroyed;
-		}
+		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
-
-		public override string ToString()
-		{
-			return destroyed ? "null" : name + " (" + GetType().FullName + ")";
-		}
-
-		// Marks obj for destruction at the end of the current frame.
+		// Destroys obj at the end of the current frame.
 		public static void Destroy(Object obj)
 		{
-			if (obj is null || obj.destroyed || obj.destroyPending) return;
-			if (obj is Transform)
-			{
-				Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. Destroy the GameObject instead.");
-				return;
-			}
-			obj.destroyPending = true;
-			PlayerLoop.pendingDestroy.Add(obj);
+			if (obj is not null) PlayerLoop.pendingDestroy.Add(obj);
 		}
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object
+		{
+			return (T)(Object)Cloner.Clone((GameObject)(Object)original, parent);
+		}
 	}
 
 	public sealed class GameObject : Object
@@ -79,23 +51,23 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 
 		internal readonly List<Component> components = new List<Component>();
-		private readonly RectTransform transformRef;
+		private readonly RectTransform transformRef = new RectTransform();
 		internal bool active = true;
 		// Part of a template loaded by Resources: not in the scene, never updated.
 		internal bool isAsset;
 
-		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, false)
+		{
+			roots.Add(this);
+		}
 
-		public GameObject(string name) : this(name, false) { }
-
+		// Not in the scene's roots: a view template (asset) or a copy that Instantiate places.
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
 			isAsset = asset;
-			transformRef = new RectTransform();
 			transformRef.go = this;
 			components.Add(transformRef);
-			if (!asset) roots.Add(this);
 		}
 
 		public Transform transform { get { return transformRef; } }
@@ -129,22 +101,18 @@ namespace UnityEngine
 		public static IReadOnlyList<GameObject> GetRootObjects() { return roots.ToArray(); }
 
 		// First active object with that name, depth-first through the scene. A name with '/' is a
-		// path (from a root when it starts with '/').
+		// path: its first part names an active object, the rest a path below it.
 		public static GameObject Find(string name)
 		{
-			if (name is null) return null;
-			bool absolute = name.StartsWith("/");
-			string trimmed = name.TrimStart('/');
-			int slash = trimmed.IndexOf('/');
-			string first = slash < 0 ? trimmed : trimmed.Substring(0, slash);
-			foreach (GameObject root in roots.ToArray())
+			int slash = name.IndexOf('/');
+			string first = slash < 0 ? name : name.Substring(0, slash);
+			foreach (GameObject root in roots)
 			{
-				IEnumerable<GameObject> candidates = absolute ? (root.active ? new[] { root } : new GameObject[0]) : root.Walk(false);
-				foreach (GameObject go in candidates)
+				foreach (GameObject go in root.Walk(false))
 				{
 					if (go.name != first) continue;
 					if (slash < 0) return go;
-					Transform t = go.transform.Find(trimmed.Substring(slash + 1));
+					Transform t = go.transform.Find(name.Substring(slash + 1));
 					if (t is not null && t.go.activeInHierarchy) return t.go;
 				}
 			}
@@ -177,12 +145,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-		// This object's and its descendants' components, depth-first pre-order; inactive objects are
-		// left out unless includeInactive (as in Unity).
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		// This object's and its active descendants' components, depth-first pre-order.
+		public T[] GetComponentsInChildren<T>()
 		{
 			var list = new List<T>();
-			foreach (GameObject go in Walk(includeInactive))
+			foreach (GameObject go in Walk(false))
 				foreach (Component c in go.components)
 					if (c is T t) list.Add(t);
 			return list.ToArray();
@@ -192,13 +159,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			// Every object already has a RectTransform.
-			if (typeof(Transform).IsAssignableFrom(type)) return transformRef;
-			if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-				throw new ArgumentException("AddComponent: " + type + " is not a concrete Component type");
-			var c = (Component)Activator.CreateInstance(type, true);
+			var c = (Component)Activator.CreateInstance(type);
 			c.go = this;
-			Cloner.InitSerializedFields(c);
 			components.Add(c);
 			if (inScene && activeInHierarchy && c is MonoBehaviour mb) PlayerLoop.Wake(mb);
 			return c;
@@ -210,35 +172,21 @@ namespace UnityEngine
 		internal GameObject go;
 
 		public GameObject gameObject { get { return go; } }
-		public Transform transform { get { return go?.transform; } }
+		public Transform transform { get { return go.transform; } }
 
 		public override string name
 		{
-			get { return go is null ? base.name : go.name; }
-			set { if (go is null) base.name = value; else go.name = value; }
+			get { return go.name; }
+			set { go.name = value; }
 		}
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-	}
-
-	// A component that can be switched off: a disabled behaviour gets no Start/Update and no
-	// pointer events.
-	public class Behaviour : Component
-	{
-		internal bool enabledFlag = true;
-
-		public bool enabled
-		{
-			get { return enabledFlag; }
-			set { enabledFlag = value; }
-		}
+		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 	}
 
 	// Base of the game's scripts. Awake, Start, Update and OnDestroy are found by name (any
 	// access, base classes included) and called by PlayerLoop.
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool awoken;
 		internal bool started;
@@ -246,12 +194,6 @@ namespace UnityEngine
 		// Runs the routine up to its first yield now, then frame by frame (see PlayerLoop).
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			if (routine is null) throw new ArgumentNullException(nameof(routine));
-			if (destroyed || go is null || !go.inScene || !go.activeInHierarchy)
-			{
-				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-				return null;
-			}
 			var co = new Coroutine(this, routine);
 			PlayerLoop.coroutines.Add(co);
 			PlayerLoop.Step(co);
@@ -267,23 +209,19 @@ namespace UnityEngine
 		// Calls the parameterless method methodName (any access) after time seconds of game time.
 		public void Invoke(string methodName, float time)
 		{
-			PlayerLoop.invokes.Add(new PlayerLoop.PendingInvoke(this, methodName, Time.timeExact + time, Time.frameCount));
+			PlayerLoop.invokes.Add(new PlayerLoop.PendingInvoke(this, methodName, Time.time + time, Time.frameCount));
 		}
 	}
 
 	// Every object's transform is a RectTransform. Positions are plain offsets (no rotation or
-	// scale); SetParent(parent) keeps the world position, as in Unity.
-	public class Transform : Component, IEnumerable
+	// scale); SetParent keeps the world position, as in Unity.
+	public class Transform : Component
 	{
 		internal Transform parentRef;
 		internal readonly List<Transform> children = new List<Transform>();
 		internal Vector3 local;
 
-		public Transform parent
-		{
-			get { return parentRef; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return parentRef; } }
 
 		public int childCount { get { return children.Count; } }
 
@@ -296,22 +234,16 @@ namespace UnityEngine
 			set { local = parentRef is null ? value : value - parentRef.position; }
 		}
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
-
-		public void SetParent(Transform parent, bool worldPositionStays)
+		public void SetParent(Transform parent)
 		{
 			if (ReferenceEquals(parent, parentRef)) return;
-			for (Transform t = parent; t is not null; t = t.parentRef)
-				if (ReferenceEquals(t, this)) throw new InvalidOperationException("SetParent: '" + name + "' cannot become a child of itself or of its own child");
 			bool wasActive = go.inScene && go.activeInHierarchy;
 			Vector3 world = position;
-
 			if (parentRef is null) GameObject.roots.Remove(go);
 			else parentRef.children.Remove(this);
 			parentRef = parent;
-			if (parent is null) { if (!go.isAsset) GameObject.roots.Add(go); }
-			else parent.children.Add(this);
-			if (worldPositionStays) position = world;
+			parent.children.Add(this);
+			position = world;
 
 			bool nowActive = go.inScene && go.activeInHierarchy;
 			if (nowActive && !wasActive) PlayerLoop.Activate(go);
@@ -319,12 +251,7 @@ namespace UnityEngine
 		}
 
 		// Finds a descendant by path "a/b/c": each segment names a direct child (inactive included).
-		public Transform Find(string n)
-		{
-			if (n is null) return null;
-			string[] parts = n.Split('/', StringSplitOptions.RemoveEmptyEntries);
-			return parts.Length == 0 ? this : FindPath(this, parts, 0);
-		}
+		public Transform Find(string n) { return FindPath(this, n.Split('/'), 0); }
 
 		private static Transform FindPath(Transform from, string[] parts, int index)
 		{
@@ -337,8 +264,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
 	// anchoredPosition3D is the local position; anchoredPosition is its x and y.
@@ -352,34 +277,20 @@ namespace UnityEngine
 
 		public Vector2 anchoredPosition
 		{
-			get { return new Vector2(local.x, local.y); }
 			set { local = new Vector3(value.x, value.y, local.z); }
 		}
 	}
 
-	// Instantiate's deep copy, and the serializer's defaults for new components.
+	// Instantiate's deep copy.
 	internal static class Cloner
 	{
-		internal static Object Clone(Object original, Transform parent)
+		internal static GameObject Clone(GameObject original, Transform parent)
 		{
-			if (original is null || original.destroyed)
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcRoot is null)
-			{
-				// An asset (Sprite, Material, ...): a plain copy.
-				Object copy = original.ShallowCopy();
-				copy.destroyPending = false;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
-
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
-			bool asset = parent is not null && parent.go.isAsset;
-			GameObject root = CopyTree(srcRoot, asset, map, pairs);
-			foreach (var p in pairs) CopyFields(p.Key, p.Value, p.Key.GetType(), map, 0);
-			root.name = srcRoot.name + "(Clone)";
+			GameObject root = CopyTree(original, map, pairs);
+			foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
+			root.name = original.name + "(Clone)";
 
 			// The copy goes under parent (keeping its local position) or to the scene's roots, and
 			// is woken once complete.
@@ -389,130 +300,60 @@ namespace UnityEngine
 				parent.children.Add(root.transform);
 			}
 			else GameObject.roots.Add(root);
-			if (root.inScene && root.activeInHierarchy) PlayerLoop.Activate(root);
-			return map[original];
+			if (root.activeInHierarchy) PlayerLoop.Activate(root);
+			return root;
 		}
 
-		private static GameObject CopyTree(GameObject src, bool asset, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+		private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			var dst = new GameObject(src.name, true);
-			dst.isAsset = asset;
-			dst.active = src.active;
+			var dst = new GameObject(src.name, false) { active = src.active };
+			dst.transform.local = src.transform.local;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
-			dst.transform.local = src.transform.local;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;
-				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				var copy = (Component)Activator.CreateInstance(c.GetType());
 				copy.go = dst;
-				if (c is Behaviour b) ((Behaviour)copy).enabledFlag = b.enabledFlag;
 				dst.components.Add(copy);
 				map[c] = copy;
 				pairs.Add(new KeyValuePair<Component, Component>(c, copy));
 			}
 			foreach (Transform child in src.transform.children)
 			{
-				GameObject childCopy = CopyTree(child.go, asset, map, pairs);
+				GameObject childCopy = CopyTree(child.go, map, pairs);
 				childCopy.transform.parentRef = dst.transform;
 				dst.transform.children.Add(childCopy.transform);
 			}
 			return dst;
 		}
 
-		// Member-wise copy of the fields declared from type down to (not including) the stand-in's
-		// base classes. References into the copied tree are remapped, lists and arrays are copied
-		// element by element, UnityEvents start empty (runtime listeners are not copied), and other
-		// containers and delegates keep the copy's own initial value rather than being shared.
-		private static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map, int depth)
+		// Copies the fields declared below the stand-in's base classes: values and strings as they
+		// are, objects and lists of objects remapped into the copy. Anything else (events,
+		// delegates, other containers) keeps the copy's own start value, as Unity leaves runtime
+		// state behind.
+		private static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
-			for (Type t = type; t is not null && !IsStandInBase(t); t = t.BaseType)
+			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(src);
-					if (TryCopyValue(v, f.FieldType, map, depth, out object copy)) f.SetValue(dst, copy);
+					if (v is null || v is string || v.GetType().IsValueType) f.SetValue(dst, v);
+					else if (v is Object o) f.SetValue(dst, Remap(o, map));
+					else if (v is IList list && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+					{
+						var copy = (IList)Activator.CreateInstance(f.FieldType);
+						foreach (object item in list) copy.Add(item is Object io ? Remap(io, map) : item);
+						f.SetValue(dst, copy);
+					}
 				}
 			}
 		}
 
-		private static bool IsStandInBase(Type t)
+		private static Object Remap(Object o, Dictionary<Object, Object> map)
 		{
-			return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Transform);
-		}
-
-		private static bool TryCopyValue(object v, Type declared, Dictionary<Object, Object> map, int depth, out object copy)
-		{
-			copy = v;
-			if (v is null)
-			{
-				if (typeof(Events.UnityEvent).IsAssignableFrom(declared)) return false;
-				return true;
-			}
-			Type t = v.GetType();
-			if (t.IsValueType || v is string) return true;
-			if (v is Object o)
-			{
-				copy = map.TryGetValue(o, out Object mapped) ? mapped : o;
-				return true;
-			}
-			if (v is Events.UnityEvent)
-			{
-				copy = Activator.CreateInstance(t, true);
-				return true;
-			}
-			if (depth > 10) return false;
-			if (v is Array arr && arr.Rank == 1)
-			{
-				Type et = t.GetElementType();
-				Array a = Array.CreateInstance(et, arr.Length);
-				for (int i = 0; i < arr.Length; i++)
-					if (TryCopyValue(arr.GetValue(i), et, map, depth + 1, out object e)) a.SetValue(e, i);
-				copy = a;
-				return true;
-			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				Type et = t.GetGenericArguments()[0];
-				var list = (IList)Activator.CreateInstance(t);
-				foreach (object item in (IList)v)
-					list.Add(TryCopyValue(item, et, map, depth + 1, out object e) ? e : null);
-				copy = list;
-				return true;
-			}
-			if (IsUserSerializable(t))
-			{
-				object c = RuntimeHelpers.GetUninitializedObject(t);
-				CopyFields(v, c, t, map, depth + 1);
-				copy = c;
-				return true;
-			}
-			return false;
-		}
-
-		private static bool IsUserSerializable(Type t)
-		{
-			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System")
-				&& !typeof(Delegate).IsAssignableFrom(t);
-		}
-
-		// As Unity's serializer does for a new component: serialized UnityEvent, List and array
-		// fields left null get an empty value.
-		internal static void InitSerializedFields(Component c)
-		{
-			for (Type t = c.GetType(); t is not null && !IsStandInBase(t); t = t.BaseType)
-			{
-				if (t.Assembly == typeof(Object).Assembly) break;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.GetValue(c) is not null || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-					Type ft = f.FieldType;
-					if (typeof(Events.UnityEvent).IsAssignableFrom(ft) && !ft.IsAbstract) f.SetValue(c, Activator.CreateInstance(ft, true));
-					else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
-				}
-			}
+			return map.TryGetValue(o, out Object mapped) ? mapped : o;
 		}
 	}
 }

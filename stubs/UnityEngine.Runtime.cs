@@ -1,8 +1,8 @@
 // Stand-in for Unity's player loop, written for this project's console host: one frame function
 // (PlayerLoop.RunFrame) that the host calls, doing in order what Unity's frame does for scripts:
-// Start for new behaviours, Update, Invoke timers, coroutines (yield null, WaitForSeconds, nested
-// IEnumerators, Coroutines), DOTween tweens, then the destruction of what Destroy marked.
-// Also Time, Input (what the host says is pressed during the frame), KeyCode and the yield types.
+// Start for new behaviours, Update, Invoke timers, coroutines (each yield waits a frame, or
+// WaitForSeconds), DOTween tweens, then the destruction of what Destroy marked.
+// Also the frame clock, Input (what the host says is pressed during the frame) and KeyCode.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,11 +16,7 @@ namespace UnityEngine
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-		private static readonly List<Exception> errors = new List<Exception>();
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-
-		// Exceptions thrown by scripts during frames (logged and swallowed, as Unity does).
-		public static IReadOnlyList<Exception> Errors { get { return errors; } }
 
 		internal sealed class PendingInvoke
 		{
@@ -38,38 +34,34 @@ namespace UnityEngine
 		// Runs one frame of deltaTime seconds.
 		public static void RunFrame(float deltaTime)
 		{
-			Time.Advance(deltaTime);
+			Time.time += deltaTime;
+			Time.frameCount++;
 			Input.BeginFrame();
 
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
-				if (mb.started || !IsLive(mb)) continue;
+				if (mb.started || !mb.go.activeInHierarchy) continue;
 				mb.started = true;
-				if (Send(mb, "Start") is IEnumerator routine) mb.StartCoroutine(routine);
+				Send(mb, "Start");
 			}
 			foreach (MonoBehaviour mb in LiveBehaviours())
-				if (mb.started && IsLive(mb)) Send(mb, "Update");
+				if (mb.started && mb.go.activeInHierarchy) Send(mb, "Update");
 
 			RunInvokes();
 			foreach (Coroutine co in coroutines.ToArray())
 				if (!co.done && co.Ready()) Step(co);
 
 			DG.Tweening.DOTween.Step(deltaTime);
-			Input.EndFrame();
+			Input.Clear();
 			ProcessDestroys();
 		}
 
 		// Destroys every object (calling OnDestroy) and clears all runtime state: time, input,
-		// coroutines, invokes, tweens, loaded resources, errors and the quit flag. Settings
-		// (Resources.RootPath, Application.persistentDataPath, Debug.Writer) are kept.
+		// coroutines, invokes, tweens, loaded resources and the quit flag. Settings
+		// (Application.persistentDataPath) are kept.
 		public static void Reset()
 		{
-			// OnDestroy may create objects (a singleton's getter, say): a few passes clear those too.
-			for (int pass = 0; pass < 3 && GameObject.roots.Count > 0; pass++)
-			{
-				foreach (GameObject root in GameObject.roots.ToArray()) DestroyNow(root);
-				ProcessDestroys();
-			}
+			foreach (GameObject root in GameObject.roots.ToArray()) DestroyNow(root);
 			GameObject.roots.Clear();
 			pendingDestroy.Clear();
 			coroutines.Clear();
@@ -77,8 +69,8 @@ namespace UnityEngine
 			DG.Tweening.DOTween.Clear();
 			Resources.Clear();
 			Input.Clear();
-			Time.Reset();
-			errors.Clear();
+			Time.time = 0;
+			Time.frameCount = 0;
 			Application.quitRequested = false;
 		}
 
@@ -91,11 +83,6 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 						if (c is MonoBehaviour mb) list.Add(mb);
 			return list;
-		}
-
-		private static bool IsLive(MonoBehaviour mb)
-		{
-			return !mb.destroyed && mb.awoken && mb.enabledFlag && mb.go.inScene && mb.go.activeInHierarchy;
 		}
 
 		// Awake, once, for a behaviour that is now on an active object in the scene.
@@ -111,7 +98,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in root.Walk(false).ToList())
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy && ReferenceEquals(mb.go, go)) Wake(mb);
+					if (c is MonoBehaviour mb && go.activeInHierarchy) Wake(mb);
 		}
 
 		// root and the subtree under it have just become inactive: their coroutines stop.
@@ -168,17 +155,17 @@ namespace UnityEngine
 			else o.destroyed = true;
 		}
 
-		// Calls the parameterless method of that name (any access, the most derived declaration).
-		internal static object Send(MonoBehaviour mb, string name)
+		// Calls the parameterless method of that name (any access, the most derived declaration);
+		// an exception is logged and swallowed, as Unity does.
+		private static void Send(MonoBehaviour mb, string name)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name);
-			if (m is null) return null;
-			try { return m.Invoke(mb, null); }
-			catch (TargetInvocationException e) { Report(e.InnerException ?? e); }
-			return null;
+			if (m is null) return;
+			try { m.Invoke(mb, null); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name)
+		private static MethodInfo FindMethod(Type type, string name)
 		{
 			if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
 			for (Type t = type; t is not null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -190,122 +177,66 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static void Report(Exception e)
-		{
-			errors.Add(e);
-			Debug.LogException(e);
-		}
-
+		// Due timers fire from the frame after Invoke on.
 		private static void RunInvokes()
 		{
 			foreach (PendingInvoke inv in invokes.ToArray())
 			{
-				if (!invokes.Contains(inv)) continue;
-				if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-				if (Time.frameCount <= inv.frame || Time.timeExact + 1e-6 < inv.due) continue;
+				if (Time.frameCount <= inv.frame || Time.time + 1e-6 < inv.due) continue;
 				invokes.Remove(inv);
-				if (FindMethod(inv.owner.GetType(), inv.method) is null)
-					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
-				else Send(inv.owner, inv.method);
+				Send(inv.owner, inv.method);
 			}
 		}
 
-		// Runs a coroutine until it yields something to wait for, or ends.
+		// Runs a coroutine until it yields, or ends. It waits a frame, or the seconds of a
+		// WaitForSeconds; it stops when its object is inactive.
 		internal static void Step(Coroutine co)
 		{
-			while (!co.done)
-			{
-				MonoBehaviour owner = co.owner;
-				if (owner.destroyed || !owner.go.inScene || !owner.go.activeInHierarchy) { co.Stop(); return; }
-				IEnumerator top = co.stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e) { Report(e); co.Stop(); return; }
-				if (co.done) return;
-				if (!more)
-				{
-					co.stack.Pop();
-					if (co.stack.Count == 0) { co.Finish(); return; }
-					continue;
-				}
-				object y = top.Current;
-				co.waitFor = null;
-				co.resumeTime = 0;
-				co.resumeFrame = Time.frameCount + 1;
-				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) co.resumeTime = Time.timeExact + w.seconds;
-				else if (y is Coroutine other) co.waitFor = other;
-				return;
-			}
+			if (!co.owner.go.activeInHierarchy) { co.Stop(); return; }
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); more = false; }
+			if (!more) { co.Stop(); return; }
+			co.resumeFrame = Time.frameCount + 1;
+			co.resumeTime = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	// A running coroutine: a stack of IEnumerators (nested ones on top) and what it waits for.
-	public sealed class Coroutine : YieldInstruction
+	// A running coroutine and when it goes on.
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal readonly IEnumerator routine;
 		internal bool done;
 		internal int resumeFrame;
 		internal double resumeTime;
-		internal Coroutine waitFor;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
-		internal bool Ready()
-		{
-			return Time.frameCount >= resumeFrame && (waitFor is null || waitFor.done) && Time.timeExact + 1e-6 >= resumeTime;
-		}
+		internal bool Ready() { return Time.frameCount >= resumeFrame && Time.time + 1e-6 >= resumeTime; }
 
 		internal void Stop()
 		{
 			done = true;
 			PlayerLoop.coroutines.Remove(this);
 		}
-
-		// Ends; a coroutine that yielded this one resumes now.
-		internal void Finish()
-		{
-			Stop();
-			foreach (Coroutine co in PlayerLoop.coroutines.ToArray())
-				if (ReferenceEquals(co.waitFor, this) && !co.done && co.Ready()) PlayerLoop.Step(co);
-		}
 	}
 
-	public static class Time
+	// The frame clock: seconds since the first frame (at the start of this frame) and frames run.
+	internal static class Time
 	{
-		internal static double timeExact;
-
-		// Seconds since the first frame, at the start of this frame.
-		public static float time { get { return (float)timeExact; } }
-		public static float deltaTime { get; private set; }
-		public static int frameCount { get; private set; }
-
-		internal static void Advance(float dt)
-		{
-			deltaTime = dt;
-			timeExact += dt;
-			frameCount++;
-		}
-
-		internal static void Reset()
-		{
-			timeExact = 0;
-			deltaTime = 0;
-			frameCount = 0;
-		}
+		internal static double time;
+		internal static int frameCount;
 	}
 
 	// Keys and buttons the host presses are down during the next frame only.
@@ -320,27 +251,24 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { nextKeys.Add(key); }
 
 		// Host side: hold mouse button (0 left, 1 right, 2 middle) down during the next frame.
-		public static void PressMouse(int button = 0) { nextButtons.Add(button); }
+		public static void PressMouse(int button) { nextButtons.Add(button); }
 
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButton(int button) { return buttons.Contains(button); }
-		public static bool GetMouseButtonDown(int button) { return buttons.Contains(button); }
 
 		internal static void BeginFrame()
 		{
-			keys.Clear(); keys.UnionWith(nextKeys); nextKeys.Clear();
-			buttons.Clear(); buttons.UnionWith(nextButtons); nextButtons.Clear();
+			keys.UnionWith(nextKeys);
+			buttons.UnionWith(nextButtons);
+			nextKeys.Clear();
+			nextButtons.Clear();
 		}
 
-		internal static void EndFrame()
+		// At the end of a frame, and on reset.
+		internal static void Clear()
 		{
 			keys.Clear();
 			buttons.Clear();
-		}
-
-		internal static void Clear()
-		{
-			EndFrame();
 			nextKeys.Clear();
 			nextButtons.Clear();
 		}

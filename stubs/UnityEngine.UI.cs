@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
-	public class Image : Behaviour
+	public class Image : Component
 	{
 		public Sprite sprite { get; set; }
 		public float fillAmount { get; set; } = 1f;
@@ -22,13 +22,12 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
 
 		// Calls the listeners registered when Invoke starts, in order.
 		public void Invoke()
 		{
-			foreach (UnityAction call in listeners.ToArray()) call?.Invoke();
+			foreach (UnityAction call in listeners.ToArray()) call();
 		}
 	}
 }
