@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop, written for this project's console host: one frame function
 // (PlayerLoop.RunFrame) that the host calls, doing in order what Unity's frame does for scripts:
 // Start for new behaviours, Update, Invoke timers, coroutines (each yield waits a frame, or
-// WaitForSeconds), DOTween tweens, then the destruction of what Destroy marked.
+// WaitForSeconds; a yielded IEnumerator runs nested), DOTween tweens, then the destruction of what Destroy marked.
 // Also the frame clock, Input (what the host says is pressed during the frame) and KeyCode.
 using System;
 using System.Collections;
@@ -189,16 +189,28 @@ namespace UnityEngine
 		}
 
 		// Runs a coroutine until it yields, or ends. It waits a frame, or the seconds of a
-		// WaitForSeconds; it stops when its object is inactive.
+		// WaitForSeconds; a yielded IEnumerator runs to its end before the outer one goes on;
+		// it stops when its object is inactive.
 		internal static void Step(Coroutine co)
 		{
 			if (!co.owner.go.activeInHierarchy) { co.Stop(); return; }
-			bool more;
-			try { more = co.routine.MoveNext(); }
-			catch (Exception e) { Debug.LogException(e); more = false; }
-			if (!more) { co.Stop(); return; }
-			co.resumeFrame = Time.frameCount + 1;
-			co.resumeTime = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+			while (true)
+			{
+				IEnumerator routine = co.routines.Peek();
+				bool more;
+				try { more = routine.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); co.Stop(); return; }
+				if (!more)
+				{
+					co.routines.Pop();
+					if (co.routines.Count == 0) { co.Stop(); return; }
+					continue;
+				}
+				if (routine.Current is IEnumerator nested) { co.routines.Push(nested); continue; }
+				co.resumeFrame = Time.frameCount + 1;
+				co.resumeTime = routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+				return;
+			}
 		}
 	}
 
@@ -212,7 +224,7 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
+		internal readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
 		internal bool done;
 		internal int resumeFrame;
 		internal double resumeTime;
@@ -220,7 +232,7 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
+			routines.Push(routine);
 		}
 
 		internal bool Ready() { return Time.frameCount >= resumeFrame && Time.time + 1e-6 >= resumeTime; }
