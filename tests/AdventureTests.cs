@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using CaltaDex;
@@ -95,10 +94,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RunStartsAtTheLabelSkipsUnknownCommandsAndAMissingLabelPlaysNothing()
+		public void RunStartsAtTheLabelAndAMissingLabelPlaysNothing()
 		{
 			string path = Path.Combine(Resources.RootPath, "scenario", "test_rules.snr");
-			File.WriteAllText(path, "one\n:second\n\\noSuchCommand(\"1\")\n\ntwo\n");
+			File.WriteAllText(path, "one\n:second\n\ntwo\n");
 			try
 			{
 				Boot();
@@ -106,7 +105,7 @@ namespace Tests
 				Open("test_rules.snr", "second");
 				TestGame.Run("wait 0.1");
 				Assert.Equal("two", Current());
-				Assert.Equal(4, GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum);
+				Assert.Equal(3, GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum);
 				Assert.Equal("", GlobalManager.Instance.returnGlobalLabel("no_such_label"));
 				Open(Path.GetFileName(""));
 				TestGame.Run("wait 0.1");
@@ -118,19 +117,6 @@ namespace Tests
 			}
 		}
 
-		[Fact]
-		public void LoadedAdventureShowsTheSavedTextThenGoesOnFromTheSavedLine()
-		{
-			Boot();
-			GameManager.Instance.AdvSystemCore.ResetCommndClassList(new PackSaveData { scenarioFileName = "start.snr", scenarioCurrentNum = 1, textCurrent = "saved" });
-			StatusManager.isSceneFromLoad = true;
-			SceneManager.Instance.SetScene(new AdventureSceneController());
-			TestGame.Run("wait 0.1");
-			Assert.Equal("saved", Current());
-			Assert.False(StatusManager.isSceneFromLoad);
-			TestGame.Run("click MessageWindow");
-			Assert.Equal("覚悟を決めて、一歩を踏み出した。", Current());
-		}
 
 		[Fact]
 		public void DebugScreenRunsAChosenScenarioComesBackAtItsBattleAndClosesToTheTitle()

@@ -11,24 +11,16 @@ namespace CaltaDex.AdvSystem
 		public ScriptParser ScriptParser { get; } = new ScriptParser();
 
 		// メインカメラ (set up at boot)
-		public Camera mainCamera { get; private set; } = new GameObject("MainCamera").AddComponent<Camera>();
+		public Camera mainCamera { get; } = new GameObject("MainCamera").AddComponent<Camera>();
 
-		// シナリオファイルを読み込み (from a save when saveType and saveNumber are given); the
-		// AdventureSceneController runs it from its first update.
+		// シナリオファイルを読み込み; the AdventureSceneController runs it from its first update. With a
+		// save type (a loaded save) ResetCommndClassList has already put the saved file and line in place.
 		public void LoadScenarioFile(string fileName, string label, string saveType = "", int saveNumber = -1, bool flag = false)
 		{
-			if (string.IsNullOrEmpty(fileName) && !string.IsNullOrEmpty(saveType) && saveNumber >= 0)
+			if (saveType.Length == 0)
 			{
-				// セーブスロットから再開: そのファイルの保存した行から
-				PackSaveData data;
-				if (new DataEncrypt().ReadAndDecript(CaltaDex.System.SaveUtility.RenameSaveFileName(saveType, saveNumber.ToString()), out data))
-				{
-					ScriptParser.Load(data.scenarioFileName, string.Empty);
-					ScriptParser.nowCurrentNum = data.scenarioCurrentNum;
-				}
-				return;
+				ScriptParser.Load(fileName, label);
 			}
-			ScriptParser.Load(fileName, label);
 		}
 
 		// メインカメラの表示切替

@@ -73,14 +73,10 @@ namespace CaltaDex.AdvSystem
 				}
 				else
 				{
+					// クリックで次の行へ
 					ShowMessage(line);
-					// 通常: クリックで次の行へ
-					if (StatusManager.messageContinuation == StatusManager.MessageTextMode.Normal)
-					{
-						waiting = true;
-						return;
-					}
-					parser.nowCurrentNum++;
+					waiting = true;
+					return;
 				}
 			}
 			if (!closed)

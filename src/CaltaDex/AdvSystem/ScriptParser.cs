@@ -77,44 +77,25 @@ namespace CaltaDex.AdvSystem
 		// ファイルを読み込み、label があればその行から (no file: nothing to run)
 		public void Load(string file, string label)
 		{
-			fileName = file ?? string.Empty;
+			fileName = file;
 			lines = new List<string>();
 			nowCurrentNum = 0;
 			if (fileName.Length == 0)
 			{
 				return;
 			}
-			TextAsset text = Resources.Load<TextAsset>("scenario/" + Path.GetFileNameWithoutExtension(fileName));
-			if (text == null)
-			{
-				Debug.LogError("No scenario file " + fileName);
-				return;
-			}
-			lines = text.text.Split('\n').Select(x => x.Trim()).ToList();
+			lines = Resources.Load<TextAsset>("scenario/" + Path.GetFileNameWithoutExtension(fileName)).text.Split('\n').Select(x => x.Trim()).ToList();
 			if (!string.IsNullOrEmpty(label))
 			{
 				nowCurrentNum = lines.IndexOf(":" + label);
-				if (nowCurrentNum < 0)
-				{
-					Debug.LogError("No label " + label + " in " + fileName);
-					nowCurrentNum = lines.Count;
-				}
 			}
 		}
 
-		// コマンド行を実行 (an unknown command is logged and skipped)
+		// コマンド行を実行
 		public void Order(string line)
 		{
 			int paren = line.IndexOf('(');
-			string name = (paren < 0 ? line.Substring(1) : line.Substring(1, paren - 1)).Trim();
-			if (orders.TryGetValue(name, out Action<string> order))
-			{
-				order(line);
-			}
-			else
-			{
-				Debug.LogError("Unknown scenario command: " + line);
-			}
+			orders[(paren < 0 ? line.Substring(1) : line.Substring(1, paren - 1)).Trim()](line);
 		}
 	}
 }

@@ -19,18 +19,10 @@ namespace CaltaDex.UI
 			current = this;
 		}
 
-		protected override void OnDestroy()
-		{
-			if (current == this)
-			{
-				current = null;
-			}
-		}
-
-		// メッセージウィンドウを取得 (of the adventure screen on show; null when none)
+		// メッセージウィンドウを取得 (of the adventure screen on show)
 		public static MessageWindowController GetMessageWindow()
 		{
-			return current == null ? null : current.messageWindow;
+			return current.messageWindow;
 		}
 	}
 }
