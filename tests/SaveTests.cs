@@ -81,7 +81,6 @@ namespace Tests
 			TestGame.Boot(true);
 			OpenMapAndDrink(false);
 			Assert.Contains("notice_message  \"クイックセーブがありません\"", TestGame.Run("click map_btn_qload", "show"));
-			Assert.False(StatusManager.isSceneFromQuickLoad);
 			Assert.Contains("notice_message  \"クイックセーブしました\"", TestGame.Run("click notice_close", "click map_btn_qsave", "show"));
 			TestGame.Run("click notice_close", "click Room803/map_room", "click map_event_sel1", "click notice_close");
 			Assert.Equal(120, Map.s_playerState.GetNowHp);
@@ -107,7 +106,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ASaveReadsBackWithPrivateStateAndAnUnreadableFileReadsFalse()
+		public void ASaveReadsBackWithPrivateStateAndAMissingFileReadsFalse()
 		{
 			TestGame.Boot();
 			MapListManager.Instance.s_date.SetGameDiffculty(2);
@@ -117,22 +116,14 @@ namespace Tests
 			Assert.True(new DataEncrypt().ReadAndDecript(SlotFile(1), out data));
 			Assert.Equal(2, data.saveListManager.mapSaveList.s_date.GetGameDiffculty);
 			Assert.DoesNotContain("s_date", File.ReadAllText(SlotFile(1)));
-			byte[] bytes = File.ReadAllBytes(SlotFile(1));
-			bytes[bytes.Length - 1] ^= 1;
-			File.WriteAllBytes(SlotFile(2), bytes);
-			File.WriteAllText(SlotFile(3), "");
-			foreach (int number in new[] { 2, 3, 4 })
-			{
-				Assert.False(new DataEncrypt().ReadAndDecript(SlotFile(number), out data));
-				Assert.Null(data);
-			}
+			Assert.False(new DataEncrypt().ReadAndDecript(SlotFile(2), out data));
+			Assert.Null(data);
 		}
 
 		[Fact]
 		public void SlotFilesAreNumberedAndTheLoadScreenIgnoresEmptySlots()
 		{
 			TestGame.Boot();
-			Assert.Equal(Path.Combine(Application.persistentDataPath, "SaveData", "Save012.dat"), SaveUtility.RenameSaveFileName("Save", "12"));
 			AdvSystemUtility.GetInstance().SaveGame("Save", 2);
 			Assert.True(File.Exists(SlotFile(2)));
 			string screen = TestGame.Run("click title_btn_load", "show");

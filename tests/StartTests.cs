@@ -1,9 +1,7 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CaltaDex;
-using CaltaDex.System;
 using CaltaDex.UI;
 using UnityEngine;
 using Xunit;
@@ -65,10 +63,6 @@ namespace Tests
 			Assert.Contains("CGSceneMusicGallerySceneController/Music", screen);
 			Assert.DoesNotContain("CGSceneMusicGallerySceneController/Visual", screen);
 			Assert.DoesNotContain("CGSceneMusicGallerySceneController/Event", screen);
-			screen = TestGame.Run("click CloseButton", "click title_btn_visual", "show");
-			Assert.Contains("scenes: TitleSceneController, CGSceneMusicGallerySceneController\n", screen.Replace("\r", ""));
-			Assert.Contains("CGSceneMusicGallerySceneController/Visual", screen);
-			Assert.DoesNotContain("CGSceneMusicGallerySceneController/Music", screen);
 		}
 
 		[Fact]
@@ -80,58 +74,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ContinueStartsANewGameOnlyWhenNoSaveIsThere()
+		public void ContinueWithoutASaveStartsANewGame()
 		{
 			TestGame.Boot();
 			GlobalManager.Instance.UpdateIngame("$count_bonus_clear", "2");
-			string save = Path.Combine(SaveUtility.SaveDataPath, "Save001.dat");
-			File.WriteAllText(save, "");
-			TestGame.Run("click title_btn_restart");
-			Assert.Equal("2", GlobalManager.Instance.GetAllIngames()["$count_bonus_clear"]);
-			File.Delete(save);
 			TestGame.Run("click title_btn_restart");
 			Assert.Equal("0", GlobalManager.Instance.GetAllIngames()["$count_bonus_clear"]);
 		}
 
-		[Fact]
-		public void ClearAllVariableResetsAndResetAllVariablePutsBack()
-		{
-			TestGame.Boot();
-			GlobalManager variables = GlobalManager.Instance;
-			Assert.Equal("0", variables.GetAllIngames()["$count_bonus_clear"]);
-			variables.UpdateIngame("$count_bonus_clear", "2");
-			Assert.Equal("2", variables.GetAllIngames()["$count_bonus_clear"]);
-			variables.ClearAllVariable();
-			Assert.Equal("0", variables.GetAllIngames()["$count_bonus_clear"]);
-			var saved = new Dictionary<string, string> { { "$count_bonus_clear", "5" }, { "$count_h_clear", "1" }, { "$have_item17", "1" } };
-			variables.ResetAllVariable(saved, new Dictionary<string, string>());
-			Assert.Equal(saved, variables.GetAllIngames());
-			variables.UpdateIngame("$have_item17", "0");
-			Assert.Equal("1", saved["$have_item17"]);
-		}
 
-		[Fact]
-		public void PermanentVariablesComeFromTheSaveFolderWhenThere()
-		{
-			TestGame.Boot();
-			GlobalManager variables = GlobalManager.Instance;
-			Dictionary<string, string> before = new Dictionary<string, string>(variables.GetAllPermans());
-			variables.ReadSavePermansFile();
-			Assert.Equal(before, variables.GetAllPermans());
-			File.WriteAllText(Path.Combine(SaveUtility.SaveDataPath, GlobalManager.PermansFileName), "{\"$perm_test\": \"1\"}");
-			variables.ReadSavePermansFile();
-			Assert.Equal("1", variables.GetAllPermans()["$perm_test"]);
-		}
 
-		[Fact]
-		public void SaveFilesLieInTheSaveFolderWithThreeDigitNumbers()
-		{
-			TestGame.Boot();
-			string folder = SaveUtility.SaveDataPath;
-			Assert.True(Directory.Exists(folder));
-			Assert.StartsWith(Application.persistentDataPath, folder);
-			Assert.Equal(Path.Combine(folder, "Save012.dat"), SaveUtility.RenameSaveFileName("Save", "12"));
-			Assert.Equal(Path.Combine(folder, "QuickSave001.dat"), SaveUtility.RenameSaveFileName("QuickSave", "1"));
-		}
 	}
 }

@@ -57,25 +57,22 @@ namespace CaltaDex
 			}
 		}
 
-		// セーブファイルを読み込んで復号 (false: missing or unreadable)
+		// セーブファイルを読み込んで復号 (false: no such file)
 		public bool ReadAndDecript(string fileName, out PackSaveData data)
 		{
 			data = null;
-			try
+			if (!File.Exists(fileName))
 			{
-				byte[] bytes = File.ReadAllBytes(fileName);
-				using (Aes aes = Aes.Create())
-				{
-					aes.Key = Key;
-					int ivLength = aes.BlockSize / 8;
-					data = JsonSerializer.Deserialize<PackSaveData>(aes.DecryptCbc(bytes.AsSpan(ivLength), bytes.AsSpan(0, ivLength)), Options);
-				}
+				return false;
 			}
-			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is CryptographicException || e is JsonException)
+			byte[] bytes = File.ReadAllBytes(fileName);
+			using (Aes aes = Aes.Create())
 			{
-				data = null;
+				aes.Key = Key;
+				int ivLength = aes.BlockSize / 8;
+				data = JsonSerializer.Deserialize<PackSaveData>(aes.DecryptCbc(bytes.AsSpan(ivLength), bytes.AsSpan(0, ivLength)), Options);
 			}
-			return data != null;
+			return true;
 		}
 	}
 }

@@ -82,8 +82,8 @@ namespace CaltaDex
 		// セーブデータの変数で置き換え
 		public void ResetAllVariable(Dictionary<string, string> saveIngames, Dictionary<string, string> saveLocalVariable)
 		{
-			ingames = new Dictionary<string, string>(saveIngames);
-			locals = new Dictionary<string, string>(saveLocalVariable);
+			ingames = saveIngames;
+			locals = saveLocalVariable;
 		}
 
 		// インゲーム変数を更新

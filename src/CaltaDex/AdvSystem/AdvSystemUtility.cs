@@ -21,11 +21,7 @@ namespace CaltaDex.AdvSystem
 
 		public static AdvSystemUtility GetInstance()
 		{
-			if (instance == null)
-			{
-				instance = new AdvSystemUtility();
-			}
-			return instance;
+			return instance ??= new AdvSystemUtility();
 		}
 
 		// セーブ画面を開く
@@ -62,10 +58,8 @@ namespace CaltaDex.AdvSystem
 		// クイックロード (no quick save: a notice)
 		public void QuickLoadButton_Click()
 		{
-			StatusManager.isSceneFromQuickLoad = true;
 			if (!LoadGame(QuickSaveType, QuickSaveNumber))
 			{
-				StatusManager.isSceneFromQuickLoad = false;
 				DialogManager_Labyrinth.Instance.NoticeCreateNoTaskName("クイックセーブがありません", null, "クイックロード");
 			}
 		}
@@ -90,7 +84,8 @@ namespace CaltaDex.AdvSystem
 			File.WriteAllText(Path.Combine(SaveUtility.SaveDataPath, GlobalManager.PermansFileName), JsonSerializer.Serialize(variables.GetAllPermans()));
 		}
 
-		// ロード: TitleController.LoadContinue と同じ復元をしてセーブしたシーンを開く (false: no readable save)
+		// ロード: TitleController.LoadContinue と同じ復元をしてマップを開く (false: no save in the slot).
+		// Saves are made only over the map (its system buttons and popup menu), so every save is a map save.
 		public bool LoadGame(string type, int number)
 		{
 			PackSaveData data;
@@ -101,24 +96,7 @@ namespace CaltaDex.AdvSystem
 			SingletonMonoBehaviour<GlobalManager>.Instance.ResetAllVariable(data.saveVariableData.saveIngames, data.saveVariableData.saveLocalVariable);
 			GameManager.Instance.AdvSystemCore.ResetCommndClassList(data);
 			MapListManager.Instance.SetSaveList(data.saveListManager.mapSaveList);
-			if (data.saveListManager.IsAdventure())
-			{
-				StatusManager.isSceneFromLoad = true;
-				StatusManager.isShowMessageWindow = true;
-				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
-				GameManager.Instance.AdvSystemCore.LoadScenarioFile(string.Empty, string.Empty, type, number, false);
-				StatusManager.isSceneFromTitle = false;
-				StatusManager.isSceneFromGame = false;
-				StatusManager.isGameDisplay = false;
-			}
-			else
-			{
-				StatusManager.isGameDisplay = true;
-				if (data.saveListManager.IsMap())
-				{
-					SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController(), SceneManager.FadeType.Black);
-				}
-			}
+			SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController(), SceneManager.FadeType.Black);
 			return true;
 		}
 	}
