@@ -18,14 +18,7 @@ namespace CaltaDex
 
 		public static DialogManager_Labyrinth Instance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new DialogManager_Labyrinth();
-				}
-				return instance;
-			}
+			get { return instance ??= new DialogManager_Labyrinth(); }
 		}
 
 		// ダイアログの文言 (key: メッセージID)

@@ -13,14 +13,7 @@ namespace CaltaDex
 
 		public static DoTweenOperator Instance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new DoTweenOperator();
-				}
-				return instance;
-			}
+			get { return instance ??= new DoTweenOperator(); }
 		}
 
 		// フェード時間 (秒)

@@ -4,8 +4,7 @@ namespace CaltaDex
 {
 	/// <summary>
 	/// Base of the framework's one-per-game components. Instance is the component that registered
-	/// itself in Awake, else the one on an active GameObject named after the type, else a new
-	/// GameObject of that name carrying a new component.
+	/// itself in Awake, else a new GameObject named after the type carrying a new component.
 	/// </summary>
 	public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 	{
@@ -15,30 +14,18 @@ namespace CaltaDex
 		{
 			get
 			{
+				// (a destroyed component counts as null, as in Unity)
 				if (instance == null)
 				{
-					GameObject obj = GameObject.Find(typeof(T).Name);
-					if (obj != null)
-					{
-						instance = obj.GetComponent<T>();
-					}
-					if (instance == null)
-					{
-						obj = new GameObject(typeof(T).Name);
-						instance = obj.AddComponent<T>();
-					}
+					instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}
 				return instance;
 			}
 		}
 
-		// The first component of the type to wake up becomes the instance.
 		protected virtual void Awake()
 		{
-			if (instance == null)
-			{
-				instance = this as T;
-			}
+			instance = this as T;
 		}
 	}
 }

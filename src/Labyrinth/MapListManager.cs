@@ -15,14 +15,7 @@ namespace Labyrinth
 
 		public static MapListManager Instance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new MapListManager();
-				}
-				return instance;
-			}
+			get { return instance ??= new MapListManager(); }
 		}
 
 		// 日付

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace CaltaDex.AdvSystem
@@ -12,24 +11,15 @@ namespace CaltaDex.AdvSystem
 
 		public static LoadSpriteTexture Instance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new LoadSpriteTexture();
-				}
-				return instance;
-			}
+			get { return instance ??= new LoadSpriteTexture(); }
 		}
 
-		// 読み込んだ画像 (resource path -> sprite)
-		private readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
-
-		private void Load(string directory, params string[] names)
+		// directory の画像を読み込む (Resources keeps what it has loaded)
+		internal void Load(string directory, params string[] names)
 		{
 			foreach (string name in names)
 			{
-				sprites[directory + name] = Resources.Load<Sprite>(directory + name);
+				Resources.Load<Sprite>(directory + name);
 			}
 		}
 
