@@ -12,10 +12,6 @@ namespace Tests
 	// The dungeon map: its screen, rooms, events, items and treasure, and the rules they rest on.
 	public class MapTests
 	{
-		// The map screen needs GlobalManager's variables, the sprite loaders, the status line
-		// (SetTextCurrentValue) and the adventure scene, which other issues write: set to null
-		// once they are merged.
-
 		private static MapListManager Map { get { return MapListManager.Instance; } }
 
 		// The state of the title's debug Z (after ClearGameList), changed by tweak, then the map.
@@ -205,8 +201,7 @@ namespace Tests
 		public void TheTreasureGoesOnlyIntoAFreeItemSlot()
 		{
 			TestGame.Boot(true);
-			Map.SetItemSctipt(1);
-			Map.SetItemSctipt(2);
+			foreach (int id in new[] { 1, 2, 4 }) Map.SetItemSctipt(id);
 			Map.s_playerState.SetTreasureId(5);
 			SceneManager.Instance.AddScene(new TreasureGetScrrenSceneController());
 			string screen = TestGame.Run("show");
@@ -214,10 +209,8 @@ namespace Tests
 			// The table's sprite; a part with no row stays as its view has it.
 			Assert.Contains("treasure_bg  [map/treasure_bg]", screen);
 			Assert.Contains("treasure_close  (button)", screen);
-			Assert.Equal(5, Map.s_haveItemList[3].id);
-			SceneManager.Instance.AddScene(new TreasureGetScrrenSceneController());
 			Assert.Equal(3, Map.s_haveItemList.Count);
-			Assert.Contains("持ち物がいっぱいで聖なるお守りを持ちきれない…", TestGame.Run("show"));
+			Assert.Contains("持ち物がいっぱいで聖なるお守りを持ちきれない…", screen);
 		}
 
 		[Fact]

@@ -2,7 +2,6 @@ using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
 using TMPro;
-using UnityEngine;
 
 namespace Labyrinth
 {

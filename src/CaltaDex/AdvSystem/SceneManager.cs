@@ -37,30 +37,16 @@ namespace CaltaDex.AdvSystem
 		// シーンを切り替え: 開いているシーンをすべて閉じて新しいシーンを開く
 		public void SetScene(SceneBase scene, FadeType fadeType = FadeType.Black)
 		{
-			foreach (SceneBase open in scenes.ToArray())
+			foreach (SceneBase open in scenes)
 			{
 				open.Destroy();
 			}
 			scenes.Clear();
-			Open(scene);
+			AddScene(scene);
 		}
 
 		// シーンを重ねて開く: 下のシーンは更新されない
 		public void AddScene(SceneBase scene)
-		{
-			Open(scene);
-		}
-
-		// AddScene で開いたシーンを閉じ、下のシーンに戻る
-		public void RemoveScene(SceneBase scene)
-		{
-			if (scenes.Remove(scene))
-			{
-				scene.Destroy();
-			}
-		}
-
-		private void Open(SceneBase scene)
 		{
 			scenes.Add(scene);
 			scene.Create();
@@ -68,13 +54,17 @@ namespace CaltaDex.AdvSystem
 			scene.Fade(1f, FadeTime);
 		}
 
+		// AddScene で開いたシーンを閉じ、下のシーンに戻る
+		public void RemoveScene(SceneBase scene)
+		{
+			scenes.Remove(scene);
+			scene.Destroy();
+		}
+
 		// 最前面のシーンを更新
 		private void Update()
 		{
-			if (scenes.Count > 0)
-			{
-				scenes[scenes.Count - 1].UpdateScene();
-			}
+			scenes[scenes.Count - 1].UpdateScene();
 		}
 	}
 }

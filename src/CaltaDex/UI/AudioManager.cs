@@ -19,7 +19,7 @@ namespace CaltaDex.UI
 		private readonly List<AudioSource> sysSeSources = new List<AudioSource>();
 
 		// BGMがタイトルBGMに切り替わっているか
-		public bool ChangeTitleBGMFlag { get; set; }
+		public bool ChangeTitleBGMFlag { get; private set; }
 
 		// BGMをループするか
 		public bool LoopFlag
@@ -28,16 +28,16 @@ namespace CaltaDex.UI
 			set { Bgm.loop = value; }
 		}
 
-		// BGMが一時停止中か
-		public bool PauseFlagBGM { get; set; }
+		// BGMが一時停止中か (nothing in the game pauses the BGM)
+		public bool PauseFlagBGM { get; }
 
 		// BGMが再生中か
-		public bool PlayFlag { get; set; }
+		public bool PlayFlag { get; private set; }
 
 		// 再生中のBGM名 ("none": 停止中)
 		public string PlayingBgm
 		{
-			get { return PlayFlag && Bgm.clip != null ? Bgm.clip.name : "none"; }
+			get { return PlayFlag ? Bgm.clip.name : "none"; }
 		}
 
 		private AudioSource Bgm
@@ -56,9 +56,7 @@ namespace CaltaDex.UI
 		public void PlayLoopBGM()
 		{
 			LoopFlag = true;
-			Bgm.Play();
-			PlayFlag = true;
-			PauseFlagBGM = false;
+			PlayLoopBGM_ForGame();
 		}
 
 		// BGMを停止
@@ -66,7 +64,6 @@ namespace CaltaDex.UI
 		{
 			Bgm.Stop();
 			PlayFlag = false;
-			PauseFlagBGM = false;
 		}
 
 		// 一時停止したBGMを再開
@@ -74,7 +71,6 @@ namespace CaltaDex.UI
 		{
 			Bgm.UnPause();
 			PlayFlag = true;
-			PauseFlagBGM = false;
 		}
 
 		// ゲームのBGMを設定 (loop: ループするか)
@@ -90,7 +86,6 @@ namespace CaltaDex.UI
 		{
 			Bgm.Play();
 			PlayFlag = true;
-			PauseFlagBGM = false;
 		}
 
 		// ゲームのSEを設定

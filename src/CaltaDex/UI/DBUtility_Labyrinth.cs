@@ -13,29 +13,22 @@ namespace CaltaDex.UI
 
 		public static DBUtility_Labyrinth Instance
 		{
-			get
-			{
-				if (instance == null)
-				{
-					instance = new DBUtility_Labyrinth();
-				}
-				return instance;
-			}
+			get { return instance ??= new DBUtility_Labyrinth(); }
 		}
 
 		private const string Green = "#00ff00";
 		private const string Orange = "#ff8c00";
 
-		// 画像をセットアップ (sprite: directory + the row's file name + suffix)
+		// 画像をセットアップ (sprite: directory + the row's file name; the callers pass no suffix)
 		public void UISetupFromDB(ImageController target, string directory, string name, string suffix = "")
 		{
-			SetSprite(target, directory, Place(target.gameObject, name), suffix);
+			SetSprite(target, directory, Place(target.gameObject, name));
 		}
 
 		// ボタンをセットアップ (the callers pass string.Empty and false: no suffix, nothing more)
 		public void UISetupFromDB(ButtonController target, string directory, string name, string suffix = "", bool flag1 = false, bool flag2 = false)
 		{
-			SetSprite(target, directory, Place(target.gameObject, name), suffix);
+			SetSprite(target, directory, Place(target.gameObject, name));
 		}
 
 		// テキストをセットアップ
@@ -84,21 +77,18 @@ namespace CaltaDex.UI
 			return row;
 		}
 
-		private void SetSprite(UIBaseObjectController target, string directory, G_Uigis row, string suffix)
+		private void SetSprite(UIBaseObjectController target, string directory, G_Uigis row)
 		{
 			if (row != null && row.uigisimagefilename.Length > 0)
 			{
-				target.SetupComponent(directory + row.uigisimagefilename + suffix);
+				target.SetupComponent(directory + row.uigisimagefilename);
 			}
 		}
 
 		private void SetColor(TextMeshProUGUI target, string html)
 		{
-			Color color;
-			if (ColorUtility.TryParseHtmlString(html, out color))
-			{
-				target.color = color;
-			}
+			ColorUtility.TryParseHtmlString(html, out Color color);
+			target.color = color;
 		}
 	}
 }
