@@ -52,7 +52,7 @@ namespace CaltaDex
 		public void DialogCreate(string key, string title, UnityAction onCancel, UnityAction onOk)
 		{
 			UIBaseObjectController dialog = Open("ConfirmDialog");
-			Find<TextMeshProUGUI>(dialog, "dialog_message").SetText(Message(key));
+			Find<TextMeshProUGUI>(dialog, "dialog_message").SetText(messages[key]);
 			Find<ButtonController>(dialog, "dialog_ok").onClick.AddListener(delegate ()
 			{
 				Close(dialog, onOk);
@@ -69,7 +69,7 @@ namespace CaltaDex
 		{
 			UIBaseObjectController dialog = Open("SkillSelectDialog");
 			Skill newSkill = DataBaseHolder_Game.Instance.GetSkill().Find(x => x.id == MapListManager.Instance.s_playerState.GetRewardSkill1);
-			Find<TextMeshProUGUI>(dialog, "skill_select_message").SetText(Message(key));
+			Find<TextMeshProUGUI>(dialog, "skill_select_message").SetText(messages[key]);
 			Find<TextMeshProUGUI>(dialog, "skill_select_new").SetText(newSkill == null ? string.Empty : newSkill.name);
 			for (int i = 1; i <= 6; i++)
 			{
@@ -96,12 +96,6 @@ namespace CaltaDex
 			{
 				Close(dialog, onClose);
 			});
-		}
-
-		private static string Message(string key)
-		{
-			string message;
-			return messages.TryGetValue(key, out message) ? message : key;
 		}
 
 		private static UIBaseObjectController Open(string view)

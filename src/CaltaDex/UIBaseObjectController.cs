@@ -32,7 +32,7 @@ namespace CaltaDex
 		}
 
 		// 画像を設定 (path is under Resources)
-		public virtual void SetupComponent(string path)
+		public void SetupComponent(string path)
 		{
 			GetComponent<Image>().sprite = Resources.Load<Sprite>(path);
 		}

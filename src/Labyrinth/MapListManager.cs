@@ -51,7 +51,7 @@ namespace Labyrinth
 			foreach (CharaEvent charaEvent in DataBaseHolder_Game.Instance.GetCharaEvent())
 			{
 				MapList.D_VariableValue clear = d_variableValue.Find(x => x.variablename == charaEvent.clearvariable);
-				if (clear != null && clear.variablevalue == 1 && !s_clearCharaEvent.ContainsKey(charaEvent.id))
+				if (clear.variablevalue == 1 && !s_clearCharaEvent.ContainsKey(charaEvent.id))
 				{
 					MapList.S_ClearCharaEvent cleared = new MapList.S_ClearCharaEvent();
 					cleared.SetClearCharaEvent(charaEvent);
@@ -66,7 +66,7 @@ namespace Labyrinth
 			s_date.NextDay();
 		}
 
-		// D変数を設定: ゲーム変数を数値で写す (group 0: インゲーム、1: 永続、数値でない値は 0)
+		// D変数を設定: ゲーム変数を数値で写す (group 0: インゲーム、1: 永続)
 		public void SetD_VariableValue()
 		{
 			d_variableValue.Clear();
@@ -78,9 +78,7 @@ namespace Labyrinth
 		{
 			foreach (KeyValuePair<string, string> variable in variables)
 			{
-				int value;
-				int.TryParse(variable.Value, out value);
-				d_variableValue.Add(new MapList.D_VariableValue(group, variable.Key, value));
+				d_variableValue.Add(new MapList.D_VariableValue(group, variable.Key, int.Parse(variable.Value)));
 			}
 		}
 

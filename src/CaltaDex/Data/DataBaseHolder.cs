@@ -15,12 +15,11 @@ namespace CaltaDex
 		// UI設定 (uigisname -> row), read on first use
 		private Dictionary<string, UiDataSourse> uigis;
 
-		// UI設定を名前で取得 (null: no row)
+		// UI設定を名前で取得
 		public UiDataSourse GetUigis(string name)
 		{
 			uigis ??= ReadTable<UiDataSourse>("UiDataSourse").ToDictionary(x => x.uigisname);
-			uigis.TryGetValue(name, out UiDataSourse row);
-			return row;
+			return uigis[name];
 		}
 
 		// db/<table>.csv を読み込み: one T a row, the header row names T's fields

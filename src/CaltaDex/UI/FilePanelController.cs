@@ -10,12 +10,10 @@ namespace CaltaDex.UI
 	/// </summary>
 	public class FilePanelController : UIBaseObjectController
 	{
-		// セーブ種別 (TitleController reads the names: NormalSave, QuickSave, AutoSave)
+		// セーブ種別 (TitleController turns the name into the save type "Save")
 		public enum FilePanelType
 		{
-			NormalSave = 0,
-			QuickSave,
-			AutoSave
+			NormalSave = 0
 		}
 
 		[SerializeField] private TextMeshProUGUI saveText; // セーブ時のテキスト

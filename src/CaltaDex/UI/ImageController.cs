@@ -15,10 +15,10 @@ namespace CaltaDex.UI
 		// ポインターが出た時
 		public UnityEvent onExit = new UnityEvent();
 
-		// 画像コンポーネント
 		public void OnPointerEnter(PointerEventData eventData) { onEnter.Invoke(); }
 		public void OnPointerExit(PointerEventData eventData) { onExit.Invoke(); }
 
+		// 画像コンポーネント
 		public Image ImageComponent
 		{
 			get { return GetComponent<Image>(); }
