@@ -121,7 +121,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SlotFilesAreNumberedAndTheLoadScreenIgnoresEmptySlots()
+		public void TheLoadScreenOffersOnlyUsedSlots()
 		{
 			TestGame.Boot();
 			AdvSystemUtility.GetInstance().SaveGame("Save", 2);
