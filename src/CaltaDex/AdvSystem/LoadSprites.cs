@@ -1,7 +1,7 @@
 namespace CaltaDex.AdvSystem
 {
 	/// <summary>
-	/// Loads sprite sets (into LoadSpriteTexture's store).
+	/// Loads sprite sets (through LoadSpriteTexture's loader).
 	/// </summary>
 	public class LoadSprites
 	{

@@ -216,7 +216,7 @@ namespace CaltaDex
 		public bool uigisvisible;
 		// 画像ファイル名 (under the directory the caller gives; empty: none)
 		public string uigisimagefilename;
-		// 文字色 (#rrggbb; empty: none)
+		// 文字色 (#rrggbb; empty on the rows of images)
 		public string uigistextcolor;
 	}
 
