@@ -81,6 +81,7 @@ namespace Tests
 			TestGame.Boot(true);
 			OpenMapAndDrink(false);
 			Assert.Contains("notice_message  \"クイックセーブがありません\"", TestGame.Run("click map_btn_qload", "show"));
+			Assert.False(StatusManager.isSceneFromQuickLoad);
 			Assert.Contains("notice_message  \"クイックセーブしました\"", TestGame.Run("click notice_close", "click map_btn_qsave", "show"));
 			TestGame.Run("click notice_close", "click Room803/map_room", "click map_event_sel1", "click notice_close");
 			Assert.Equal(120, Map.s_playerState.GetNowHp);
@@ -106,7 +107,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ASaveReadsBackWithPrivateStateAndAMissingFileReadsFalse()
+		public void ASaveReadsBackWithPrivateStateAndAnUnreadableFileReadsFalse()
 		{
 			TestGame.Boot();
 			MapListManager.Instance.s_date.SetGameDiffculty(2);
@@ -116,8 +117,15 @@ namespace Tests
 			Assert.True(new DataEncrypt().ReadAndDecript(SlotFile(1), out data));
 			Assert.Equal(2, data.saveListManager.mapSaveList.s_date.GetGameDiffculty);
 			Assert.DoesNotContain("s_date", File.ReadAllText(SlotFile(1)));
-			Assert.False(new DataEncrypt().ReadAndDecript(SlotFile(2), out data));
-			Assert.Null(data);
+			byte[] bytes = File.ReadAllBytes(SlotFile(1));
+			bytes[bytes.Length - 1] ^= 1;
+			File.WriteAllBytes(SlotFile(2), bytes);
+			File.WriteAllText(SlotFile(3), "");
+			foreach (int number in new[] { 2, 3, 4 })
+			{
+				Assert.False(new DataEncrypt().ReadAndDecript(SlotFile(number), out data));
+				Assert.Null(data);
+			}
 		}
 
 		[Fact]

@@ -57,22 +57,25 @@ namespace CaltaDex
 			}
 		}
 
-		// セーブファイルを読み込んで復号 (false: no such file)
+		// セーブファイルを読み込んで復号 (false: missing or unreadable)
 		public bool ReadAndDecript(string fileName, out PackSaveData data)
 		{
 			data = null;
-			if (!File.Exists(fileName))
+			try
 			{
-				return false;
+				byte[] bytes = File.ReadAllBytes(fileName);
+				using (Aes aes = Aes.Create())
+				{
+					aes.Key = Key;
+					int ivLength = aes.BlockSize / 8;
+					data = JsonSerializer.Deserialize<PackSaveData>(aes.DecryptCbc(bytes.AsSpan(ivLength), bytes.AsSpan(0, ivLength)), Options);
+				}
 			}
-			byte[] bytes = File.ReadAllBytes(fileName);
-			using (Aes aes = Aes.Create())
+			catch (Exception e) when (e is IOException || e is ArgumentException || e is CryptographicException || e is JsonException)
 			{
-				aes.Key = Key;
-				int ivLength = aes.BlockSize / 8;
-				data = JsonSerializer.Deserialize<PackSaveData>(aes.DecryptCbc(bytes.AsSpan(ivLength), bytes.AsSpan(0, ivLength)), Options);
+				data = null;
 			}
-			return true;
+			return data != null;
 		}
 	}
 }

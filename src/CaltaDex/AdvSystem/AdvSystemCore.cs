@@ -1,3 +1,4 @@
+using CaltaDex.System;
 using UnityEngine;
 
 namespace CaltaDex.AdvSystem
@@ -13,14 +14,19 @@ namespace CaltaDex.AdvSystem
 		// メインカメラ (set up at boot)
 		public Camera mainCamera { get; } = new GameObject("MainCamera").AddComponent<Camera>();
 
-		// シナリオファイルを読み込み; the AdventureSceneController runs it from its first update. With a
-		// save type (a loaded save) ResetCommndClassList has already put the saved file and line in place.
+		// シナリオファイルを読み込み (from a save slot when no file but a save type and number are
+		// given: that save's file from its saved line); the AdventureSceneController runs it from its
+		// first update.
 		public void LoadScenarioFile(string fileName, string label, string saveType = "", int saveNumber = -1, bool flag = false)
 		{
-			if (saveType.Length == 0)
+			PackSaveData data;
+			if (fileName.Length == 0 && saveType.Length > 0 && new DataEncrypt().ReadAndDecript(SaveUtility.RenameSaveFileName(saveType, saveNumber.ToString()), out data))
 			{
-				ScriptParser.Load(fileName, label);
+				ScriptParser.Load(data.scenarioFileName, string.Empty);
+				ScriptParser.nowCurrentNum = data.scenarioCurrentNum;
+				return;
 			}
+			ScriptParser.Load(fileName, label);
 		}
 
 		// メインカメラの表示切替

@@ -58,8 +58,10 @@ namespace CaltaDex.AdvSystem
 		// クイックロード (no quick save: a notice)
 		public void QuickLoadButton_Click()
 		{
+			StatusManager.isSceneFromQuickLoad = true;
 			if (!LoadGame(QuickSaveType, QuickSaveNumber))
 			{
+				StatusManager.isSceneFromQuickLoad = false;
 				DialogManager_Labyrinth.Instance.NoticeCreateNoTaskName("クイックセーブがありません", null, "クイックロード");
 			}
 		}
@@ -84,8 +86,7 @@ namespace CaltaDex.AdvSystem
 			File.WriteAllText(Path.Combine(SaveUtility.SaveDataPath, GlobalManager.PermansFileName), JsonSerializer.Serialize(variables.GetAllPermans()));
 		}
 
-		// ロード: TitleController.LoadContinue と同じ復元をしてマップを開く (false: no save in the slot).
-		// Saves are made only over the map (its system buttons and popup menu), so every save is a map save.
+		// ロード: TitleController.LoadContinue と同じ復元をしてセーブしたシーンを開く (false: no readable save)
 		public bool LoadGame(string type, int number)
 		{
 			PackSaveData data;
@@ -96,7 +97,18 @@ namespace CaltaDex.AdvSystem
 			SingletonMonoBehaviour<GlobalManager>.Instance.ResetAllVariable(data.saveVariableData.saveIngames, data.saveVariableData.saveLocalVariable);
 			GameManager.Instance.AdvSystemCore.ResetCommndClassList(data);
 			MapListManager.Instance.SetSaveList(data.saveListManager.mapSaveList);
-			SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController(), SceneManager.FadeType.Black);
+			if (data.saveListManager.IsAdventure())
+			{
+				StatusManager.isSceneFromLoad = true;
+				StatusManager.isShowMessageWindow = true;
+				StatusManager.isSceneFromGame = false;
+				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
+				GameManager.Instance.AdvSystemCore.LoadScenarioFile(string.Empty, string.Empty, type, number, false);
+			}
+			else if (data.saveListManager.IsMap())
+			{
+				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new MapSceneController(), SceneManager.FadeType.Black);
+			}
 			return true;
 		}
 	}

@@ -73,10 +73,14 @@ namespace CaltaDex.AdvSystem
 				}
 				else
 				{
-					// クリックで次の行へ
 					ShowMessage(line);
-					waiting = true;
-					return;
+					// 通常: クリックで次の行へ
+					if (StatusManager.messageContinuation == StatusManager.MessageTextMode.Normal)
+					{
+						waiting = true;
+						return;
+					}
+					parser.nowCurrentNum++;
 				}
 			}
 			if (!closed)
