@@ -92,6 +92,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ThePopupMenuClosesThenRunsTheChosenFunction()
+		{
+			TestGame.Boot(true);
+			OpenMapAndDrink(false);
+			TestGame.Run("click map_btn_menu");
+			Assert.Equal("MapSceneController, PopupMenuSceneController", Scenes());
+			Assert.Contains("notice_message  \"クイックセーブしました\"", TestGame.Run("click menu_qsave", "show"));
+			Assert.Equal("MapSceneController", Scenes());
+			Assert.True(File.Exists(SaveUtility.RenameSaveFileName("QuickSave", "0")));
+		}
+
+		[Fact]
 		public void AnAdventureSaveResumesAtItsLine()
 		{
 			TestGame.Boot();

@@ -32,7 +32,7 @@ namespace CaltaDex.AdvSystem
 
 		private void SetItem(string name, UnityAction action)
 		{
-			view.transform.Find(name).GetComponent<ButtonController>().onClick.AddListener(() =>
+			Find<ButtonController>(name).onClick.AddListener(() =>
 			{
 				SingletonMonoBehaviour<SceneManager>.Instance.RemoveScene(this);
 				action();
