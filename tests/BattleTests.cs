@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using Labyrinth;
@@ -224,6 +225,19 @@ namespace Tests
 			Assert.DoesNotContain("battle_icon_poison", screen);
 			Assert.DoesNotContain("battle_icon_stun", screen);
 			Assert.Equal(0, Player.GetIsStunned);
+		}
+
+		// A poison kill at the turn end decides the battle once: one banner.
+		[Fact]
+		public void APoisonKillEndsTheBattleOnce()
+		{
+			OpenBattle();
+			Enemy.SetNowHp(5);
+			Enemy.SetIsPoison(1);
+			Turn();
+			TestGame.Run("wait 3");
+			Transform area = GameObject.Find("BattleCanvas/BannerArea").transform;
+			Assert.Equal(1, Enumerable.Range(0, area.childCount).Count(i => area.GetChild(i).name == "PlayerVictoryBanner(Clone)"));
 		}
 
 		// Queuing a skill spends its AP at once and cancel gives the last one back; a skill beyond

@@ -348,7 +348,7 @@ namespace Labyrinth
                         next_state = State.Lose;
                         yield return new WaitForSeconds(1.0f);
                         battleflag = true;
-                        yield return new WaitForSeconds(1.0f);
+                        yield break;
                     }
                 }
             }
@@ -421,7 +421,7 @@ namespace Labyrinth
                         next_state = State.Victory;
                         yield return new WaitForSeconds(1.0f);
                         battleflag = true;
-                        yield return new WaitForSeconds(1.0f);
+                        yield break;
                     }
                 }
             }
@@ -712,9 +712,10 @@ namespace Labyrinth
             //勝利
             if(MapListManager.Instance.s_enemyData.GetNowHp == 0)
             {
-                // Enemy HP is read after poison and every automatic effect, so an enemy brought to
-                // 0 by any of them produces victory here. The one-second wait leaves the last
-                // effect on screen before battleflag reports the turn end as done.
+                // Enemy HP is read after every automatic effect, so an enemy brought to 0 by any of
+                // them produces victory here (a poison kill has ended the turn above). The
+                // one-second wait leaves the last effect on screen before battleflag reports the
+                // turn end as done.
                 next_state = State.Victory;
                 yield return new WaitForSeconds(1.0f);
                 battleflag = true;
