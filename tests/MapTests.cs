@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
@@ -59,6 +60,31 @@ namespace Tests
 			Assert.Contains("MapCanvas/Cursor", screen);
 			Assert.Contains("MapImgSel/map_sel_text  \"澄んだ泉が湧いている。\"", screen);
 			Assert.Contains("MapImgSel/map_sel_window  [map/map_sel_window]", screen);
+		}
+
+		[Fact]
+		public void LeavingARoomHidesOnlyThePreviewItsEnteringShowed()
+		{
+			TestGame.Boot(true);
+			OpenMap();
+			TextWriter stderr = Console.Error;
+			StringWriter log = new StringWriter();
+			Console.SetError(log);
+			try
+			{
+				// An off room shows no preview and its leaving hides none.
+				string screen = TestGame.Run("enter Room805/map_room", "exit Room805/map_room", "enter Room803/map_room", "exit Room803/map_room", "show");
+				Assert.DoesNotContain("MapImgSel", screen);
+				// On when entered, off once the click has moved the player: its leaving still hides the preview.
+				screen = TestGame.Run("click Room802/map_room", "show");
+				Assert.Contains("Room802/map_room  [icon/map_icon_blank]  (button, off)", screen);
+				Assert.DoesNotContain("MapImgSel", screen);
+			}
+			finally
+			{
+				Console.SetError(stderr);
+			}
+			Assert.DoesNotContain("Exception", log.ToString());
 		}
 
 		[Fact]

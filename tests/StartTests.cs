@@ -66,10 +66,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ExitQuits()
+		public void ExitAsksThenCancelKeepsTheTitleAndOkQuits()
 		{
 			TestGame.Boot();
-			Assert.False(Host.Program.Run("click title_btn_exit", TextWriter.Null));
+			Assert.True(Host.Program.Run("click title_btn_exit", TextWriter.Null));
+			Assert.Contains("ConfirmDialog/dialog_message  \"ゲームを終了しますか？\"", TestGame.Run("show"));
+			string screen = TestGame.Run("click dialog_cancel", "show");
+			Assert.DoesNotContain("ConfirmDialog", screen);
+			Assert.Contains("title_btn_exit", screen);
+			Assert.False(Application.quitRequested);
+			TestGame.Run("click title_btn_exit");
+			Assert.False(Host.Program.Run("click dialog_ok", TextWriter.Null));
 			Assert.True(Application.quitRequested);
 		}
 

@@ -26,6 +26,7 @@ namespace CaltaDex
 		{
 			{ "msg_use_item", "アイテムを使用しますか？" },
 			{ "mgs_skill_overwrite", "スキルがいっぱいです。忘れるスキルを選んでください。" },
+			{ "msg_exit", "ゲームを終了しますか？" },
 		};
 
 		// 自動で閉じるお知らせが閉じるまでの秒数

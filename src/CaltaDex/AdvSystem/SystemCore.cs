@@ -7,10 +7,10 @@ namespace CaltaDex.AdvSystem
 	/// </summary>
 	public class SystemCore
 	{
-		// 終了
+		// 終了確認: OK で終了、キャンセルで閉じるだけ
 		public void Check_Exit()
 		{
-			Application.Quit();
+			DialogManager_Labyrinth.Instance.DialogCreate("msg_exit", null, null, Application.Quit);
 		}
 	}
 }

@@ -29,9 +29,12 @@ namespace CaltaDex.UI
 		// 押せるか (false: no enter, up or click fires)
 		public bool IsInteractive { get; private set; } = true;
 
-		public void OnPointerEnter(PointerEventData eventData) { if (IsInteractive) onEnter.Invoke(); }
-		// The pointer leaving is passed on even when off, so what its entering showed is hidden again.
-		public void OnPointerExit(PointerEventData eventData) { onExit.Invoke(); }
+		// 入った時を通したか: the pointer leaving is passed on only after an entering that was, even
+		// when off since, so what that entering showed is hidden again and nothing else
+		private bool entered;
+
+		public void OnPointerEnter(PointerEventData eventData) { if (IsInteractive) { entered = true; onEnter.Invoke(); } }
+		public void OnPointerExit(PointerEventData eventData) { if (entered) { entered = false; onExit.Invoke(); } }
 		public void OnPointerUp(PointerEventData eventData) { if (IsInteractive) onUp.Invoke(); }
 		public void OnPointerClick(PointerEventData eventData) { if (IsInteractive) onClick.Invoke(); }
 	}
