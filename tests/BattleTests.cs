@@ -81,7 +81,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ALostBattleGoesToTheGameOverOrTheEnemysLoseLabel()
+		public void ALostBattleEndsOnTheTitleAfterTheGameOverOrGoesToTheEnemysLoseLabel()
 		{
 			OpenBattle(() => Player.SetNowHp(5));
 			Turn();
@@ -89,10 +89,15 @@ namespace Tests
 			string screen = TestGame.Run("wait 1.5", "mouse", "wait 0.1", "show");
 			Assert.Equal("AdventureSceneController", Top);
 			Assert.Contains("\"力尽きて、その場に倒れこんだ……。\"", screen);
+			screen = TestGame.Run("click MessageWindow", "click MessageWindow", "wait 0.1", "show");
+			Assert.Equal("TitleSceneController", Top);
+			Assert.Contains("bgm: Sound/BGM/title", screen);
 			OpenBattle(() => { Player.SetNowHp(5); Enemy.SetBattleEnemyId(92); });
 			Turn();
 			screen = TestGame.Run("wait 1.5", "mouse", "wait 0.1", "show");
 			Assert.Contains("\"魔物から逃げ出した。荷物と技をひとつ失った。\"", screen);
+			TestGame.Run("click MessageWindow", "wait 0.1");
+			Assert.Equal("MapSceneController", Top);
 		}
 
 		[Fact]

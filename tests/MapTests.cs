@@ -107,6 +107,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ACharacterRoomPlaysItsNextEventOnlyOnceItsScenarioHasClearedTheLast()
+		{
+			TestGame.Boot(true);
+			OpenMap(m => m.s_playerState.SetNowRoomId(2));
+			SetTextCurrentValue text = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.TextCurrentValue;
+			foreach (string line in new[] { "旅の剣士「この技を教えてやろう」", "部屋には誰もいないようだ。", "旅の剣士「あの技は返してもらうぞ」", "部屋には誰もいないようだ。" })
+			{
+				// Her second event waits for the goose.
+				if (line.Contains("あの技")) GlobalManager.Instance.UpdateIngame("$have_item17", "1");
+				Map.s_playerState.SetNowRoomId(2);
+				SceneManager.Instance.SetScene(new MapSceneController());
+				TestGame.Run("wait 2", "click Room807/map_room", "wait 0.1");
+				Assert.Equal(line, text.TextCurrent);
+				TestGame.Run("click MessageWindow", "wait 0.1");
+				Assert.Equal("MapSceneController", Top);
+			}
+			Assert.Contains("クリアしたヒロイン：1人", text.TextCurrent);
+		}
+
+		[Fact]
 		public void AChoiceEventsChoiceGivesItsOutcome()
 		{
 			TestGame.Boot(true);
@@ -154,7 +174,7 @@ namespace Tests
 			for (int num = 1; num <= 6; num++) rooms[num - 1].Initialize(Map.s_floorRoomList[num]);
 			Assert.Equal(new[] { true, false, false }, new[] { Button(1).IsInteractive, Button(2).IsInteractive, Button(6).IsInteractive });
 			Assert.Equal(6, Map.s_roomEventList.Count);
-			var links = new Dictionary<int, int[]> { { 1, new[] { 2, 3, 4 } }, { 2, new[] { 5, 6, 7 } }, { 8, new[] { 9, 10 } }, { 10, new int[0] } };
+			var links = new Dictionary<int, int[]> { { 1, new[] { 2, 3, 4 } }, { 2, new[] { 5, 6, 7 } }, { 8, new[] { 9, 10 } }, { 9, new int[0] } };
 			foreach (var link in links)
 			{
 				Map.s_playerState.SetNowRoomId(link.Key);

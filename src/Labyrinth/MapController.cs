@@ -544,9 +544,9 @@ namespace Labyrinth
 						Dictionary<string, string> permanent = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllPermans();
 						foreach (var charaEvent in charaEvents)
 						{ 
-							charaIndex++;
 							if(MapListManager.Instance.s_clearCharaEvent.ContainsKey(charaEvent.id))
 							{
+								charaIndex++;
 								continue;
 							}
 							if (charaEvent.dispvariable1 == "0")
@@ -619,6 +619,8 @@ namespace Labyrinth
 									break;
 								}
 							}
+							// 再生したイベント (break) は数えない
+							charaIndex++;
 						}
 						//存在するキャライベントの数と本日のイベントが一致しない場合通過するイベントがあるというわけだ
 						if (charaIndex == charaEvents.Count)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CaltaDex.System;
+using Labyrinth;
 using UnityEngine;
 
 namespace CaltaDex.AdvSystem
@@ -13,7 +14,7 @@ namespace CaltaDex.AdvSystem
 	/// </summary>
 	public class ScriptParser
 	{
-		// コマンド名 (the prefix its handler strips, after '\') -> GameOrderAnalysis の処理
+		// コマンド名 (the prefix its handler strips, after '\') -> GameOrderAnalysis の処理 (or one below)
 		private static readonly Dictionary<string, Action<string>> orders = new Dictionary<string, Action<string>>
 		{
 			{ "GAMEDIFFICULTY", line => GameOrderAnalysis.Instance.SetGameDifficulty(line) },
@@ -38,12 +39,30 @@ namespace CaltaDex.AdvSystem
 			{ "avo", line => GameOrderAnalysis.Instance.Avo(line) },
 			{ "FLOORSET", line => GameOrderAnalysis.Instance.SetFloor(line) },
 			{ "BATTLE", line => GameOrderAnalysis.Instance.SetBattle(line) },
+			{ "setIngame", SetIngame },
 			// 引数なし
 			{ "itemLost", line => GameOrderAnalysis.Instance.ItemLost() },
 			{ "skillLost", line => GameOrderAnalysis.Instance.SkillLost() },
 			{ "MAP", line => GameOrderAnalysis.Instance.SetMap() },
 			{ "charaSelect", line => GameOrderAnalysis.Instance.SetCharaSelect() },
+			{ "TITLE", line => ToTitle() },
 		};
+
+		// \setIngame("$name","value"): インゲーム変数を設定し、D変数を更新
+		private static void SetIngame(string line)
+		{
+			string[] splitData = line.Replace("\\setIngame(", string.Empty).Replace(")", string.Empty).Replace("\"", string.Empty).Split(',');
+			GlobalManager.Instance.UpdateIngame(splitData[0].Trim(), splitData[1].Trim());
+			MapListManager.Instance.SetD_VariableValue();
+		}
+
+		// \TITLE: ゲームを終えてタイトルへ
+		private static void ToTitle()
+		{
+			StatusManager.isSceneFromGame = false;
+			GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
+			SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new TitleSceneController());
+		}
 
 		// 読み込み中のファイル名
 		public string fileName = string.Empty;
