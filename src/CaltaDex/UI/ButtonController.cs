@@ -29,8 +29,8 @@ namespace CaltaDex.UI
 		// 押せるか (false: no enter, up or click fires)
 		public bool IsInteractive { get; private set; } = true;
 
-		// 入った時を通したか: the pointer leaving is passed on only after an entering that was, even
-		// when off since, so what that entering showed is hidden again and nothing else
+		// 入った時を通したか: a leaving is passed on only after an entering that was passed on (even if
+		// the button is off since), so it hides just what that entering showed
 		private bool entered;
 
 		public void OnPointerEnter(PointerEventData eventData) { if (IsInteractive) { entered = true; onEnter.Invoke(); } }
