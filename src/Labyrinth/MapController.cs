@@ -959,9 +959,7 @@ namespace Labyrinth
 				// kept and copied into the buffer.
 				if (MapListManager.Instance.s_haveItemList[nowIndex].num == value && oneFlg == false)
 				{
-					// Remove is keyed by value, so this relies on an entry's num matching its
-					// dictionary key.
-					MapListManager.Instance.s_haveItemList.Remove(value);
+					MapListManager.Instance.s_haveItemList.Remove(nowIndex);
 					lostState = true;
 					loopFlg = true;
 					oneFlg = true;

@@ -150,7 +150,7 @@ namespace CaltaDex.System
                 check = false;
                 if (MapListManager.Instance.s_haveSkillList[numId].num == removeskillNum && !barreCheck)
                 {
-                    MapListManager.Instance.s_haveSkillList.Remove(removeskillNum);
+                    MapListManager.Instance.s_haveSkillList.Remove(numId);
                     wCheck = true;
                     check = true;
                     barreCheck = true;
@@ -207,7 +207,7 @@ namespace CaltaDex.System
                 check = false;
                 if (MapListManager.Instance.s_haveItemList[numId].num == removeskillNum && !barreCheck)
                 {
-                    MapListManager.Instance.s_haveItemList.Remove(removeskillNum);
+                    MapListManager.Instance.s_haveItemList.Remove(numId);
                     wCheck = true;
                     check = true;
                     barreCheck = true;

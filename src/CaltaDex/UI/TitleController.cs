@@ -613,6 +613,11 @@ namespace CaltaDex.UI
                         }
                     }
                 }
+                else
+                {
+                    // An unreadable save leaves the title open, so its music starts again.
+                    sceneChangeFlag = false;
+                }
 
             }
             else
