@@ -160,6 +160,17 @@ namespace Tests
 			Assert.Equal(22, hit(71));
 			Player.SetChaosGauge(20);
 			Assert.Equal(18, hit(86));
+			SkillRow(86).damage = 150;
+			Assert.Equal(28, hit(86));
+			// With attack-buff turns running the charge is spent too, and a defence debuff (stored
+			// negative) lowers the defence: 10 x 2 - (2 - 2), then 10 - 0.
+			Player.SetBuffAtkTurn(3);
+			Player.SetChage(200);
+			Enemy.SetDeBuffdef(-2);
+			Assert.Equal(20, hit(1));
+			Assert.Equal(10, hit(1));
+			Player.SetBuffAtkTurn(0);
+			Enemy.SetDeBuffdef(0);
 			Enemy.SetDef(50);
 			Assert.Equal(1, hit(1));
 
@@ -198,6 +209,11 @@ namespace Tests
 			Turn(4);
 			Assert.Equal(0, Enemy.GetDeBuffAtkTurn);
 			Assert.Equal(0, Enemy.GetDeBuffDefTurn);
+			// The battle's end clears what is left.
+			Enemy.SetDeBuffdef(-1);
+			Enemy.SetNowHp(1);
+			Turn(1);
+			Assert.Equal(0, Enemy.GetDeBuffDef);
 		}
 
 		// Poison takes a fifth of the enemy's HP (a tenth of the player's) at each turn end until its
@@ -243,6 +259,37 @@ namespace Tests
 			TestGame.Run("wait 3");
 			Transform area = GameObject.Find("BattleCanvas/BannerArea").transform;
 			Assert.Equal(1, Enumerable.Range(0, area.childCount).Count(i => area.GetChild(i).name == "PlayerVictoryBanner(Clone)"));
+			// The player's poison kill is a defeat, while the enemy (雄叫び) still stands: no command
+			// phase follows it (the input-blocking panel stays).
+			OpenBattle();
+			Player.SetNowHp(5);
+			Player.SetIsPoison(1);
+			Enemy.SetEnemyActionId(2);
+			Turn();
+			TestGame.Run("wait 4");
+			Assert.NotNull(GameObject.Find("PlayerLoseBanner(Clone)"));
+			Assert.NotNull(GameObject.Find("BattleCanvas/Panel"));
+		}
+
+		// After its tenth action the enemy starts again from the first, with the second as next.
+		[Fact]
+		public void TheEnemysActionsCycleFromOneToTen()
+		{
+			OpenBattle();
+			Enemy.SetEnemyActionId(9);
+			Turn();
+			string screen = Turn();
+			Assert.Contains("battle_Eaction_now_text  \"体当たり\"", screen);
+			Assert.Contains("info_enemyactionwindow_name  \"雄叫び\"", TestGame.Run("enter battle_Eaction_next", "show"));
+		}
+
+		// Each effect of a skill replaces the one before it on screen: none is left behind.
+		[Fact]
+		public void ASkillsEffectsDoNotPileUp()
+		{
+			OpenBattle(() => { Skill wall = SkillRow(51); wall.chargemultiplier = 150; wall.defend = 1; wall.avo = 1; });
+			Turn(3);
+			Assert.Equal(0, GameObject.Find("EffectCanvas/battle_effect_buff").transform.childCount);
 		}
 
 		// Queuing a skill spends its AP at once and cancel gives the last one back; a skill beyond

@@ -220,6 +220,12 @@ namespace Tests
 			Roll(RoomObject.Probability3, 2, 7);
 			Roll(RoomObject.Probability2, 11, 0);
 			Roll(RoomObject.Probability2, 13, 1);
+			// A room whose first slot is リナ's event 5 rolls 81.6, ミオ's event 6: ミオ's icon.
+			Map.s_date.SetNowFloorId(1);
+			DataBaseHolder_Game.Instance.GetRoom().Find(x => x.id == 105).eventid1 = 5;
+			UnityEngine.Random.InitState(4);
+			UIManager.Create<RoomObject>(new GameObject("rooms"), "Room105").Initialize(Map.s_floorRoomList[5]);
+			Assert.Contains("Room105/map_room  [icon/map_icon_chara2]", TestGame.Run("show"));
 		}
 
 		[Fact]

@@ -339,8 +339,8 @@ namespace Labyrinth
             // The fill fractions are worked out from HP before and after the change. The tween
             // then animates the bar from the old fraction to the new one over the given time.
             float beforehp = (float)MapListManager.Instance.s_playerState.GetNowHp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
-            // Healing is not capped at max HP. For example, 95 + 10 on a max of 100 stores 105 and
-            // gives a fill target of 1.05.
+            // SetNowHp caps the stored HP at max HP, but the fill target is not capped. For
+            // example, 95 + 10 on a max of 100 stores 100 and gives a fill target of 1.05.
             var nowhp = MapListManager.Instance.s_playerState.GetNowHp + a;
             float afterhp = nowhp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
             // The fractional part of a is dropped when it is stored, but the popup text shows a
@@ -363,7 +363,7 @@ namespace Labyrinth
             float afterehp = nowehp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp((int)nowehp);
             enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[0], damageTextList[1].name);
+            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[0], damageTextList[0].name);
             damageTextList[0].SetText(a.ToString());
             hpgauge = DOTween.To(() => beforeehp, (float x) =>
             {
@@ -593,11 +593,13 @@ namespace Labyrinth
                 else
                 {
                     // Branch taken while the player has attack-buff turns running. GetBuffAtk is
-                    // used in place of GetBuffDeBuffAtk. In this branch the charge is not cleared
-                    // and its icon stays visible.
+                    // used in place of GetBuffDeBuffAtk. The charge is spent as in the other
+                    // branch.
                     if (MapListManager.Instance.s_playerState.GetChage != 0)
                     {
                         damage = ((float)MapListManager.Instance.s_playerState.GetAtkP + (float)MapListManager.Instance.s_playerState.GetBuffAtk) * (MapListManager.Instance.s_playerState.GetChage / 100f) * (skilldamage / 100);
+                        MapListManager.Instance.s_playerState.SetChage(0);
+                        battleIconList[0].SetActive(false);
 
                         if (MapListManager.Instance.s_enemyData.GetDeBuffDefTurn != 0)
                         {
@@ -644,9 +646,9 @@ namespace Labyrinth
                     {
                         if (MapListManager.Instance.s_enemyData.GetDeBuffDef != 0 || MapListManager.Instance.s_enemyData.GetBuffDef != 0)
                         {
-                            // In this branch the debuff is subtracted and the buff added. The
-                            // other branch adds both as they stand.
-                            deBuffDef = -MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
+                            // The debuff is stored negative, so both are added as they stand, as
+                            // in the other branch.
+                            deBuffDef = MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
                         }
 
                         totaldamage = (int)damage;
@@ -681,7 +683,7 @@ namespace Labyrinth
             else
             {
                 // 魔法系の攻撃
-                totaldamage = MapListManager.Instance.s_playerState.GetChaosGauge * (skill.damage / 100);
+                totaldamage = (int)(MapListManager.Instance.s_playerState.GetChaosGauge * (skill.damage / 100f));
 
                 // This path checks the player's GetIgnoreDef, not skill.ignoredef.
                 if (MapListManager.Instance.s_playerState.GetIgnoreDef == 0)

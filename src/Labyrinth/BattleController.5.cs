@@ -455,6 +455,11 @@ namespace Labyrinth
             if(EnemyData.autoheal != 0)
             {
                 //Battleeffect---------------------------------------------------------------------------
+                if(effectobj != null)
+                {
+                    yield return new WaitForSeconds(0.4f);
+                    Destroy(effectobj);
+                }
                 effectobj = HealEffect;
                 effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleEbuffEffectArea.transform);

@@ -207,14 +207,19 @@ namespace Labyrinth
                     }
                 }
             }
-            // Charge and guard create a new effect without removing the one already on screen. The
-            // old object stays until a later branch or the end of the turn destroys it.
+            // Charge, guard and evasion remove the effect already on screen, after 0.4s, before
+            // they show their own.
             if (skill.chargemultiplier != 0)
             {
                 // NOTE: SEで鳴らしているので予約を入れておく
                 SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_buff");
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
+                if (effectobj != null)
+                {
+                    yield return new WaitForSeconds(0.4f);
+                    Destroy(effectobj);
+                }
                 effectobj = BuffEffect;
                 effectobj = Instantiate(effectobj) as GameObject;
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);
@@ -232,6 +237,11 @@ namespace Labyrinth
                 SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_buff");
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
+                if (effectobj != null)
+                {
+                    yield return new WaitForSeconds(0.4f);
+                    Destroy(effectobj);
+                }
                 effectobj = BuffEffect;
                 effectobj = Instantiate(effectobj) as GameObject;
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);
@@ -411,6 +421,11 @@ namespace Labyrinth
                 SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_buff");
                 SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
+                if (effectobj != null)
+                {
+                    yield return new WaitForSeconds(0.4f);
+                    Destroy(effectobj);
+                }
                 effectobj = BuffEffect;
                 effectobj = Instantiate(effectobj) as GameObject;
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);

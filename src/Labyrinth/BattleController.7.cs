@@ -327,7 +327,7 @@ namespace Labyrinth
 					if (MapListManager.Instance.s_enemyData.GetChage != 0)
 					{
 						MapListManager.Instance.s_enemyData.SetChage(0);
-						this.battleIconList[0].SetActive(false);
+						this.EbattleIconList[0].SetActive(false);
 					}
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_miss", 0);
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
@@ -335,9 +335,9 @@ namespace Labyrinth
 					Material fontMaterial3 = Resources.Load<Material>("FontAssets/" + g_FontSetting3.materialpreset);
 					this.damageTextList[1].fontMaterial = fontMaterial3;
 					this.damageTextList[1].SetText("miss");
-					// Uses one evasion stack. The evasion icon is hidden even if stacks remain.
+					// Uses one evasion stack. The evasion icon is hidden once none remain.
 					MapListManager.Instance.s_playerState.SetMinusAvo();
-					this.battleIconList[2].SetActive(false);
+					this.battleIconList[2].SetActive(MapListManager.Instance.s_playerState.GetAvo != 0);
 				}
 			}
 			if (enemyAction.poison != 0)

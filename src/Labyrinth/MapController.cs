@@ -643,7 +643,7 @@ namespace Labyrinth
 						mapeventflg = true;
 						mapEventobj = UIManager.Create<MapEventController>(GameObject.Find("MapEventCreate").gameObject, "MapEvent");
 						// A text id of 20 shows a notice and advances the turn without building
-						// choices. The event window is still created above.
+						// choices. The event window created above is then destroyed.
 						if (eventData.textid != 20)
 						{
 							mapEventobj.Initialize();
@@ -671,6 +671,7 @@ namespace Labyrinth
 											.Find(x => x.id == eventData.textid);
 							DialogManager_Labyrinth.Instance.NoticeCreateNoTaskName(g_text.message, null, string.Empty, false, false, null);
 							MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
+							Destroy(mapEventobj.gameObject);
 							Next();
 						}
 					}
@@ -787,12 +788,11 @@ namespace Labyrinth
 						if (itemList.consumable == 1)
 						{
 							//食材か普通のアイテム
-							//音を鳴らす
-							SingletonMonoBehaviour<AudioManager>.Instance.SysSeSetUp_ForGame("system_click", 0);
-							SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE(0);
-
 							item.onClick.AddListener(delegate ()
 							{
+								//音を鳴らす
+								SingletonMonoBehaviour<AudioManager>.Instance.SysSeSetUp_ForGame("system_click", 0);
+								SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE(0);
 								UnityEngine.Events.UnityAction action = delegate () {
 									Item itemDb = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetItem()
 															.Find(x => x.id == itemList.id);
@@ -1028,13 +1028,13 @@ namespace Labyrinth
 			hpgauge = DOTween.To(() => before, x => infoFoodGaugeBar.GetComponent<Image>().fillAmount = x, after, time);
 		}
 		/// <summary>
-		/// Destroys whatever effectobj refers to one second later. A second use within that second
-		/// replaces the reference first.
+		/// Destroys the effect that effectobj refers to now, one second later.
 		/// </summary>
 		private IEnumerator HealWait()
 		{
+			GameObject effect = effectobj;
 			yield return new WaitForSeconds(1);
-			Destroy(effectobj);
+			Destroy(effect);
 		}
 
 		/// <summary>

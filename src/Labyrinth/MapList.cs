@@ -1446,6 +1446,7 @@ namespace Labyrinth
                 else if (this.enemyActionId == 10)
                 {
                     this.enemyActionId = 1;
+                    this.nextActionId = 2;
                 }
                 // When the action id reaches 10, the next one would be 11; it wraps to 1 here.
                 // Example: 9 becomes 10 with next 1.
@@ -1561,6 +1562,7 @@ namespace Labyrinth
                 this.autodef = 0;
 
                 this.debuffatk = 0;
+                this.debuffdef = 0;
                 this.buffdebuffdef = 0;
                 this.buffdebuffatk = 0;
                 this.resistdebuff = 0;

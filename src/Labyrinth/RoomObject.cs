@@ -117,11 +117,10 @@ namespace Labyrinth
                         MapList.S_RoomEventList eventlist = MapListManager.Instance.s_roomEventList[floorRoom.roomNum];
                         if (eventlist != null)
                         {
-                            // The character check uses the eventid1 event, not the rolled one,
-                            // while the icon comes from the rolled entry.
+                            // The character check and the icon both come from the rolled entry.
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
 
 
@@ -141,6 +140,7 @@ namespace Labyrinth
                                 {
                                     cmdCount += 1;
                                 }
+                                SetCharaIcon(eventData);
                             }
                         }
                     }
@@ -154,7 +154,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
                             if (eventData.charaid == 0)
                             {
@@ -175,7 +175,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
                             if (eventData.charaid == 0)
                             {
@@ -196,7 +196,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
                             if (eventData.charaid == 0)
                             {
@@ -292,7 +292,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                             {
-                                return x.id == roomData.eventid1;
+                                return x.id == eventlist.eventId;
                             });
                             if (eventData.charaid == 0)
                             {
@@ -312,7 +312,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
                             if (eventData.charaid == 0)
                             {
@@ -332,7 +332,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                              {
-                                 return x.id == roomData.eventid1;
+                                 return x.id == eventlist.eventId;
                              });
                             if (eventData.charaid == 0)
                             {
@@ -352,7 +352,7 @@ namespace Labyrinth
                         {
                             CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                             {
-                                return x.id == roomData.eventid1;
+                                return x.id == eventlist.eventId;
                             });
                             if (eventData.charaid == 0)
                             {
@@ -547,7 +547,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 80 && probability > 60)
+            else if (probability <= 80 && probability > 60)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -556,7 +556,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 60 && probability > 40)
+            else if (probability <= 60 && probability > 40)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -565,7 +565,7 @@ namespace Labyrinth
                  MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 40 && probability > 20)
+            else if (probability <= 40 && probability > 20)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -574,7 +574,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 20 && probability >= 0)
+            else if (probability <= 20 && probability >= 0)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -600,7 +600,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 75 && probability > 50)
+            else if (probability <= 75 && probability > 50)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -609,7 +609,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 50 && probability > 25)
+            else if (probability <= 50 && probability > 25)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -618,7 +618,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 25 && probability >= 0)
+            else if (probability <= 25 && probability >= 0)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -643,7 +643,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 66 && probability > 33)
+            else if (probability <= 66 && probability > 33)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -652,7 +652,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 33 && probability >= 0)
+            else if (probability <= 33 && probability >= 0)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
@@ -678,7 +678,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomEvent(eventData, roomnum);
                 return true;
             }
-            else if (probability < 50 && probability >= 0)
+            else if (probability <= 50 && probability >= 0)
             {
                 CaltaDex.Event eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x =>
                 {
