@@ -21,10 +21,10 @@ namespace Host
 		{
 			Console.OutputEncoding = Encoding.UTF8;
 			bool debug = args.Contains("--debug");
-			int data = Array.IndexOf(args, "--data");
-			if (data >= 0 && data + 1 < args.Length)
+			int dataIndex = Array.IndexOf(args, "--data");
+			if (dataIndex >= 0 && dataIndex + 1 < args.Length)
 			{
-				Application.persistentDataPath = Path.GetFullPath(args[data + 1]);
+				Application.persistentDataPath = Path.GetFullPath(args[dataIndex + 1]);
 			}
 			Boot(debug);
 			string line;

@@ -93,17 +93,17 @@ namespace Labyrinth
         /// <summary>
         /// 敵のスキルで食料ゲージを減らす
         /// </summary> 
-        public void FoodDamage(float a, float time = 0.5f)
+        public void FoodDamage(float amount, float time = 0.5f)
         {
             //ゲージ計算に使用
-            var enemyhpbgsize = (float)MapListManager.Instance.s_playerState.GetNowFood / (float)MapListManager.Instance.s_playerState.GetMaxFood;
+            var beforefood = (float)MapListManager.Instance.s_playerState.GetNowFood / (float)MapListManager.Instance.s_playerState.GetMaxFood;
 
             //食料の計算を行う
-            var hpber = MapListManager.Instance.s_playerState.GetNowFood - a;
+            var nowfood = MapListManager.Instance.s_playerState.GetNowFood - amount;
             //残ったゲージの量
-            float hpgaugesize = (float)hpber / (float)MapListManager.Instance.s_playerState.GetMaxFood;
+            float afterfood = (float)nowfood / (float)MapListManager.Instance.s_playerState.GetMaxFood;
             //計算結果を代入
-            MapListManager.Instance.s_playerState.SetNowFood((int)hpber);
+            MapListManager.Instance.s_playerState.SetNowFood((int)nowfood);
 
             // 残った食料の量を表示
             foodTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
@@ -113,10 +113,10 @@ namespace Labyrinth
             // The amount is printed unrounded with the current culture's float format, while
             // SetNowFood stored the truncated remainder. For example, 50 food hit for 7.5 prints
             // 7.5, keeps 42, and tweens the bar from 50/Max to 42.5/Max.
-            damageTextList[2].SetText(a.ToString());
+            damageTextList[2].SetText(amount.ToString());
 
             //敵が使うスキルで食料を削ぎ落とす固有スキルのゲージ量を減らす処理
-            hpgauge = DOTween.To(() => enemyhpbgsize, x => infoFoodGaugeBar.GetComponent<Image>().fillAmount = x, hpgaugesize, time);
+            hpgauge = DOTween.To(() => beforefood, x => infoFoodGaugeBar.GetComponent<Image>().fillAmount = x, afterfood, time);
         }
 
         /// <summary>
@@ -173,9 +173,9 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetNumberAtk(skilldata.numberatk);
                 }
                
-                // The rest of the skill runs over frames inside Wait, and this method returns
+                // The rest of the skill runs over frames inside SkillEffect, and this method returns
                 // immediately.
-                StartCoroutine(Wait( skilldata, listindex, MapListManager.Instance.s_playerState.GetNowUseSkill));
+                StartCoroutine(SkillEffect( skilldata, listindex, MapListManager.Instance.s_playerState.GetNowUseSkill));
 
                 battleflag = false;
             }
@@ -337,7 +337,7 @@ namespace Labyrinth
         /// <summary>
         /// Registers the hover handlers that fill the enemy action window from two icons.
         /// </summary>
-        public void dat()
+        public void SetEnemyActionHovers()
         {
             // Clearing first stops repeated calls from stacking handlers, which would otherwise
             // rewrite the window once per registration.

@@ -49,18 +49,18 @@ namespace Labyrinth
 				}
 				// atkbuff is a percentage of the current attack. Example: atk 20, atkbuff 150
 				// gives 20 * 1.5 = 30, so the bonus is 10. The int cast truncates toward zero.
-				float num = 0f;
-				num = (float)enemyAction.atkbuff / 100f;
-				float num2 = (float)MapListManager.Instance.s_enemyData.GetAtk * num;
-				int num3 = (int)num2 - MapListManager.Instance.s_enemyData.GetAtk;
+				float atk = 0f;
+				atk = (float)enemyAction.atkbuff / 100f;
+				float atknow = (float)MapListManager.Instance.s_enemyData.GetAtk * atk;
+				int atkChange = (int)atknow - MapListManager.Instance.s_enemyData.GetAtk;
 				// A bonus of zero or less is raised to 1, so a buff always adds at least one point
 				// even when the percentage is 100 or lower or attack is small.
-				if (num3 <= 0)
+				if (atkChange <= 0)
 				{
-					num3 = 1;
+					atkChange = 1;
 				}
-				MapListManager.Instance.s_enemyData.SetBuffAtkMagnification(num);
-				MapListManager.Instance.s_enemyData.SetBuffAtk(num3);
+				MapListManager.Instance.s_enemyData.SetBuffAtkMagnification(atk);
+				MapListManager.Instance.s_enemyData.SetBuffAtk(atkChange);
 				MapListManager.Instance.s_enemyData.SetBuffAtkTurn(enemyAction.turn);
 				// The combined buff/debuff total is recomputed here, after the bonus and duration
 				// are stored, and the label below reads that total.
@@ -115,12 +115,12 @@ namespace Labyrinth
 				}
 				// Unlike attack, the defence bonus has no minimum. A defbuff under 100 gives a
 				// negative value, and 100 gives 0.
-				float num4 = 0f;
-				num4 = (float)enemyAction.defbuff / 100f;
-				float num5 = (float)MapListManager.Instance.s_enemyData.GetDef * num4;
-				int num6 = (int)num5 - MapListManager.Instance.s_enemyData.GetDef;
-				MapListManager.Instance.s_enemyData.SetBuffDefMagnification(num4);
-				MapListManager.Instance.s_enemyData.SetBuffDef(num6);
+				float def = 0f;
+				def = (float)enemyAction.defbuff / 100f;
+				float defnow = (float)MapListManager.Instance.s_enemyData.GetDef * def;
+				int defChange = (int)defnow - MapListManager.Instance.s_enemyData.GetDef;
+				MapListManager.Instance.s_enemyData.SetBuffDefMagnification(def);
+				MapListManager.Instance.s_enemyData.SetBuffDef(defChange);
 				MapListManager.Instance.s_enemyData.SetBuffDefTurn(enemyAction.turn);
 				MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
 				if (MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
@@ -178,15 +178,15 @@ namespace Labyrinth
 				Probability(0f);
 				if (MapListManager.Instance.s_date.GetDeBuffFlg)
 				{
-					float num7 = 0f;
+					float atk = 0f;
 					// atkdebuff is a percentage of the player's attack. Example: atk 20, atkdebuff
 					// 75 gives 15, so -5 is stored as the debuff. Values of 100 or more give zero
 					// or a positive amount.
-					num7 = (float)enemyAction.atkdebuff / 100f;
-					float num8 = (float)MapListManager.Instance.s_playerState.GetAtkP * num7;
-					int num9 = (int)num8 - MapListManager.Instance.s_playerState.GetAtkP;
-					MapListManager.Instance.s_playerState.SetBuffAtkMagnification(num7);
-					MapListManager.Instance.s_playerState.SetDeBuffatk(num9);
+					atk = (float)enemyAction.atkdebuff / 100f;
+					float atknow = (float)MapListManager.Instance.s_playerState.GetAtkP * atk;
+					int atkChange = (int)atknow - MapListManager.Instance.s_playerState.GetAtkP;
+					MapListManager.Instance.s_playerState.SetBuffAtkMagnification(atk);
+					MapListManager.Instance.s_playerState.SetDeBuffatk(atkChange);
 					MapListManager.Instance.s_playerState.SetDeBuffAtkTurn(enemyAction.turn);
 					MapListManager.Instance.s_playerState.SetBuffDeBuffAtk();
 					if (MapListManager.Instance.s_playerState.GetBuffDeBuffAtk < 0)
@@ -253,12 +253,12 @@ namespace Labyrinth
 					// debuff plays it before the roll.
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_debuff", 0);
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
-					float num10 = 0f;
-					num10 = (float)enemyAction.defdebuff / 100f;
-					float num11 = (float)MapListManager.Instance.s_playerState.GetDefP * num10;
-					int num12 = (int)num11 - MapListManager.Instance.s_playerState.GetDefP;
-					MapListManager.Instance.s_playerState.SetBuffDefMagnification(num10);
-					MapListManager.Instance.s_playerState.SetDeBuffdef(num12);
+					float def = 0f;
+					def = (float)enemyAction.defdebuff / 100f;
+					float defnow = (float)MapListManager.Instance.s_playerState.GetDefP * def;
+					int defChange = (int)defnow - MapListManager.Instance.s_playerState.GetDefP;
+					MapListManager.Instance.s_playerState.SetBuffDefMagnification(def);
+					MapListManager.Instance.s_playerState.SetDeBuffdef(defChange);
 					MapListManager.Instance.s_playerState.SetDeBuffDefTurn(enemyAction.turn);
 					MapListManager.Instance.s_playerState.SetBuffDeBuffDef();
 					if (MapListManager.Instance.s_playerState.GetBuffDeBuffDef < 0)

@@ -59,7 +59,7 @@ namespace Labyrinth
             // not used further in this method.
             Enemy enemyData = DataBaseHolder_Game.Instance.GetEnemy().Find(x => x.id.Equals(MapListManager.Instance.s_enemyData.GetBattleEnemyId));
             G_Text gText = DataBaseHolder_Game.Instance.GetG_Text().Find(x => x.id.Equals(enemyData.textid));
-            Tex();
+            ShowEnemyActions();
             // The enemy's background music is set without starting it, then started on a loop.
             SingletonMonoBehaviour<AudioManager>.Instance.SetBgmData_ForGame(enemyData.bgm, false);
             SingletonMonoBehaviour<AudioManager>.Instance.PlayLoopBGM_ForGame();
@@ -82,7 +82,7 @@ namespace Labyrinth
         /// id of 0 means the slot is empty and its text is cleared. Action 10 wraps round to
         /// action1 for the next-up slot. Action ids outside 1 to 10 leave both texts as they were.
         /// </summary>
-        public void Tex()
+        public void ShowEnemyActions()
         {
             Enemy enemyData = DataBaseHolder_Game.Instance.GetEnemy().Find(x => x.id.Equals(MapListManager.Instance.s_enemyData.GetBattleEnemyId));
             if (MapListManager.Instance.s_enemyData.GetEnemyActionId == 1)
@@ -334,21 +334,21 @@ namespace Labyrinth
         }
 
         // プレイヤーのHPが回復
-        public void HpHeal(float a, float time = 0.5f)
+        public void HpHeal(float amount, float time = 0.5f)
         {
             // The fill fractions are worked out from HP before and after the change. The tween
             // then animates the bar from the old fraction to the new one over the given time.
             float beforehp = (float)MapListManager.Instance.s_playerState.GetNowHp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
             // SetNowHp caps the stored HP at max HP, but the fill target is not capped. For
             // example, 95 + 10 on a max of 100 stores 100 and gives a fill target of 1.05.
-            var nowhp = MapListManager.Instance.s_playerState.GetNowHp + a;
+            var nowhp = MapListManager.Instance.s_playerState.GetNowHp + amount;
             float afterhp = nowhp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
-            // The fractional part of a is dropped when it is stored, but the popup text shows a
-            // unrounded. For example, a heal of 2.5 stores +2 and shows "2.5".
+            // The fractional part of amount is dropped when it is stored, but the popup text shows
+            // it unrounded. For example, a heal of 2.5 stores +2 and shows "2.5".
             MapListManager.Instance.s_playerState.SetNowHp((int)nowhp);
             hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
             DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[1], damageTextList[1].name);
-            damageTextList[1].SetText(a.ToString());
+            damageTextList[1].SetText(amount.ToString());
             hpgauge = DOTween.To(() => beforehp, (float x) =>
             {
                 infoHpBer.GetComponent<Image>().fillAmount = x;
@@ -356,15 +356,15 @@ namespace Labyrinth
         }
 
         // 敵のHPが回復
-        public void EHpHeal(float a, float time = 0.5f)
+        public void EHpHeal(float amount, float time = 0.5f)
         {
             float beforeehp = (float)MapListManager.Instance.s_enemyData.GetNowHp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
-            var nowehp = MapListManager.Instance.s_enemyData.GetNowHp + a;
+            var nowehp = MapListManager.Instance.s_enemyData.GetNowHp + amount;
             float afterehp = nowehp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp((int)nowehp);
             enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
             DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[0], damageTextList[0].name);
-            damageTextList[0].SetText(a.ToString());
+            damageTextList[0].SetText(amount.ToString());
             hpgauge = DOTween.To(() => beforeehp, (float x) =>
             {
                 enemyHpBer.GetComponent<Image>().fillAmount = x;

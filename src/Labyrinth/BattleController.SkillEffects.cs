@@ -16,7 +16,7 @@ namespace Labyrinth
         /// <param name="skillareanum"></param>
         /// <param name="selectskillnum"></param>
         /// <returns></returns>
-        private IEnumerator Wait(Skill skill, int skillareanum, int selectskillnum)
+        private IEnumerator SkillEffect(Skill skill, int skillareanum, int selectskillnum)
         {
             // アイテムで攻撃数が回復した場合のみ発動
             if (skill.attackcount != 0 && MapListManager.Instance.s_playerState.GetNumberAtk < 2)
@@ -105,12 +105,12 @@ namespace Labyrinth
                 // 50 = 10. The int cast truncates, so 1.15 × 50 = 57.5 gives +7.
                 atk = (float)skill.atkbuff / 100;
                 float atknow = (float)MapListManager.Instance.s_playerState.GetAtkP * atk;//今現在のP状態のAP
-                int atksss = (int)atknow - MapListManager.Instance.s_playerState.GetAtkP;//＋を何ポイント分生かすか
+                int atkChange = (int)atknow - MapListManager.Instance.s_playerState.GetAtkP;//＋を何ポイント分生かすか
                 // The magnification, the point difference and the duration are stored together.
                 // The combined figure used for display is only rebuilt when SetBuffDeBuffAtk is
                 // called afterwards.
                 MapListManager.Instance.s_playerState.SetBuffAtkMagnification(atk);
-                MapListManager.Instance.s_playerState.SetBuffAtk(atksss);
+                MapListManager.Instance.s_playerState.SetBuffAtk(atkChange);
                 MapListManager.Instance.s_playerState.SetBuffAtkTurn(skill.turn);
                 MapListManager.Instance.s_playerState.SetBuffDeBuffAtk();
 
@@ -181,9 +181,9 @@ namespace Labyrinth
                 // This works like the attack buff. For example, defbuff 150 with DefP 40 gives 60
                 // - 40 = +20. A defbuff under 100 makes this negative, and the red debuff colour
                 // is then used below.
-                int defsss = (int)defnow - MapListManager.Instance.s_playerState.GetDefP;//何ポイント分上昇した状態か
+                int defChange = (int)defnow - MapListManager.Instance.s_playerState.GetDefP;//何ポイント分上昇した状態か
                 MapListManager.Instance.s_playerState.SetBuffDefMagnification(def);
-                MapListManager.Instance.s_playerState.SetBuffDef(defsss);
+                MapListManager.Instance.s_playerState.SetBuffDef(defChange);
                 MapListManager.Instance.s_playerState.SetBuffDefTurn(skill.turn);
                 MapListManager.Instance.s_playerState.SetBuffDeBuffDef();
 
@@ -308,9 +308,9 @@ namespace Labyrinth
                     // 100 makes the factor negative.
                     atk = (float)(100 - skill.atkdebuff) / 100;
                     float atknow = (float)MapListManager.Instance.s_enemyData.GetAtk * atk;//今現在のE状態のAP
-                    int atksss = (int)atknow - MapListManager.Instance.s_enemyData.GetAtk;//＋を何ポイント分上昇した状態か
+                    int atkChange = (int)atknow - MapListManager.Instance.s_enemyData.GetAtk;//＋を何ポイント分上昇した状態か
                     MapListManager.Instance.s_enemyData.SetBuffAtkMagnification(atk);
-                    MapListManager.Instance.s_enemyData.SetDeBuffatk(atksss);
+                    MapListManager.Instance.s_enemyData.SetDeBuffatk(atkChange);
                     MapListManager.Instance.s_enemyData.SetDeBuffAtkTurn(skill.turn);
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                     if (MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
@@ -384,9 +384,9 @@ namespace Labyrinth
                     // Def 40 gives 0.75 × 40 = 30, stored as -10.
                     def = (float)(100 - skill.defdebuff) / 100;
                     float defnow = (float)MapListManager.Instance.s_enemyData.GetDef * def;//今現在のE状態のAP
-                    int defsss = (int)defnow - MapListManager.Instance.s_enemyData.GetDef;//＋を何ポイント分上昇した状態か
+                    int defChange = (int)defnow - MapListManager.Instance.s_enemyData.GetDef;//＋を何ポイント分上昇した状態か
                     MapListManager.Instance.s_enemyData.SetBuffDefMagnification(def);
-                    MapListManager.Instance.s_enemyData.SetDeBuffdef(defsss);
+                    MapListManager.Instance.s_enemyData.SetDeBuffdef(defChange);
                     MapListManager.Instance.s_enemyData.SetDeBuffDefTurn(skill.turn);
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
 

@@ -18,9 +18,9 @@ namespace Labyrinth
 
             MapListManager.Instance.s_enemyData.SetPulsEnemyActionId();
 
-            Tex();
+            ShowEnemyActions();
 
-            dat();
+            SetEnemyActionHovers();
 
             // Each timed modifier runs on its own counter and only while that counter is nonzero.
             // When the counter reaches zero, the combined modifier is recomputed and its text

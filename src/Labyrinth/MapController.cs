@@ -528,9 +528,9 @@ namespace Labyrinth
 						MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 						// Colons are stripped from the script label, the label is resolved to a
 						// path, and only the file name is handed to the scenario loader.
-						string colon = eveDb.scriptname.Replace(":", string.Empty);
+						string label = eveDb.scriptname.Replace(":", string.Empty);
 						string name = string.Empty;
-						string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+						string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 						name = Path.GetFileName(path);
 						GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 						SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -556,9 +556,9 @@ namespace Labyrinth
 								SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
 								MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 								StatusManager.isSceneFromGame = true;
-								string colon = charaEvent.label.Replace(":", string.Empty);
+								string label = charaEvent.label.Replace(":", string.Empty);
 								string name = string.Empty;
-								string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+								string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 								name = Path.GetFileName(path);
 								GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 								SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -571,9 +571,9 @@ namespace Labyrinth
 								SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
 								MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 								StatusManager.isSceneFromGame = true;
-								string colon = charaEvent.label.Replace(":", string.Empty);
+								string label = charaEvent.label.Replace(":", string.Empty);
 								string name = string.Empty;
-								string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+								string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 								name = Path.GetFileName(path);
 								GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 								SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -593,9 +593,9 @@ namespace Labyrinth
 										SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
 										MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 										StatusManager.isSceneFromGame = true;
-										string colon = charaEvent.label.Replace(":", string.Empty);
+										string label = charaEvent.label.Replace(":", string.Empty);
 										string name = string.Empty;
-										string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+										string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 										name = Path.GetFileName(path);
 										GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 										SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -610,9 +610,9 @@ namespace Labyrinth
 									SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
 									MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 									StatusManager.isSceneFromGame = true;
-									string colon = charaEvent.label.Replace(":", string.Empty);
+									string label = charaEvent.label.Replace(":", string.Empty);
 									string name = string.Empty;
-									string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+									string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 									name = Path.GetFileName(path);
 									GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 									SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -630,9 +630,9 @@ namespace Labyrinth
 							SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
 							MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
 							StatusManager.isSceneFromGame = true;
-							string colon = "９９＿キャライベント無し".Replace(":", string.Empty);
+							string label = "９９＿キャライベント無し".Replace(":", string.Empty);
 							string name = string.Empty;
-							string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(colon);
+							string path = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
 							name = Path.GetFileName(path);
 							GameManager.Instance.AdvSystemCore.LoadScenarioFile(name, string.Empty, string.Empty);
 							SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
@@ -989,14 +989,14 @@ namespace Labyrinth
 			}
 		}
 		/// <summary>
-		/// Adds a to current HP, where a negative value damages, and tweens the bar from the old
-		/// ratio to the new one. With 50/100 HP and a = 10, the bar goes 0.5 to 0.6 over time
+		/// Adds amount to current HP, where a negative value damages, and tweens the bar from the
+		/// old ratio to the new one. With 50/100 HP and amount = 10, the bar goes 0.5 to 0.6 over time
 		/// seconds. The sum is cut to int before it is stored.
 		/// </summary>
-		public void HpHeal(float a, float time = 0.5f)
+		public void HpHeal(float amount, float time = 0.5f)
 		{
 			float before = ((float)MapListManager.Instance.s_playerState.GetNowHp / (float)MapListManager.Instance.s_playerState.GetMaxHp);
-			float healbuf = ((float)(MapListManager.Instance.s_playerState.GetNowHp) + a);
+			float healbuf = ((float)(MapListManager.Instance.s_playerState.GetNowHp) + amount);
 			float after = (healbuf / (MapListManager.Instance.s_playerState.GetMaxHp));
 			MapListManager.Instance.s_playerState.SetNowHp((int)healbuf);
 			hpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
@@ -1006,22 +1006,22 @@ namespace Labyrinth
 		/// Same pattern for the chaos gauge. The tween handle is shared with the HP and food
 		/// tweens, so only the latest one is kept.
 		/// </summary>
-		public void ChaosIncrease(float a, float time = 0.5f)
+		public void ChaosIncrease(float amount, float time = 0.5f)
 		{
 			float before = ((float)MapListManager.Instance.s_playerState.GetChaosGauge / (float)MapListManager.Instance.s_playerState.GetChaosGaugeMax);
-			float healbuf = ((float)(MapListManager.Instance.s_playerState.GetChaosGauge) + a);
-			float after = (healbuf / (MapListManager.Instance.s_playerState.GetChaosGaugeMax));
-			MapListManager.Instance.s_playerState.SetChaosGauge((int)healbuf);
+			float chaos = ((float)(MapListManager.Instance.s_playerState.GetChaosGauge) + amount);
+			float after = (chaos / (MapListManager.Instance.s_playerState.GetChaosGaugeMax));
+			MapListManager.Instance.s_playerState.SetChaosGauge((int)chaos);
 			hpgauge = DOTween.To(() => before, x => chaosGaugeBar.GetComponent<Image>().fillAmount = x, after, time);
 		}
 		/// <summary>
 		/// Same pattern for food. Callers pass -1 to spend one unit per move, and an item's value1
 		/// to restore it.
 		/// </summary>
-		public void FoodHeal(float a, float time = 0.5f)
+		public void FoodHeal(float amount, float time = 0.5f)
 		{
 			float before = ((float)MapListManager.Instance.s_playerState.GetNowFood / (float)MapListManager.Instance.s_playerState.GetMaxFood);
-			float healbuf = ((float)(MapListManager.Instance.s_playerState.GetNowFood) + a);
+			float healbuf = ((float)(MapListManager.Instance.s_playerState.GetNowFood) + amount);
 			float after = (healbuf / (MapListManager.Instance.s_playerState.GetMaxFood));
 			MapListManager.Instance.s_playerState.SetNowFood((int)healbuf);
 			foodTextList[(int)foodText.currentFood].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
@@ -1296,11 +1296,10 @@ namespace Labyrinth
 				// filled in Initialize, with roomNum running 1..n.
 				roomobjList[roomObjData.roomNum - 1].RoomActive(roomObjData.roomNum);
 			}
-			// Invoke finds the method by its string name, so renaming ne breaks this without a
-			// compile error. The panel shown earlier in Next covers the map for 1.5 seconds.
-			Invoke("ne", 1.5f);
+			// The panel shown earlier in Next covers the map for 1.5 seconds.
+			Invoke(nameof(HidePanel), 1.5f);
 		}
-		public void ne()
+		public void HidePanel()
 		{
 			this.panel.SetActive(false);
 		}

@@ -1230,9 +1230,9 @@ namespace Labyrinth
                 {
                     // Uses the same scaling as SetMaxHp. On difficulty 2, atk 12 becomes 30 and
                     // atk 5 becomes 12, since 12.5 is truncated. def is never scaled.
-                    float ehp = _atk;
-                    ehp *= 2.5f;
-                    this.atk = (int)ehp;
+                    float eatk = _atk;
+                    eatk *= 2.5f;
+                    this.atk = (int)eatk;
                 }
                 else
                 {

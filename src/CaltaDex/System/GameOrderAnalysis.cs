@@ -83,8 +83,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\maxSkillslot(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.MaxSkillSlotUpdata(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.MaxSkillSlotUpdata(value);
         }
 
         public void ItemSlot(string nowLine)
@@ -92,8 +92,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\maxItemslot(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.MaxItemSlotUpdata(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.MaxItemSlotUpdata(value);
         }
 
         /// <summary>
@@ -136,46 +136,46 @@ namespace CaltaDex.System
             int removeskillNum = int.Parse(splitData[0].Replace("\"", string.Empty));
             Dictionary<int, S_HaveSkillList> haveStatus = MapListManager.Instance.s_haveSkillList;
             int items = MapListManager.Instance.s_haveSkillList.Count;
-            bool wCheck = false;
-            bool check = false;
-            bool barreCheck = false;
-            int amntR = 0;
-            Dictionary<int, S_HaveSkillList> retMenu = new Dictionary<int, S_HaveSkillList>();
+            bool removed = false;
+            bool removedThis = false;
+            bool oneRemoved = false;
+            int keptCount = 0;
+            Dictionary<int, S_HaveSkillList> kept = new Dictionary<int, S_HaveSkillList>();
             // This walks keys 1..Count, so it expects the owned-skill keys to be contiguous and to
-            // start at 1. barreCheck limits the match to the first hit; later entries with the
+            // start at 1. oneRemoved limits the match to the first hit; later entries with the
             // same num are kept.
             for (int i = 0; i < items; i++)
             {
                 int numId = i + 1;
-                check = false;
-                if (MapListManager.Instance.s_haveSkillList[numId].num == removeskillNum && !barreCheck)
+                removedThis = false;
+                if (MapListManager.Instance.s_haveSkillList[numId].num == removeskillNum && !oneRemoved)
                 {
                     MapListManager.Instance.s_haveSkillList.Remove(numId);
-                    wCheck = true;
-                    check = true;
-                    barreCheck = true;
+                    removed = true;
+                    removedThis = true;
+                    oneRemoved = true;
                 }
-                if (!check)
+                if (!removedThis)
                 {
                     // Entries that are not removed are copied in their original order under new
-                    // keys. For example, keys 1, 2 and 3 with a match at 2 give retMenu {1: old 1,
+                    // keys. For example, keys 1, 2 and 3 with a match at 2 give kept {1: old 1,
                     // 2: old 3}.
-                    amntR++;
-                    retMenu.Add(amntR, MapListManager.Instance.s_haveSkillList[numId]);
+                    keptCount++;
+                    kept.Add(keptCount, MapListManager.Instance.s_haveSkillList[numId]);
                 }
             }
             // The list is rebuilt only when a match was found. Otherwise it is left exactly as it
             // was.
-            if (wCheck)
+            if (removed)
             {
                 MapListManager.Instance.s_haveSkillList.Clear();
-                for (int i = 0; i < retMenu.Count; i++)
+                for (int i = 0; i < kept.Count; i++)
                 {
                     int numId = i + 1;
                     // Each rebuilt entry is created from the database record with the same id, and
                     // numId is passed as its slot. Entries are rebuilt this way rather than
                     // reused.
-                    var getSData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetSkill().Find(x => x.id == retMenu[numId].id);
+                    var getSData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetSkill().Find(x => x.id == kept[numId].id);
                     S_HaveSkillList subAddSkill = new S_HaveSkillList();
                     subAddSkill.SetS_Skill(getSData, numId);
                     MapListManager.Instance.s_haveSkillList.Add(numId, subAddSkill);
@@ -191,41 +191,41 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\lostTargetItem(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int removeskillNum = int.Parse(splitData[0].Replace("\"", string.Empty));
+            int removeItemNum = int.Parse(splitData[0].Replace("\"", string.Empty));
             Dictionary<int, S_HaveItemList> haveStatus = MapListManager.Instance.s_haveItemList;
             int items = MapListManager.Instance.s_haveItemList.Count;
-            bool wCheck = false;
-            bool check = false;
-            bool barreCheck = false;
-            int amntR = 0;
-            Dictionary<int, S_HaveItemList> retMenu = new Dictionary<int, S_HaveItemList>();
+            bool removed = false;
+            bool removedThis = false;
+            bool oneRemoved = false;
+            int keptCount = 0;
+            Dictionary<int, S_HaveItemList> kept = new Dictionary<int, S_HaveItemList>();
             // This relies on the same key rule, contiguous keys from 1, and the same
             // first-match-only removal as the skill version.
             for (int i = 0; i < items; i++)
             {
                 int numId = i + 1;
-                check = false;
-                if (MapListManager.Instance.s_haveItemList[numId].num == removeskillNum && !barreCheck)
+                removedThis = false;
+                if (MapListManager.Instance.s_haveItemList[numId].num == removeItemNum && !oneRemoved)
                 {
                     MapListManager.Instance.s_haveItemList.Remove(numId);
-                    wCheck = true;
-                    check = true;
-                    barreCheck = true;
+                    removed = true;
+                    removedThis = true;
+                    oneRemoved = true;
                 }
-                if (!check)
+                if (!removedThis)
                 {
-                    amntR++;
-                    retMenu.Add(amntR, MapListManager.Instance.s_haveItemList[numId]);
+                    keptCount++;
+                    kept.Add(keptCount, MapListManager.Instance.s_haveItemList[numId]);
                 }
             }
-            // The list is rebuilt from retMenu only when an item matched.
-            if (wCheck)
+            // The list is rebuilt from kept only when an item matched.
+            if (removed)
             {
                 MapListManager.Instance.s_haveItemList.Clear();
-                for (int i = 0; i < retMenu.Count; i++)
+                for (int i = 0; i < kept.Count; i++)
                 {
                     int numId = i + 1;
-                    var getIData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetItem().Find(x => x.id == retMenu[numId].id);
+                    var getIData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetItem().Find(x => x.id == kept[numId].id);
                     S_HaveItemList subAddItem = new S_HaveItemList();
                     subAddItem.SetS_Item(getIData, numId);
                     MapListManager.Instance.s_haveItemList.Add(numId, subAddItem);
@@ -261,8 +261,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\maxHp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetMaxHpUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetMaxHpUpdate(value);
         }
 
         public void CurrentHp(string nowLine)
@@ -270,8 +270,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\currentHp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetNowHpUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetNowHpUpdate(value);
         }
 
         public void MaxAp(string nowLine)
@@ -279,8 +279,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\maxAp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetMaxApUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetMaxApUpdate(value);
         }
 
         public void StartAp(string nowLine)
@@ -288,10 +288,10 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\startAp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
             // The parsed value goes to SetStartApPuls, unlike the other stat commands, which call
             // Set…Update methods.
-            MapListManager.Instance.s_playerState.SetStartApPuls(diffi);
+            MapListManager.Instance.s_playerState.SetStartApPuls(value);
         }
 
         public void EarnperturnAp(string nowLine)
@@ -299,8 +299,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\earnperturnAp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetscriptearnperturnAp(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetscriptearnperturnAp(value);
         }
 
         public void CurrentAp(string nowLine)
@@ -308,8 +308,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\currentAp(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetNowApUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetNowApUpdate(value);
         }
 
         public void MaxFood(string nowLine)
@@ -317,8 +317,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\maxFood(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetMaxFoodUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetMaxFoodUpdate(value);
         }
 
         public void CurrentFood(string nowLine)
@@ -326,8 +326,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\currentFood(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetNowFoodUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetNowFoodUpdate(value);
         }
 
         public void ChaosGauge(string nowLine)
@@ -335,12 +335,12 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\chaosGauge(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
             // The gauge only changes when GetAntiChaos is anything other than 1. The threshold
             // check below runs either way.
             if (MapListManager.Instance.s_playerState.GetAntiChaos != 1)
             {
-                MapListManager.Instance.s_playerState.SetChaosGaugeUpData(diffi);
+                MapListManager.Instance.s_playerState.SetChaosGaugeUpData(value);
             }
 
             if (MapListManager.Instance.s_playerState.GetChaosGauge >= MapListManager.Instance.s_playerState.GetChaosGaugeMax)
@@ -361,8 +361,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\atk(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetAtkUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetAtkUpdate(value);
         }
 
         public void Def(string nowLine)
@@ -370,8 +370,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\def(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetDefUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetDefUpdate(value);
         }
 
         public void Cri(string nowLine)
@@ -379,8 +379,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\cri(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetCriUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetCriUpdate(value);
         }
 
         public void Avo(string nowLine)
@@ -388,8 +388,8 @@ namespace CaltaDex.System
             string removeOrder = nowLine.Replace("\\avo(", string.Empty);
             removeOrder = removeOrder.Replace(")", string.Empty);
             string[] splitData = removeOrder.Split(SplitKonma[0]);
-            int diffi = int.Parse(splitData[0].Replace("\"", string.Empty));
-            MapListManager.Instance.s_playerState.SetAvoUpdate(diffi);
+            int value = int.Parse(splitData[0].Replace("\"", string.Empty));
+            MapListManager.Instance.s_playerState.SetAvoUpdate(value);
         }
 
         public void SetClearChara()

@@ -395,7 +395,7 @@ namespace CaltaDex.UI
         /// <param name="buttonUigisStr"></param>
         private void ButtonClick(ButtonType type, string buttonUigisStr = "")
         {
-            SceneJumpCorotine(type, buttonUigisStr);
+            SceneJump(type, buttonUigisStr);
         }
 
 
@@ -405,7 +405,7 @@ namespace CaltaDex.UI
         /// </summary>
         /// <param name="type"></param>
         /// <param name="buttonUigisStr"></param>
-        private void SceneJumpCorotine(ButtonType type, string buttonUigisStr)
+        private void SceneJump(ButtonType type, string buttonUigisStr)
         {
             string name = buttonUigisStr;
             UiDataSourse uigdata = SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(name);
