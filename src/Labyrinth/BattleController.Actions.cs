@@ -101,7 +101,7 @@ namespace Labyrinth
             //食料の計算を行う
             var nowfood = MapListManager.Instance.s_playerState.GetNowFood - amount;
             //残ったゲージの量
-            float afterfood = (float)nowfood / (float)MapListManager.Instance.s_playerState.GetMaxFood;
+            float afterfood = nowfood / (float)MapListManager.Instance.s_playerState.GetMaxFood;
             //計算結果を代入
             MapListManager.Instance.s_playerState.SetNowFood((int)nowfood);
 

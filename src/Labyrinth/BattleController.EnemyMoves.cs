@@ -35,8 +35,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				else
 				{
@@ -44,8 +43,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				// atkbuff is a percentage of the current attack. Example: atk 20, atkbuff 150
 				// gives 20 * 1.5 = 30, so the bonus is 10. The int cast truncates toward zero.
@@ -79,9 +77,8 @@ namespace Labyrinth
 				else
 				{
 					this.enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-					string text = "#ffffff";
 					Color color2 = default(Color);
-					if (ColorUtility.TryParseHtmlString(text, out color2))
+					if (ColorUtility.TryParseHtmlString("#ffffff", out color2))
 					{
 						this.enemyStateTextList[1].color = color2;
 					}
@@ -101,8 +98,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				else
 				{
@@ -110,8 +106,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				// Unlike attack, the defence bonus has no minimum. A defbuff under 100 gives a
 				// negative value, and 100 gives 0.
@@ -135,9 +130,8 @@ namespace Labyrinth
 				else
 				{
 					this.enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-					string text2 = "#ffffff";
 					Color color4 = default(Color);
-					if (ColorUtility.TryParseHtmlString(text2, out color4))
+					if (ColorUtility.TryParseHtmlString("#ffffff", out color4))
 					{
 						this.enemyStateTextList[3].color = color4;
 					}
@@ -158,8 +152,7 @@ namespace Labyrinth
 					// Player debuffs use the player-side effect area (battleBuffEffectArea); enemy
 					// buffs use battleEbuffEffectArea.
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				else
 				{
@@ -168,8 +161,7 @@ namespace Labyrinth
 					this.effectobj = this.DeBuffEffect;
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				Enemy enemyData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEnemy().Find((Enemy x) => x.id == MapListManager.Instance.s_enemyData.battleEnemyId);
 				// Probability decides the roll, and its result is read back through GetDeBuffFlg;
@@ -203,9 +195,8 @@ namespace Labyrinth
 						// Unlike the enemy labels, the non-negative player label gets no "+"
 						// prefix.
 						this.stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
-						string text3 = "#ffffff";
 						Color color6 = default(Color);
-						if (ColorUtility.TryParseHtmlString(text3, out color6))
+						if (ColorUtility.TryParseHtmlString("#ffffff", out color6))
 						{
 							this.stateTextList[1].color = color6;
 						}
@@ -233,8 +224,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				else
 				{
@@ -242,8 +232,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				}
 				Enemy enemyData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEnemy().Find((Enemy x) => x.id == MapListManager.Instance.s_enemyData.battleEnemyId);
 				Probability(0f);
@@ -273,9 +262,8 @@ namespace Labyrinth
 					else
 					{
 						this.stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
-						string text4 = "#ffffff";
 						Color color8 = default(Color);
-						if (ColorUtility.TryParseHtmlString(text4, out color8))
+						if (ColorUtility.TryParseHtmlString("#ffffff", out color8))
 						{
 							this.stateTextList[3].color = color8;
 						}
@@ -361,8 +349,7 @@ namespace Labyrinth
 						this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 						this.effectobj.transform.SetParent(this.battleDamegeEffectArea.transform);
 						this.effectAnim = this.effectobj.GetComponent<Animator>();
-						Vector3 localPosition = new Vector3(0f, 0f);
-						this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+						this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					}
 					else
 					{
@@ -370,8 +357,7 @@ namespace Labyrinth
 						this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 						this.effectobj.transform.SetParent(this.battleDamegeEffectArea.transform);
 						this.effectAnim = this.effectobj.GetComponent<Animator>();
-						Vector3 localPosition = new Vector3(0f, 0f);
-						this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+						this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					}
 					this.battleIconList[5].SetActive(true);
 					MapListManager.Instance.s_playerState.SetPoisonTurn(enemyAction.poison);
@@ -396,8 +382,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					MapListManager.Instance.s_playerState.SetIsStunned(enemyAction.stun);
 					this.battleIconList[6].SetActive(true);
 				}
@@ -407,8 +392,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleBuffEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					MapListManager.Instance.s_playerState.SetIsStunned(enemyAction.stun);
 					this.battleIconList[6].SetActive(true);
 				}
@@ -429,8 +413,7 @@ namespace Labyrinth
 					this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 					this.effectobj.transform.SetParent(this.battleFooddamegeEffectArea.transform);
 					this.effectAnim = this.effectobj.GetComponent<Animator>();
-					Vector3 localPosition = new Vector3(0f, 0f);
-					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					this.FoodDamage(enemyAction.damagehunger, 0.5f);
 					yield return new WaitForSeconds(0.3f);
 					this.damageTextList[2].SetText(string.Empty);
@@ -450,9 +433,8 @@ namespace Labyrinth
 					{
 						MapListManager.Instance.s_playerState.SetearnperturnAp(1);
 						this.apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-						string text5 = "#ff0000";
 						Color color9 = default(Color);
-						if (ColorUtility.TryParseHtmlString(text5, out color9))
+						if (ColorUtility.TryParseHtmlString("#ff0000", out color9))
 						{
 							this.apTextList[2].color = color9;
 						}
@@ -461,9 +443,8 @@ namespace Labyrinth
 					{
 						MapListManager.Instance.s_playerState.SetearnperturnAp(3);
 						this.apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-						string text6 = "#ffffff";
 						Color color10 = default(Color);
-						if (ColorUtility.TryParseHtmlString(text6, out color10))
+						if (ColorUtility.TryParseHtmlString("#ffffff", out color10))
 						{
 							this.apTextList[2].color = color10;
 						}
@@ -483,8 +464,7 @@ namespace Labyrinth
 				this.effectobj = this.HealEffect;
 				this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 				this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
-				Vector3 localPosition = new Vector3(0f, 0f);
-				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				this.effectAnim = this.effectobj.GetComponent<Animator>();
 				this.EHpHeal(enemyAction.healnumber, 0.5f);
 			}
@@ -498,8 +478,7 @@ namespace Labyrinth
 				this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 				this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 				this.effectAnim = this.effectobj.GetComponent<Animator>();
-				Vector3 localPosition = new Vector3(0f, 0f);
-				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				MapListManager.Instance.s_enemyData.SetChage(enemyAction.chargemultiplier);
 				this.EbattleIconList[0].SetActive(true);
 			}
@@ -513,8 +492,7 @@ namespace Labyrinth
 				this.effectobj = UnityEngine.Object.Instantiate<GameObject>(this.effectobj);
 				this.effectobj.transform.SetParent(this.battleEbuffEffectArea.transform);
 				this.effectAnim = this.effectobj.GetComponent<Animator>();
-				Vector3 localPosition = new Vector3(0f, 0f);
-				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(localPosition.x, localPosition.y, -1000f);
+				this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 				MapListManager.Instance.s_enemyData.SetDefend(enemyAction.defend);
 				MapListManager.Instance.s_enemyData.SetIsDefense(1);
 				MapListManager.Instance.s_enemyData.SetDefendValuePuls(enemyAction.defendvalue);

@@ -452,7 +452,7 @@ namespace Labyrinth
             // Poison damage ignores defence and has no floor or ceiling. The value is truncated to
             // an int only when it is stored.
             var nowhp = MapListManager.Instance.s_playerState.GetNowHp - skilldamage;
-            float afterhp = (float)(nowhp) / (float)MapListManager.Instance.s_playerState.GetMaxHp;
+            float afterhp = nowhp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
             MapListManager.Instance.s_playerState.SetNowHp((int)nowhp);
             hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
             DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[1], damageTextList[1].name);
@@ -469,7 +469,7 @@ namespace Labyrinth
             float beforeehp = (float)MapListManager.Instance.s_enemyData.GetNowHp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             // Same rule as player poison: the value is subtracted directly, and HP can go below 0.
             var noweehp = MapListManager.Instance.s_enemyData.GetNowHp - skilldamage;
-            float afterehp = (float)(noweehp) / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
+            float afterehp = noweehp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp((int)noweehp);
             enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
             DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[0], damageTextList[0].name);

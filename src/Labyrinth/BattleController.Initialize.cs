@@ -152,9 +152,8 @@ namespace Labyrinth
             {
                 MapListManager.Instance.s_playerState.SetearnperturnAp(1);
                 apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-                string colorCode = "#ff0000"; // 16進数のカラーコード
                 Color color;
-                if (ColorUtility.TryParseHtmlString(colorCode, out color))
+                if (ColorUtility.TryParseHtmlString("#ff0000", out color))
                 {
                     // `Color` 型の変数が正しく作成された場合の処理
                     apTextList[2].color = color;
@@ -164,9 +163,8 @@ namespace Labyrinth
             {
                 MapListManager.Instance.s_playerState.SetearnperturnAp(3);
                 apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-                string colorCode = "#ffffff"; // 16進数のカラーコード
                 Color color;
-                if (ColorUtility.TryParseHtmlString(colorCode, out color))
+                if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                 {
                     // `Color` 型の変数が正しく作成された場合の処理
                     apTextList[2].color = color;
@@ -440,8 +438,7 @@ namespace Labyrinth
                 DBUtility_Labyrinth.Instance.UISetupFromDB(textMeshProUGUI, textMeshProUGUI.name);
             }
 
-            Dictionary<string, string> _mappingDataAll = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllIngames();
-            infoTextList[0].SetText(_mappingDataAll["$count_bonus_clear"]);
+            infoTextList[0].SetText(SingletonMonoBehaviour<GlobalManager>.Instance.GetAllIngames()["$count_bonus_clear"]);
 
             // The numbers map to labels as 0 NORMAL, 1 EASY and 2 HARD. Any other value leaves the
             // label as it was.

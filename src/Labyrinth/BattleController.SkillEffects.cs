@@ -46,8 +46,7 @@ namespace Labyrinth
             if (MapListManager.Instance.s_playerState.GetNumberAtk < 2)
             {
                 //エリア番号の移動
-                int a = skillareanum - 1;
-                skillAreaList[a].SetInteractive(true);
+                skillAreaList[skillareanum - 1].SetInteractive(true);
                 // 使ったスキルを反映
                 selectSkillList.Remove(selectskillnum);
                 // The slot keeps its place in battleActionAreaList but shows the empty icon. Only
@@ -77,22 +76,20 @@ namespace Labyrinth
                     // one.
                     yield return new WaitForSeconds(0.4f);
                     effectobj = BuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleBuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 else
                 {
                     effectobj = BuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleBuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
 
                 // The stat change is applied only after the effect has played for 0.4s, so the
@@ -128,9 +125,8 @@ namespace Labyrinth
                 else
                 {
                     stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
-                    string hexcolor = "#ffffff";
                     Color col;
-                    if (ColorUtility.TryParseHtmlString(hexcolor, out col))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                     {
                         stateTextList[1].color = col;
                     }
@@ -151,12 +147,11 @@ namespace Labyrinth
                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
                     effectobj = BuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleBuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 else
                 {
@@ -165,12 +160,11 @@ namespace Labyrinth
                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
                     effectobj = BuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleBuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
 
                 yield return new WaitForSeconds(0.4f);
@@ -199,9 +193,8 @@ namespace Labyrinth
                 else
                 {
                     stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
-                    string hexcolor = "#ffffff";
                     Color col;
-                    if (ColorUtility.TryParseHtmlString(hexcolor, out col))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                     {
                         stateTextList[3].color = col;
                     }
@@ -221,12 +214,11 @@ namespace Labyrinth
                     Destroy(effectobj);
                 }
                 effectobj = BuffEffect;
-                effectobj = Instantiate(effectobj) as GameObject;
+                effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);
                 // スプライトアニメーション関係
                 effectAnim = effectobj.GetComponent<Animator>();
-                Vector3 offSet = new Vector3(0, 0);
-                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 MapListManager.Instance.s_playerState.SetChage(skill.chargemultiplier);
                 battleIconList[0].SetActive(true);
             }
@@ -243,12 +235,11 @@ namespace Labyrinth
                     Destroy(effectobj);
                 }
                 effectobj = BuffEffect;
-                effectobj = Instantiate(effectobj) as GameObject;
+                effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);
                 // スプライトアニメーション関係
                 effectAnim = effectobj.GetComponent<Animator>();
-                Vector3 offSet = new Vector3(0, 0);
-                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 MapListManager.Instance.s_playerState.SetDefend(skill.defend);
                 // Guard sets three things: its kind, a flag marking the player as defending, and
                 // an amount added to the defence value. The icon is shown until something else
@@ -282,19 +273,17 @@ namespace Labyrinth
                     yield return new WaitForSeconds(0.4f);
 
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 else
                 {
                     // effectを残すのは出来る限りやめて
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 // The roll uses the enemy's debuff resistance. The debuff lands only when the flag
                 // read on the next line is true after the roll; otherwise "miss" is shown and the
@@ -325,9 +314,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-                        string hexcolor = "#ffffff";
                         Color col;
-                        if (ColorUtility.TryParseHtmlString(hexcolor, out col))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                         {
                             enemyStateTextList[1].color = col;
                         }
@@ -356,22 +344,20 @@ namespace Labyrinth
                     yield return new WaitForSeconds(0.4f);
 
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 else
                 {
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
                 // The defence debuff makes its own roll, so a skill with both debuffs can land one
                 // and miss the other.
@@ -402,9 +388,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-                        string hexcolor = "#ffffff";
                         Color col;
-                        if (ColorUtility.TryParseHtmlString(hexcolor, out col))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                         {
                             enemyStateTextList[3].color = col;
                         }
@@ -427,12 +412,11 @@ namespace Labyrinth
                     Destroy(effectobj);
                 }
                 effectobj = BuffEffect;
-                effectobj = Instantiate(effectobj) as GameObject;
+                effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleBuffEffectArea.transform);
                 // スプライトアニメーション関係
                 effectAnim = effectobj.GetComponent<Animator>();
-                Vector3 offSet = new Vector3(0, 0);
-                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 MapListManager.Instance.s_playerState.SetAvo(skill.avo);
                 battleIconList[2].SetActive(true);
             }
@@ -452,23 +436,21 @@ namespace Labyrinth
                     yield return new WaitForSeconds(0.4f);
 
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
 
                 }
                 else
                 {
                     effectobj = DeBuffEffect;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
-                    Vector3 offSet = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                 }
 
                 // This raises the enemy's debuff resistance. There is no roll, so it always
@@ -503,7 +485,7 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetSkillAttackCountPuls();
                     // 当たった時の効果
                     effectobj = Effect01;
-                    effectobj = Instantiate(effectobj) as GameObject;
+                    effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEdamegeEffectArea.transform);
                     // スプライトアニメーション関係
                     effectAnim = effectobj.GetComponent<Animator>();
@@ -528,7 +510,7 @@ namespace Labyrinth
                         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
                         effectobj = HealEffect;
-                        effectobj = Instantiate(effectobj) as GameObject;
+                        effectobj = Instantiate(effectobj);
                         effectobj.transform.SetParent(battleBuffEffectArea.transform);
                         // The offset from the hit effect is reused here. The heal effect sits at
                         // the same origin, but under the player's buff area.
@@ -552,10 +534,9 @@ namespace Labyrinth
                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
                     //回避判定
-                    var a = damageTextList[1].name;
                     // The font material is looked up by the name of the second damage text, but it
                     // is applied to the first one, so the "miss" text takes that style.
-                    G_FontSetting g_FontSetting = DataBaseHolder_Game.Instance.GetG_FontSetting(a);
+                    G_FontSetting g_FontSetting = DataBaseHolder_Game.Instance.GetG_FontSetting(damageTextList[1].name);
                     Material fontmaterial = (Material)Resources.Load("FontAssets/" + g_FontSetting.materialpreset);
                     damageTextList[0].fontMaterial = fontmaterial;
                     damageTextList[0].SetText("miss");
@@ -603,23 +584,21 @@ namespace Labyrinth
                         yield return new WaitForSeconds(0.4f);
 
                         effectobj = PoisonEffect;
-                        effectobj = Instantiate(effectobj) as GameObject;
+                        effectobj = Instantiate(effectobj);
                         effectobj.transform.SetParent(battleEdamegeEffectArea.transform);
                         // スプライトアニメーション関係
                         effectAnim = effectobj.GetComponent<Animator>();
-                        Vector3 offSet = new Vector3(0, 0);
-                        effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                        effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                         EbattleIconList[5].SetActive(true);
                     }
                     else
                     {
                         // スプライトアニメーション関係
                         effectobj = PoisonEffect;
-                        effectobj = Instantiate(effectobj) as GameObject;
+                        effectobj = Instantiate(effectobj);
                         effectobj.transform.SetParent(battleEdamegeEffectArea.transform);
                         effectAnim = effectobj.GetComponent<Animator>();
-                        Vector3 offSet = new Vector3(0, 0);
-                        effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(offSet.x, offSet.y, -1000);
+                        effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
                         EbattleIconList[5].SetActive(true);
                     }
                 }

@@ -47,7 +47,7 @@ namespace Labyrinth
         IEnumerator EnemyTurnC()
         {
             banner = EnemyTurnBanner;
-            banner = GameObject.Instantiate(banner) as GameObject;
+            banner = GameObject.Instantiate(banner);
             banner.transform.SetParent(bannerarea.transform);
             bannerAnim = banner.GetComponent<Animator>();
             battleflag = false;
@@ -76,7 +76,7 @@ namespace Labyrinth
             SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_victory");
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
             banner = PlayerVictoryBanner;
-            banner = GameObject.Instantiate(banner) as GameObject;
+            banner = GameObject.Instantiate(banner);
             banner.transform.SetParent(bannerarea.transform);
             battleflag = false;
             yield return new WaitForSeconds(1.2f);
@@ -92,7 +92,7 @@ namespace Labyrinth
             SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_lose");
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
             banner = PlayerLoseBanner;
-            banner = GameObject.Instantiate(banner) as GameObject;
+            banner = GameObject.Instantiate(banner);
             banner.transform.SetParent(bannerarea.transform);
             battleflag = false;
             yield return new WaitForSeconds(1.2f);
@@ -217,10 +217,9 @@ namespace Labyrinth
                 if (Input.GetKeyDown(KeyCode.E))
                 {
                     effectobj = PoisonEffect;
-                    effectobj = GameObject.Instantiate(effectobj) as GameObject;
+                    effectobj = GameObject.Instantiate(effectobj);
                     effectobj.transform.SetParent(battleDamegeEffectArea.transform);
-                    Vector3 effectpos = new Vector3(0, 0);
-                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(effectpos.x , effectpos.y, -1000);  //  座標設定
+                    effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);  //  座標設定
                     StartCoroutine(HealWait());
                 }
             }

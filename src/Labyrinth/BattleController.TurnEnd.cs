@@ -53,9 +53,8 @@ namespace Labyrinth
                     {
                         stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             stateTextList[1].color = color;
                         }
@@ -82,9 +81,8 @@ namespace Labyrinth
                     else
                     {
                         stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             stateTextList[3].color = color;
                         }
@@ -114,9 +112,8 @@ namespace Labyrinth
                     else
                     {
                         stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             stateTextList[1].color = color;
                         }
@@ -143,9 +140,8 @@ namespace Labyrinth
                     else
                     {
                         stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             stateTextList[3].color = color;
                         }
@@ -174,9 +170,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             enemyStateTextList[1].color = color;
                         }
@@ -203,9 +198,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             enemyStateTextList[3].color = color;
                         }
@@ -232,9 +226,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             enemyStateTextList[1].color = color;
                         }
@@ -261,9 +254,8 @@ namespace Labyrinth
                     else
                     {
                         enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-                        string htmlString = "#ffffff";
                         Color color;
-                        if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                        if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
                             enemyStateTextList[3].color = color;
                         }
@@ -316,11 +308,9 @@ namespace Labyrinth
                         effectobj.transform.SetParent(battleBuffEffectArea.transform);
                         effectAnim = effectobj.GetComponent<Animator>();
 
-                        Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                        // wariai is always zero, so the effect sits at the area's anchor and only
-                        // the depth is set.
-                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                        // The effect sits at the area's anchor and only the depth is set.
+                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                     }
                     else
                     {
@@ -329,9 +319,8 @@ namespace Labyrinth
                         effectobj.transform.SetParent(battleBuffEffectArea.transform);
                         effectAnim = effectobj.GetComponent<Animator>();
 
-                        Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                     }
 
                     // Keeps poison from ever ticking for 0, however small the max HP.
@@ -392,9 +381,8 @@ namespace Labyrinth
                         effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                         effectAnim = effectobj.GetComponent<Animator>();
 
-                        Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                     }
                     else
                     {
@@ -403,9 +391,8 @@ namespace Labyrinth
                         effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                         effectAnim = effectobj.GetComponent<Animator>();
 
-                        Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                        effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                     }
 
                     if(poisondamage < 1)
@@ -463,8 +450,7 @@ namespace Labyrinth
                 effectobj = HealEffect;
                 effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleEbuffEffectArea.transform);
-                Vector3 wariai = new Vector3(0.0f, 0.0f);
-                effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 // The heal effect stays for one second and is then destroyed, so the check on the
                 // next auto step normally finds nothing to wait for.
                 EHpHeal(EnemyData.autoheal, 0.5f);
@@ -479,8 +465,7 @@ namespace Labyrinth
                 effectobj = Effect01;
                 effectobj = Instantiate(effectobj);
                 effectobj.transform.SetParent(battleEdamegeEffectArea.transform);
-                Vector3 wariai = new Vector3(0.0f, 0.0f);
-                effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
 
                 EHpAutoDamege(EnemyData.autodamage, 0.5f);
                 yield return new WaitForSeconds(1.0f);
@@ -504,9 +489,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
                 else
                 {
@@ -514,9 +498,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
 
                 // Attack up and attack down both pass their amount through SetAutoAtk. Which way
@@ -541,9 +524,8 @@ namespace Labyrinth
                 else
                 {
                     enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-                    string htmlString = "#ffffff";
                     Color color;
-                    if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
                         enemyStateTextList[1].color = color;
                     }
@@ -562,9 +544,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
                 else
                 {
@@ -572,9 +553,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
 
                 MapListManager.Instance.s_enemyData.SetAutoDef(EnemyData.autodefup);
@@ -594,9 +574,8 @@ namespace Labyrinth
                 else
                 {
                     enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-                    string htmlString = "#ffffff";
                     Color color;
-                    if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
                         enemyStateTextList[3].color = color;
                     }
@@ -615,9 +594,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
                 else
                 {
@@ -625,9 +603,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
 
                 MapListManager.Instance.s_enemyData.SetAutoAtk(EnemyData.autoatkdown);
@@ -647,9 +624,8 @@ namespace Labyrinth
                 else
                 {
                     enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
-                    string htmlString = "#ffffff";
                     Color color;
-                    if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
                         enemyStateTextList[1].color = color;
                     }
@@ -668,9 +644,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
                 else
                 {
@@ -678,9 +653,8 @@ namespace Labyrinth
                     effectobj = Instantiate(effectobj);
                     effectobj.transform.SetParent(battleEbuffEffectArea.transform);
                     
-                    Vector3 wariai = new Vector3(0.0f, 0.0f);
             
-                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(wariai.x, wariai.y, -1000);
+                    effectobj.gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0.0f, 0.0f, -1000);
                 }
 
                 MapListManager.Instance.s_enemyData.SetAutoDef(EnemyData.autodefdown);
@@ -700,9 +674,8 @@ namespace Labyrinth
                 else
                 {
                     enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
-                    string htmlString = "#ffffff";
                     Color color;
-                    if (ColorUtility.TryParseHtmlString(htmlString, out color))
+                    if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
                         enemyStateTextList[3].color = color;
                     }

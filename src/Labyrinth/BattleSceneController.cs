@@ -17,8 +17,7 @@ namespace Labyrinth
 			// The controller must exist before Initialize, UpdateScene or Fade use it. Sprites are
 			// loaded only after it is created.
 			controller = UIManager.Create<BattleController>(CaltaDex.SystemUtility_Game.GetScenePrefabParent(), "BattleSceneController");
-			var sprites = new LoadSprites();
-			sprites.PopupMenuSprites();
+			new LoadSprites().PopupMenuSprites();
 			//情報画面系UIを画像から取得
 			LoadSpriteTexture.Instance.InfoSprite();
 			LoadSpriteTexture.Instance.IconSprite();

@@ -16,8 +16,7 @@ namespace Labyrinth
 		{
 			// The controller is created before the popup menu sprites are loaded.
 			controller = UIManager.Create<GemeController>(CaltaDex.SystemUtility_Game.GetScenePrefabParent(), "GameSceneController");
-			var sprites = new LoadSprites();
-			sprites.PopupMenuSprites();
+			new LoadSprites().PopupMenuSprites();
 
 		}
 		// 初期化

@@ -294,9 +294,8 @@ namespace Labyrinth
 			{
 				MapListManager.Instance.s_playerState.SetearnperturnAp(1);
 				apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-				string htmlcolor = "#ff0000";
 				Color colcode;
-				if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+				if (ColorUtility.TryParseHtmlString("#ff0000", out colcode))
 				{
 					apTextList[(int)apText.perturnAp].color = colcode;
 				}
@@ -305,9 +304,8 @@ namespace Labyrinth
 			{
 				MapListManager.Instance.s_playerState.SetearnperturnAp(3);
 				apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-				string htmlcolor = "#ffffff";
 				Color colcode;
-				if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+				if (ColorUtility.TryParseHtmlString("#ffffff", out colcode))
 				{
 					apTextList[(int)apText.perturnAp].color = colcode;
 				}
@@ -380,8 +378,7 @@ namespace Labyrinth
 			});
 			systemButtonList[(int)SystemButtonType.Menu].onClick.AddListener(delegate ()
 			{
-                Vector3 pos = new Vector2();
-                AdvSystemUtility.GetInstance().CreatePopupmenu(pos);
+                AdvSystemUtility.GetInstance().CreatePopupmenu(new Vector2());
 				SystemUtility_Game.ButtonClick(systemButtonList[(int)SystemButtonType.Menu].name);
 			});
 			systemButtonList[(int)SystemButtonType.Config].onClick.AddListener(delegate ()
@@ -452,8 +449,7 @@ namespace Labyrinth
 													return false;
 												});
 				//一部屋の作成と設定
-				string gameObjectName = "Room" + roomObjData.name;
-				var roomObj = UIManager.Create<RoomObject>(roomAreaObject, gameObjectName);
+				var roomObj = UIManager.Create<RoomObject>(roomAreaObject, "Room" + roomObjData.name);
 				roomObj.Initialize(roomObjData);
 				roomObj.SetOnEnter(delegate ()
 				{
@@ -469,17 +465,15 @@ namespace Labyrinth
 					// so enter and exit must stay paired.
 					if (roomObj.GetPosition().x >= 980)
 					{
-						var mapnum = roomObjData.roomNum;
 						mapimgselobj = UIManager.Create<MapImgSel>(GameObject.Find("MapSelCreate").gameObject, "MapImgSel");
 						mapimgselobj.Initialize();
-						mapimgselobj.MapSelLeft(mapnum);
+						mapimgselobj.MapSelLeft(roomObjData.roomNum);
 					}
 					else
 					{
-						var mapnum = roomObjData.roomNum;
 						mapimgselobj = UIManager.Create<MapImgSel>(GameObject.Find("MapSelCreate").gameObject, "MapImgSel");
 						mapimgselobj.Initialize();
-						mapimgselobj.MapSelRight(mapnum);
+						mapimgselobj.MapSelRight(roomObjData.roomNum);
 					}
 				});
 				roomObj.SetOnExit(delegate ()
@@ -820,10 +814,9 @@ namespace Labyrinth
 										effectobj = HealEffect;
 										effectobj = Instantiate(effectobj);
 										effectobj.transform.SetParent(this.battleFooddamegeEffectArea.transform);
-										Vector3 heartpos = new Vector3(0, 0);
 										// The effect is pushed to z -1000 so it draws in front of
 										// the area it is parented to.
-										effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(heartpos.x, heartpos.y, -1000);
+										effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
 										FoodHeal(itemDb.value1, 0.5f);
 										if (MapListManager.Instance.s_playerState.GetNowFood <= 1)
 										{
@@ -837,9 +830,8 @@ namespace Labyrinth
 										{
 											MapListManager.Instance.s_playerState.SetearnperturnAp(1);
 											apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-											string htmlcolor = "#ff0000";
 											Color colcode;
-											if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+											if (ColorUtility.TryParseHtmlString("#ff0000", out colcode))
 											{
 												apTextList[(int)apText.perturnAp].color = colcode;
 											}
@@ -848,9 +840,8 @@ namespace Labyrinth
 										{
 											MapListManager.Instance.s_playerState.SetearnperturnAp(3);
 											apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-											string htmlcolor = "#ffffff";
 											Color colcode;
-											if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+											if (ColorUtility.TryParseHtmlString("#ffffff", out colcode))
 											{
 												apTextList[(int)apText.perturnAp].color = colcode;
 											}
@@ -865,8 +856,7 @@ namespace Labyrinth
 										effectobj = HealEffect;
 										effectobj = Instantiate(effectobj);
 										effectobj.transform.SetParent(this.battleDamegeEffectArea.transform);
-										Vector3 heartpos = new Vector3(0, 0);
-										effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(heartpos.x, heartpos.y, -1000);
+										effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, -1000);
 										HpHeal(itemDb.value1, 0.5f);
 										StartCoroutine(HealWait());
 									}
@@ -1258,9 +1248,8 @@ namespace Labyrinth
 			{
 				MapListManager.Instance.s_playerState.SetearnperturnAp(1);
 				apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-				string htmlcolor = "#ff0000";
 				Color colcode;
-				if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+				if (ColorUtility.TryParseHtmlString("#ff0000", out colcode))
 				{
 					apTextList[(int)apText.perturnAp].color = colcode;
 				}
@@ -1269,9 +1258,8 @@ namespace Labyrinth
 			{
 				MapListManager.Instance.s_playerState.SetearnperturnAp(3);
 				apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
-				string htmlcolor = "#ffffff";
 				Color colcode;
-				if (ColorUtility.TryParseHtmlString(htmlcolor, out colcode))
+				if (ColorUtility.TryParseHtmlString("#ffffff", out colcode))
 				{
 					apTextList[(int)apText.perturnAp].color = colcode;
 				}

@@ -3025,8 +3025,7 @@ namespace Labyrinth
             {
                 get
                 {
-                    string s_result = string.Empty;
-                    return (s_result);
+                    return string.Empty;
                 }
             }
             public int stageId

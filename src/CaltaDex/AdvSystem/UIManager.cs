@@ -10,8 +10,7 @@ namespace CaltaDex.AdvSystem
 		// ビューを parent の下に作成し、name と名付けてその T を返す
 		public static T Create<T>(GameObject parent, string name, string path = null) where T : Component
 		{
-			GameObject view = Resources.Load<GameObject>("Prefabs/" + (string.IsNullOrEmpty(path) ? typeof(T).Name : path));
-			GameObject obj = Object.Instantiate(view, parent.transform);
+			GameObject obj = Object.Instantiate(Resources.Load<GameObject>("Prefabs/" + (string.IsNullOrEmpty(path) ? typeof(T).Name : path)), parent.transform);
 			obj.name = name;
 			return obj.GetComponent<T>();
 		}

@@ -407,8 +407,7 @@ namespace CaltaDex.System
             {
                 // The parser's current position is reset to 0 before leaving for the debug screen.
                 GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum = 00;
-                CaltaDex.UI.MessageWindowController msgcont = CaltaDex.UI.AdventureController.GetMessageWindow();
-                msgcont.FacePanelRemove();
+                CaltaDex.UI.AdventureController.GetMessageWindow().FacePanelRemove();
                 SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new CaltaDex.AdvSystem.DebugScreenSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Black);
             }
             else
@@ -429,8 +428,7 @@ namespace CaltaDex.System
             if (StatusManager.gameMode == StatusManager.GameMode.Debug && StatusManager.isDebugScriptJump)
             {
                 GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum = 00;
-                CaltaDex.UI.MessageWindowController msgcont = CaltaDex.UI.AdventureController.GetMessageWindow();
-                msgcont.FacePanelRemove();
+                CaltaDex.UI.AdventureController.GetMessageWindow().FacePanelRemove();
                 SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new CaltaDex.AdvSystem.DebugScreenSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Black);
             }
             else

@@ -381,8 +381,7 @@ namespace CaltaDex.UI
         /// <param name="buttonUigisStr"></param>
         private void ButtonSelect(string buttonUigisStr = "")
         {
-            string name = buttonUigisStr;
-            UiDataSourse uigdata = SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(name);
+            UiDataSourse uigdata = SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(buttonUigisStr);
             
             SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(uigdata.uigissndcursorfilename);
             SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
@@ -407,8 +406,7 @@ namespace CaltaDex.UI
         /// <param name="buttonUigisStr"></param>
         private void SceneJump(ButtonType type, string buttonUigisStr)
         {
-            string name = buttonUigisStr;
-            UiDataSourse uigdata = SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(name);
+            UiDataSourse uigdata = SingletonMonoBehaviour<DataBaseHolder>.Instance.GetUigis(buttonUigisStr);
 
             // The click sound comes from the button's UI data (uigissndclickfileName). The hover
             // sound in ButtonSelect uses uigissndcursorfilename instead.
