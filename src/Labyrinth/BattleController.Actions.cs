@@ -43,14 +43,14 @@ namespace Labyrinth
             //計算結果を代入
             MapListManager.Instance.s_enemyData.SetNowHp(hpber);
             // 残った体力の量を表示
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
             //敵に与えたダメージを表示
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[0], damageTextList[0].name);
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.edamegetext], damageTextList[(int)damageText.edamegetext].name);
             // The number shown is the integer actually subtracted. The gauge tween after this
             // starts from the ratio read before SetNowHp and ends at the new ratio, so that ratio
             // must be captured before the HP is written. For example, 80 of 100 HP hit for 30
             // animates the bar from 0.8 to 0.5.
-            damageTextList[0].SetText(enemyhpdamege.ToString());
+            damageTextList[(int)damageText.edamegetext].SetText(enemyhpdamege.ToString());
             //敵の体力ゲージを減らす処理
             hpgauge = DOTween.To(() => enemyhpbgsize, x => enemyHpBer.GetComponent<Image>().fillAmount = x, hpgaugesize, time);
         }
@@ -79,13 +79,13 @@ namespace Labyrinth
             MapListManager.Instance.s_enemyData.SetNowHp(hpber);
 
             // 残った体力の量を表示
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
 
             //敵に与えたダメージを表示
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[0], damageTextList[0].name);
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.edamegetext], damageTextList[(int)damageText.edamegetext].name);
             // Shows the truncated amount that was subtracted, not the float passed in. The bar
             // tween follows the same before-and-after ratio rule as EMagicHpDamege.
-            damageTextList[0].SetText(enemyhpdamege.ToString());
+            damageTextList[(int)damageText.edamegetext].SetText(enemyhpdamege.ToString());
             //敵の体力ゲージを減らす処理
             hpgauge = DOTween.To(() => enemyhpbgsize, x => enemyHpBer.GetComponent<Image>().fillAmount = x, hpgaugesize, time);
         }
@@ -106,14 +106,14 @@ namespace Labyrinth
             MapListManager.Instance.s_playerState.SetNowFood((int)nowfood);
 
             // 残った食料の量を表示
-            foodTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
+            foodTextList[(int)foodText.currentFood].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
 
             //敵からプレイヤーに与えたダメージを表示
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[2], damageTextList[2].name);
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.foodtext], damageTextList[(int)damageText.foodtext].name);
             // The amount is printed unrounded with the current culture's float format, while
             // SetNowFood stored the truncated remainder. For example, 50 food hit for 7.5 prints
             // 7.5, keeps 42, and tweens the bar from 50/Max to 42.5/Max.
-            damageTextList[2].SetText(amount.ToString());
+            damageTextList[(int)damageText.foodtext].SetText(amount.ToString());
 
             //敵が使うスキルで食料を削ぎ落とす固有スキルのゲージ量を減らす処理
             hpgauge = DOTween.To(() => beforefood, x => infoFoodGaugeBar.GetComponent<Image>().fillAmount = x, afterfood, time);

@@ -28,7 +28,7 @@ namespace Labyrinth
 					// and wait again so the two animations do not overlap; only one effect object
 					// is tracked at a time.
 					yield return new WaitForSeconds(0.4f);
-					this.damageTextList[0].SetText(string.Empty);
+					this.damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
 					UnityEngine.Object.Destroy(this.effectobj);
 					yield return new WaitForSeconds(0.4f);
 					this.effectobj = this.BuffEffect;
@@ -67,20 +67,20 @@ namespace Labyrinth
 				// explicit "+" and white text.
 				if (MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
 				{
-					this.enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+					this.enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 					Color color = default(Color);
 					if (ColorUtility.TryParseHtmlString(this.perturnDeBuffColor, out color))
 					{
-						this.enemyStateTextList[1].color = color;
+						this.enemyStateTextList[(int)stateText.bonusAtk].color = color;
 					}
 				}
 				else
 				{
-					this.enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+					this.enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 					Color color2 = default(Color);
 					if (ColorUtility.TryParseHtmlString("#ffffff", out color2))
 					{
-						this.enemyStateTextList[1].color = color2;
+						this.enemyStateTextList[(int)stateText.bonusAtk].color = color2;
 					}
 				}
 			}
@@ -91,7 +91,7 @@ namespace Labyrinth
 				if (this.effectobj != null)
 				{
 					yield return new WaitForSeconds(0.4f);
-					this.damageTextList[0].SetText(string.Empty);
+					this.damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
 					UnityEngine.Object.Destroy(this.effectobj);
 					yield return new WaitForSeconds(0.4f);
 					this.effectobj = this.BuffEffect;
@@ -120,20 +120,20 @@ namespace Labyrinth
 				MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
 				if (MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
 				{
-					this.enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+					this.enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 					Color color3 = default(Color);
 					if (ColorUtility.TryParseHtmlString(this.perturnDeBuffColor, out color3))
 					{
-						this.enemyStateTextList[3].color = color3;
+						this.enemyStateTextList[(int)stateText.bonusDef].color = color3;
 					}
 				}
 				else
 				{
-					this.enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+					this.enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 					Color color4 = default(Color);
 					if (ColorUtility.TryParseHtmlString("#ffffff", out color4))
 					{
-						this.enemyStateTextList[3].color = color4;
+						this.enemyStateTextList[(int)stateText.bonusDef].color = color4;
 					}
 				}
 			}
@@ -142,7 +142,7 @@ namespace Labyrinth
 				if (this.effectobj != null)
 				{
 					yield return new WaitForSeconds(0.4f);
-					this.damageTextList[0].SetText(string.Empty);
+					this.damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
 					UnityEngine.Object.Destroy(this.effectobj);
 					yield return new WaitForSeconds(0.4f);
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_debuff", 0);
@@ -183,22 +183,22 @@ namespace Labyrinth
 					MapListManager.Instance.s_playerState.SetBuffDeBuffAtk();
 					if (MapListManager.Instance.s_playerState.GetBuffDeBuffAtk < 0)
 					{
-						this.stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+						this.stateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 						Color color5 = default(Color);
 						if (ColorUtility.TryParseHtmlString(this.perturnDeBuffColor, out color5))
 						{
-							this.stateTextList[1].color = color5;
+							this.stateTextList[(int)stateText.bonusAtk].color = color5;
 						}
 					}
 					else
 					{
 						// Unlike the enemy labels, the non-negative player label gets no "+"
 						// prefix.
-						this.stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+						this.stateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 						Color color6 = default(Color);
 						if (ColorUtility.TryParseHtmlString("#ffffff", out color6))
 						{
-							this.stateTextList[1].color = color6;
+							this.stateTextList[(int)stateText.bonusAtk].color = color6;
 						}
 					}
 				}
@@ -206,10 +206,10 @@ namespace Labyrinth
 				{
 					// A failed roll shows "miss" on the player damage text, with the font material
 					// looked up by that text object's name.
-					G_FontSetting g_FontSetting = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[1].name);
+					G_FontSetting g_FontSetting = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[(int)damageText.damegetext].name);
 					Material fontMaterial = Resources.Load<Material>("FontAssets/" + g_FontSetting.materialpreset);
-					this.damageTextList[1].fontMaterial = fontMaterial;
-					this.damageTextList[1].SetText("miss");
+					this.damageTextList[(int)damageText.damegetext].fontMaterial = fontMaterial;
+					this.damageTextList[(int)damageText.damegetext].SetText("miss");
 				}
 			}
 			if (enemyAction.defdebuff != 0)
@@ -217,7 +217,7 @@ namespace Labyrinth
 				if (this.effectobj != null)
 				{
 					yield return new WaitForSeconds(0.4f);
-					this.damageTextList[0].SetText(string.Empty);
+					this.damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
 					UnityEngine.Object.Destroy(this.effectobj);
 					yield return new WaitForSeconds(0.4f);
 					this.effectobj = this.DeBuffEffect;
@@ -252,29 +252,29 @@ namespace Labyrinth
 					MapListManager.Instance.s_playerState.SetBuffDeBuffDef();
 					if (MapListManager.Instance.s_playerState.GetBuffDeBuffDef < 0)
 					{
-						this.stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+						this.stateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
 						Color color7 = default(Color);
 						if (ColorUtility.TryParseHtmlString(this.perturnDeBuffColor, out color7))
 						{
-							this.stateTextList[3].color = color7;
+							this.stateTextList[(int)stateText.bonusDef].color = color7;
 						}
 					}
 					else
 					{
-						this.stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+						this.stateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
 						Color color8 = default(Color);
 						if (ColorUtility.TryParseHtmlString("#ffffff", out color8))
 						{
-							this.stateTextList[3].color = color8;
+							this.stateTextList[(int)stateText.bonusDef].color = color8;
 						}
 					}
 				}
 				else
 				{
-					G_FontSetting g_FontSetting2 = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[1].name);
+					G_FontSetting g_FontSetting2 = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[(int)damageText.damegetext].name);
 					Material fontMaterial2 = Resources.Load<Material>("FontAssets/" + g_FontSetting2.materialpreset);
-					this.damageTextList[1].fontMaterial = fontMaterial2;
-					this.damageTextList[1].SetText("miss");
+					this.damageTextList[(int)damageText.damegetext].fontMaterial = fontMaterial2;
+					this.damageTextList[(int)damageText.damegetext].SetText("miss");
 				}
 			}
 			if (enemyAction.damage != 0)
@@ -296,7 +296,7 @@ namespace Labyrinth
 					if (enemyAction.drainhp != 0)
 					{
 						yield return new WaitForSeconds(0.4f);
-						this.damageTextList[1].SetText(string.Empty);
+						this.damageTextList[(int)damageText.damegetext].SetText(string.Empty);
 						UnityEngine.Object.Destroy(this.effectobj);
 						yield return new WaitForSeconds(0.4f);
 						SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_heal", 0);
@@ -319,10 +319,10 @@ namespace Labyrinth
 					}
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_miss", 0);
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
-					G_FontSetting g_FontSetting3 = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[1].name);
+					G_FontSetting g_FontSetting3 = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_FontSetting(this.damageTextList[(int)damageText.damegetext].name);
 					Material fontMaterial3 = Resources.Load<Material>("FontAssets/" + g_FontSetting3.materialpreset);
-					this.damageTextList[1].fontMaterial = fontMaterial3;
-					this.damageTextList[1].SetText("miss");
+					this.damageTextList[(int)damageText.damegetext].fontMaterial = fontMaterial3;
+					this.damageTextList[(int)damageText.damegetext].SetText("miss");
 					// Uses one evasion stack. The evasion icon is hidden once none remain.
 					MapListManager.Instance.s_playerState.SetMinusAvo();
 					this.battleIconList[2].SetActive(MapListManager.Instance.s_playerState.GetAvo != 0);
@@ -342,7 +342,7 @@ namespace Labyrinth
 					if (this.effectobj != null)
 					{
 						yield return new WaitForSeconds(0.4f);
-						this.damageTextList[0].SetText(string.Empty);
+						this.damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
 						UnityEngine.Object.Destroy(this.effectobj);
 						yield return new WaitForSeconds(0.4f);
 						this.effectobj = this.PoisonEffect;
@@ -366,7 +366,7 @@ namespace Labyrinth
 				{
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_miss", 0);
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
-					this.damageTextList[0].SetText("miss");
+					this.damageTextList[(int)damageText.edamegetext].SetText("miss");
 				}
 			}
 			if (enemyAction.stun != 0)
@@ -416,7 +416,7 @@ namespace Labyrinth
 					this.effectobj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -1000f);
 					this.FoodDamage(enemyAction.damagehunger, 0.5f);
 					yield return new WaitForSeconds(0.3f);
-					this.damageTextList[2].SetText(string.Empty);
+					this.damageTextList[(int)damageText.foodtext].SetText(string.Empty);
 					// The food gauge warning is on at 1 food or less, so it shows before food runs
 					// out.
 					if (MapListManager.Instance.s_playerState.GetNowFood <= 1)
@@ -432,21 +432,21 @@ namespace Labyrinth
 					if (MapListManager.Instance.s_playerState.GetNowFood <= 0 && MapListManager.Instance.s_date.GetGameDiffculty != 1)
 					{
 						MapListManager.Instance.s_playerState.SetearnperturnAp(1);
-						this.apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
+						this.apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
 						Color color9 = default(Color);
 						if (ColorUtility.TryParseHtmlString("#ff0000", out color9))
 						{
-							this.apTextList[2].color = color9;
+							this.apTextList[(int)apText.perturnAp].color = color9;
 						}
 					}
 					else
 					{
 						MapListManager.Instance.s_playerState.SetearnperturnAp(3);
-						this.apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
+						this.apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
 						Color color10 = default(Color);
 						if (ColorUtility.TryParseHtmlString("#ffffff", out color10))
 						{
-							this.apTextList[2].color = color10;
+							this.apTextList[(int)apText.perturnAp].color = color10;
 						}
 					}
 				}
@@ -454,7 +454,7 @@ namespace Labyrinth
 				{
 					SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_miss", 0);
 					SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0, true);
-					this.damageTextList[0].SetText("miss");
+					this.damageTextList[(int)damageText.edamegetext].SetText("miss");
 				}
 			}
 			if (enemyAction.healnumber != 0)
@@ -509,12 +509,12 @@ namespace Labyrinth
 			{
 				this.next_state = BattleController.State.TurnEnd;
 				yield return new WaitForSeconds(1f);
-				this.damageTextList[1].SetText(string.Empty);
+				this.damageTextList[(int)damageText.damegetext].SetText(string.Empty);
 				// Clears the attack counter and advances the battle turn before the display is
 				// refreshed.
 				MapListManager.Instance.s_enemyData.SetNumberAtk(0);
 				MapListManager.Instance.s_enemyData.SetPulsBattleTurn();
-				this.battleUiTextList[0].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
+				this.battleUiTextList[(int)battleUi.turn].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
 				// Player defend lasts only through this enemy turn, so it is cleared when the turn
 				// ends.
 				if (MapListManager.Instance.s_playerState.GetIsDefense == 1)
@@ -528,8 +528,8 @@ namespace Labyrinth
 			else
 			{
 				yield return new WaitForSeconds(0.4f);
-				this.damageTextList[1].SetText(string.Empty);
-				this.battleUiTextList[0].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
+				this.damageTextList[(int)damageText.damegetext].SetText(string.Empty);
+				this.battleUiTextList[(int)battleUi.turn].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
 				MapListManager.Instance.s_enemyData.SetMinusNumberAtk();
 				this.battleflag = true;
 			}

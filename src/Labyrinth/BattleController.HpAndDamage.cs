@@ -39,7 +39,7 @@ namespace Labyrinth
                 MapList.S_HaveSkillList haveSkillList = MapListManager.Instance.s_haveSkillList[selectSkillList[count]];
                 // Passing a negative cost to the consumption setter hands back the skill's AP.
                 MapListManager.Instance.s_playerState.SetConsumptionNowAp(-haveSkillList.ap);
-                apTextList[0].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
+                apTextList[(int)apText.currentAp].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
                 // Skill ids stored in selectSkillList start at 1 while skillAreaList starts at 0,
                 // hence the -1.
                 var i = selectSkillList[count] - 1;
@@ -68,13 +68,13 @@ namespace Labyrinth
             DBUtility_Labyrinth.Instance.UISetupFromDB(battleButtonCansell, infodirectoryName, battleButtonCansell.name, string.Empty, false, false);
             enemyImage.SetupComponent(battledirectoryName + enemyData.image);
             battleBgDungeonArea.SetupComponent(battledirectoryName + enemyData.bg);
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
-            enemyHpTextList[1].SetText(MapListManager.Instance.s_enemyData.GetMaxHp.ToString());
-            enemyStateTextList[0].SetText(MapListManager.Instance.s_enemyData.GetAtk.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            enemyHpTextList[(int)hpText.maxHp].SetText(MapListManager.Instance.s_enemyData.GetMaxHp.ToString());
+            enemyStateTextList[(int)stateText.atk].SetText(MapListManager.Instance.s_enemyData.GetAtk.ToString());
             // The buff and debuff status columns start out blank at the beginning of a battle.
-            enemyStateTextList[1].SetText(string.Empty);
-            enemyStateTextList[2].SetText(MapListManager.Instance.s_enemyData.GetDef.ToString());
-            enemyStateTextList[3].SetText(string.Empty);
+            enemyStateTextList[(int)stateText.bonusAtk].SetText(string.Empty);
+            enemyStateTextList[(int)stateText.def].SetText(MapListManager.Instance.s_enemyData.GetDef.ToString());
+            enemyStateTextList[(int)stateText.bonusDef].SetText(string.Empty);
         }
 
         /// <summary>
@@ -346,9 +346,9 @@ namespace Labyrinth
             // The fractional part of amount is dropped when it is stored, but the popup text shows
             // it unrounded. For example, a heal of 2.5 stores +2 and shows "2.5".
             MapListManager.Instance.s_playerState.SetNowHp((int)nowhp);
-            hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[1], damageTextList[1].name);
-            damageTextList[1].SetText(amount.ToString());
+            hpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[(int)damageText.damegetext], damageTextList[(int)damageText.damegetext].name);
+            damageTextList[(int)damageText.damegetext].SetText(amount.ToString());
             hpgauge = DOTween.To(() => beforehp, (float x) =>
             {
                 infoHpBer.GetComponent<Image>().fillAmount = x;
@@ -362,9 +362,9 @@ namespace Labyrinth
             var nowehp = MapListManager.Instance.s_enemyData.GetNowHp + amount;
             float afterehp = nowehp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp((int)nowehp);
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[0], damageTextList[0].name);
-            damageTextList[0].SetText(amount.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBGreen(damageTextList[(int)damageText.edamegetext], damageTextList[(int)damageText.edamegetext].name);
+            damageTextList[(int)damageText.edamegetext].SetText(amount.ToString());
             hpgauge = DOTween.To(() => beforeehp, (float x) =>
             {
                 enemyHpBer.GetComponent<Image>().fillAmount = x;
@@ -436,9 +436,9 @@ namespace Labyrinth
             int nowhp = MapListManager.Instance.s_playerState.GetNowHp - totaldamage;
             float afterhp = (float)(nowhp) / (float)MapListManager.Instance.s_playerState.GetMaxHp;
             MapListManager.Instance.s_playerState.SetNowHp(nowhp);
-            hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[1], damageTextList[1].name);
-            damageTextList[1].SetText(totaldamage.ToString());
+            hpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.damegetext], damageTextList[(int)damageText.damegetext].name);
+            damageTextList[(int)damageText.damegetext].SetText(totaldamage.ToString());
             hpgauge = DOTween.To(() => beforehp, (float x) =>
             {
                 infoHpBer.GetComponent<Image>().fillAmount = x;
@@ -454,9 +454,9 @@ namespace Labyrinth
             var nowhp = MapListManager.Instance.s_playerState.GetNowHp - skilldamage;
             float afterhp = nowhp / (float)MapListManager.Instance.s_playerState.GetMaxHp;
             MapListManager.Instance.s_playerState.SetNowHp((int)nowhp);
-            hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[1], damageTextList[1].name);
-            damageTextList[1].SetText(skilldamage.ToString());
+            hpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.damegetext], damageTextList[(int)damageText.damegetext].name);
+            damageTextList[(int)damageText.damegetext].SetText(skilldamage.ToString());
             hpgauge = DOTween.To(() => beforehp, (float x) =>
             {
                 infoHpBer.GetComponent<Image>().fillAmount = x;
@@ -471,9 +471,9 @@ namespace Labyrinth
             var noweehp = MapListManager.Instance.s_enemyData.GetNowHp - skilldamage;
             float afterehp = noweehp / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp((int)noweehp);
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[0], damageTextList[0].name);
-            damageTextList[0].SetText(skilldamage.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.edamegetext], damageTextList[(int)damageText.edamegetext].name);
+            damageTextList[(int)damageText.edamegetext].SetText(skilldamage.ToString());
             hpgauge = DOTween.To(() => beforeehp, (float x) =>
             {
                 enemyHpBer.GetComponent<Image>().fillAmount = x;
@@ -722,9 +722,9 @@ namespace Labyrinth
             int nowhep = MapListManager.Instance.s_enemyData.GetNowHp - totaldamage;
             float afterehp = (float)(nowhep) / (float)MapListManager.Instance.s_enemyData.GetMaxHp;
             MapListManager.Instance.s_enemyData.SetNowHp(nowhep);
-            enemyHpTextList[0].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
-            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[0], damageTextList[0].name);
-            damageTextList[0].SetText(totaldamage.ToString());
+            enemyHpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_enemyData.GetNowHp.ToString());
+            DBUtility_Labyrinth.Instance.UISetupFromDBOrange(damageTextList[(int)damageText.edamegetext], damageTextList[(int)damageText.edamegetext].name);
+            damageTextList[(int)damageText.edamegetext].SetText(totaldamage.ToString());
             // The tween handle is stored in the shared hpgauge field, so only the most recent
             // gauge tween is kept, whether it belongs to the player or the enemy.
             hpgauge = DOTween.To(() => nowbehp, (float x) =>

@@ -132,8 +132,8 @@ namespace Labyrinth
             }
 
             MapListManager.Instance.s_playerState.SetStartAp();
-            apTextList[0].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
-            apTextList[1].SetText(MapListManager.Instance.s_playerState.maxAp.ToString());
+            apTextList[(int)apText.currentAp].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
+            apTextList[(int)apText.maxAp].SetText(MapListManager.Instance.s_playerState.maxAp.ToString());
             // The food gauge effect turns on once food is down to 1 or less, as a warning before
             // it runs out.
             if (MapListManager.Instance.s_playerState.GetNowFood <= 1)
@@ -151,23 +151,23 @@ namespace Labyrinth
             && MapListManager.Instance.s_date.GetGameDiffculty != 1)
             {
                 MapListManager.Instance.s_playerState.SetearnperturnAp(1);
-                apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
+                apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
                 Color color;
                 if (ColorUtility.TryParseHtmlString("#ff0000", out color))
                 {
                     // `Color` 型の変数が正しく作成された場合の処理
-                    apTextList[2].color = color;
+                    apTextList[(int)apText.perturnAp].color = color;
                 }
             }
             else
             {
                 MapListManager.Instance.s_playerState.SetearnperturnAp(3);
-                apTextList[2].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
+                apTextList[(int)apText.perturnAp].SetText(MapListManager.Instance.s_playerState.GetearnperturnAp.ToString());
                 Color color;
                 if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                 {
                     // `Color` 型の変数が正しく作成された場合の処理
-                    apTextList[2].color = color;
+                    apTextList[(int)apText.perturnAp].color = color;
                 }
             }
 
@@ -214,20 +214,20 @@ namespace Labyrinth
                         AudioManager.Instance.SysSeSetUp_ForGame("system_oncursor", 0);
                         AudioManager.Instance.PlaySysSE(0);
                         G_Text G_Text = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Text().Find(x => x.id == item.textid);
-                        infoSkillWindowList[0].SetText(item.name);
-                        infoSkillWindowList[1].SetText(item.level.ToString());
-                        infoSkillWindowList[3].SetText(item.ap.ToString());
-                        infoSkillWindowList[2].SetText(G_Text.message);
+                        infoSkillWindowList[(int)skillText.name].SetText(item.name);
+                        infoSkillWindowList[(int)skillText.level].SetText(item.level.ToString());
+                        infoSkillWindowList[(int)skillText.ap].SetText(item.ap.ToString());
+                        infoSkillWindowList[(int)skillText.text].SetText(G_Text.message);
                         skillWindow.SetActive(true);
                     });
                     // When the pointer leaves, all four tooltip fields are cleared and the window
                     // is hidden, so no stale text is left for the next hover.
                     skillarea.onExit.AddListener(() =>
                     {
-                        infoSkillWindowList[0].SetText(String.Empty);
-                        infoSkillWindowList[1].SetText(String.Empty);
-                        infoSkillWindowList[3].SetText(String.Empty);
-                        infoSkillWindowList[2].SetText(String.Empty);
+                        infoSkillWindowList[(int)skillText.name].SetText(String.Empty);
+                        infoSkillWindowList[(int)skillText.level].SetText(String.Empty);
+                        infoSkillWindowList[(int)skillText.ap].SetText(String.Empty);
+                        infoSkillWindowList[(int)skillText.text].SetText(String.Empty);
                         skillWindow.SetActive(false);
                     });
 
@@ -261,7 +261,7 @@ namespace Labyrinth
                                 // AP is spent as soon as a skill is queued, not when the turn is
                                 // confirmed. Any undo of the queue has to give this amount back.
                                 MapListManager.Instance.s_playerState.SetConsumptionNowAp(S_HaveSkillList.ap);
-                                apTextList[0].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
+                                apTextList[(int)apText.currentAp].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
                                 selectFlg = true;
                                 // The slot is made non-interactive so one skill cannot be queued
                                 // twice in the same turn.
@@ -323,18 +323,18 @@ namespace Labyrinth
                                 G_Text G_Text =
                                    SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Text()
                                        .Find(x => x.id == item.textid);
-                                infoItemWindowList[0].SetText(item.name);
+                                infoItemWindowList[(int)itemText.name].SetText(item.name);
                                 // Items have no level, so the second field of the window is left
                                 // blank.
-                                infoItemWindowList[1].SetText(string.Empty);
-                                infoItemWindowList[2].SetText(G_Text.message);
+                                infoItemWindowList[(int)itemText.type].SetText(string.Empty);
+                                infoItemWindowList[(int)itemText.text].SetText(G_Text.message);
                                 itemWindow.SetActive(true);
                             });
                             itemArea.onExit.AddListener(() =>
                             {
-                                infoItemWindowList[0].SetText(string.Empty);
-                                infoItemWindowList[1].SetText(string.Empty);
-                                infoItemWindowList[2].SetText(string.Empty);
+                                infoItemWindowList[(int)itemText.name].SetText(string.Empty);
+                                infoItemWindowList[(int)itemText.type].SetText(string.Empty);
+                                infoItemWindowList[(int)itemText.text].SetText(string.Empty);
                                 itemWindow.SetActive(false);
                             });
                         }
@@ -400,8 +400,8 @@ namespace Labyrinth
                 DBUtility_Labyrinth.Instance.UISetupFromDB(textMeshProUGUI, textMeshProUGUI.name);
             }
 
-            hpTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
-            hpTextList[1].SetText(MapListManager.Instance.s_playerState.GetMaxHp.ToString());
+            hpTextList[(int)hpText.currentHp].SetText(MapListManager.Instance.s_playerState.GetNowHp.ToString());
+            hpTextList[(int)hpText.maxHp].SetText(MapListManager.Instance.s_playerState.GetMaxHp.ToString());
 
             foreach (TextMeshProUGUI textMeshProUGUI in enemyHpTextList)
             {
@@ -413,12 +413,12 @@ namespace Labyrinth
                 DBUtility_Labyrinth.Instance.UISetupFromDB(textMeshProUGUI, textMeshProUGUI.name);
             }
 
-            battleUiTextList[0].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
+            battleUiTextList[(int)battleUi.turn].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
             // The enemy record is looked up once here by the battle enemy id. The hover closures
             // below capture it, so changing the enemy later will not refresh their text.
             Enemy enemyData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEnemy()
                 .Find(x => x.id == MapListManager.Instance.s_enemyData.GetBattleEnemyId);
-            battleUiTextList[1].SetText(enemyData.dispname);
+            battleUiTextList[(int)battleUi.enemyName].SetText(enemyData.dispname);
 
             foreach (TextMeshProUGUI textMeshProUGUI in battleEnemyActionTextList)
             {
@@ -430,29 +430,29 @@ namespace Labyrinth
                 DBUtility_Labyrinth.Instance.UISetupFromDB(textMeshProUGUI, textMeshProUGUI.name);
             }
 
-            foodTextList[0].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
-            foodTextList[1].SetText(MapListManager.Instance.s_playerState.GetMaxFood.ToString());
+            foodTextList[(int)foodText.currentFood].SetText(MapListManager.Instance.s_playerState.GetNowFood.ToString());
+            foodTextList[(int)foodText.maxFood].SetText(MapListManager.Instance.s_playerState.GetMaxFood.ToString());
 
             foreach (TextMeshProUGUI textMeshProUGUI in infoTextList)
             {
                 DBUtility_Labyrinth.Instance.UISetupFromDB(textMeshProUGUI, textMeshProUGUI.name);
             }
 
-            infoTextList[0].SetText(SingletonMonoBehaviour<GlobalManager>.Instance.GetAllIngames()["$count_bonus_clear"]);
+            infoTextList[(int)infoText.playdata].SetText(SingletonMonoBehaviour<GlobalManager>.Instance.GetAllIngames()["$count_bonus_clear"]);
 
             // The numbers map to labels as 0 NORMAL, 1 EASY and 2 HARD. Any other value leaves the
             // label as it was.
             if (MapListManager.Instance.s_date.GetGameDiffculty == 1)
             {
-                infoTextList[1].SetText("EASY");
+                infoTextList[(int)infoText.difficulry].SetText("EASY");
             }
             else if (MapListManager.Instance.s_date.GetGameDiffculty == 0)
             {
-                infoTextList[1].SetText("NORMAL");
+                infoTextList[(int)infoText.difficulry].SetText("NORMAL");
             }
             else if (MapListManager.Instance.s_date.GetGameDiffculty == 2)
             {
-                infoTextList[1].SetText("HARD");
+                infoTextList[(int)infoText.difficulry].SetText("HARD");
             }
 
             foreach (TextMeshProUGUI textMeshProUGUI in enemyStateTextList)
@@ -477,11 +477,11 @@ namespace Labyrinth
             DBUtility_Labyrinth.Instance.UISetupFromDB(battleDamegeEffectArea, battleDamegeEffectArea.name);
             DBUtility_Labyrinth.Instance.UISetupFromDB(battleBuffEffectArea, battleBuffEffectArea.name);
 
-            stateTextList[0].SetText(MapListManager.Instance.s_playerState.GetAtkP.ToString());
+            stateTextList[(int)stateText.atk].SetText(MapListManager.Instance.s_playerState.GetAtkP.ToString());
             // Attack and defense bonuses always start at +0 when a battle opens.
-            stateTextList[1].SetText("+" + 0);
-            stateTextList[2].SetText(MapListManager.Instance.s_playerState.GetDefP.ToString());
-            stateTextList[3].SetText("+" + 0);
+            stateTextList[(int)stateText.bonusAtk].SetText("+" + 0);
+            stateTextList[(int)stateText.def].SetText(MapListManager.Instance.s_playerState.GetDefP.ToString());
+            stateTextList[(int)stateText.bonusDef].SetText("+" + 0);
 
             foreach (ImageController imageController in battleBgEffectAreaList)
             {

@@ -69,7 +69,7 @@ namespace Labyrinth
                     // Only one effect object is tracked at a time. Before a new effect is made,
                     // the one on screen is shown for 0.4s, removed along with the damage text, and
                     // the screen pauses another 0.4s, so effects from one skill never overlap.
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);// エフェクト終了　animationの速さも変更
 
                     // This second pause leaves an empty beat between the old effect and the new
@@ -115,20 +115,20 @@ namespace Labyrinth
                 // white text, so 0 shows as "+0".
                 if(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk<0)
                 {
-                    stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                    stateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
                     Color col;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out col))
                     {
-                        stateTextList[1].color = col;
+                        stateTextList[(int)stateText.bonusAtk].color = col;
                     }
                 }
                 else
                 {
-                    stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                    stateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
                     Color col;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                     {
-                        stateTextList[1].color = col;
+                        stateTextList[(int)stateText.bonusAtk].color = col;
                     }
                 }
             }
@@ -138,7 +138,7 @@ namespace Labyrinth
                 {
                     // アニメーションが終わってから次の処理に移る
                     yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);// エフェクト終了　animationの速さも変更
 
                     yield return new WaitForSeconds(0.4f);
@@ -183,20 +183,20 @@ namespace Labyrinth
 
                 if (MapListManager.Instance.s_playerState.GetBuffDeBuffDef < 0)
                 {
-                    stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                    stateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
                     Color col;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out col))
                     {
-                        stateTextList[3].color = col;
+                        stateTextList[(int)stateText.bonusDef].color = col;
                     }
                 }
                 else
                 {
-                    stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                    stateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
                     Color col;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                     {
-                        stateTextList[3].color = col;
+                        stateTextList[(int)stateText.bonusDef].color = col;
                     }
                 }
             }
@@ -268,7 +268,7 @@ namespace Labyrinth
                 {
                     // アニメーションが終わってから次の処理に移る
                     yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);// エフェクト終了　animationの速さも変更
                     yield return new WaitForSeconds(0.4f);
 
@@ -304,26 +304,26 @@ namespace Labyrinth
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                     if (MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
                     {
-                        enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                         Color col;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out col))
                         {
-                            enemyStateTextList[1].color = col;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = col;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                         Color col;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                         {
-                            enemyStateTextList[1].color = col;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = col;
                         }
                     }
                 }
                 else
                 {
-                    damageTextList[0].SetText("miss");
+                    damageTextList[(int)damageText.edamegetext].SetText("miss");
                 }
 
             }
@@ -338,7 +338,7 @@ namespace Labyrinth
                 {
                     // アニメーションが終わってから次の処理に移る
                     yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);// エフェクト終了　animationの速さも変更
 
                     yield return new WaitForSeconds(0.4f);
@@ -378,26 +378,26 @@ namespace Labyrinth
 
                     if (MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
                     {
-                        enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                         Color col;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out col))
                         {
-                            enemyStateTextList[3].color = col;
+                            enemyStateTextList[(int)stateText.bonusDef].color = col;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                         Color col;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out col))
                         {
-                            enemyStateTextList[3].color = col;
+                            enemyStateTextList[(int)stateText.bonusDef].color = col;
                         }
                     }
                 }
                 else
                 {
-                    damageTextList[0].SetText("miss");
+                    damageTextList[(int)damageText.edamegetext].SetText("miss");
                 }
             }
             if (skill.avo != 0)
@@ -430,7 +430,7 @@ namespace Labyrinth
                 {
                     // アニメーションが終わってから次の処理に移る
                     yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);// エフェクト終了　animationの速さも変更
                     
                     yield return new WaitForSeconds(0.4f);
@@ -501,7 +501,7 @@ namespace Labyrinth
                     {
                         // アニメーションが終わってから次の処理に移る
                         yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                        damageTextList[0].SetText(string.Empty);
+                        damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                         Destroy(effectobj);// エフェクト終了　animationの速さも変更
 
                         yield return new WaitForSeconds(0.4f);
@@ -536,10 +536,10 @@ namespace Labyrinth
                     //回避判定
                     // The font material is looked up by the name of the second damage text, but it
                     // is applied to the first one, so the "miss" text takes that style.
-                    G_FontSetting g_FontSetting = DataBaseHolder_Game.Instance.GetG_FontSetting(damageTextList[1].name);
+                    G_FontSetting g_FontSetting = DataBaseHolder_Game.Instance.GetG_FontSetting(damageTextList[(int)damageText.damegetext].name);
                     Material fontmaterial = (Material)Resources.Load("FontAssets/" + g_FontSetting.materialpreset);
-                    damageTextList[0].fontMaterial = fontmaterial;
-                    damageTextList[0].SetText("miss");
+                    damageTextList[(int)damageText.edamegetext].fontMaterial = fontmaterial;
+                    damageTextList[(int)damageText.edamegetext].SetText("miss");
 
                     MapListManager.Instance.s_enemyData.SetAvo(0);
                     EbattleIconList[2].SetActive(false);
@@ -578,7 +578,7 @@ namespace Labyrinth
                     {
                         // アニメーションが終わってから次の処理に移る
                         yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                        damageTextList[0].SetText(string.Empty);
+                        damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                         Destroy(effectobj);// エフェクト終了　animationの速さも変更
 
                         yield return new WaitForSeconds(0.4f);
@@ -608,7 +608,7 @@ namespace Labyrinth
                     SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_miss");
                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE();
 
-                    damageTextList[0].SetText("miss");
+                    damageTextList[(int)damageText.edamegetext].SetText("miss");
                 }
             }
 
@@ -625,7 +625,7 @@ namespace Labyrinth
                 yield return new WaitForSeconds(1.0f);
                 MapListManager.Instance.s_playerState.Setatkcount(false);
                 MapListManager.Instance.s_playerState.SetSkillCount(false);
-                damageTextList[0].SetText(string.Empty);
+                damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                 Destroy(effectobj);
                 // battleflag tells the state loop that this coroutine has finished and next_state
                 // can be read. It is set at the end of every branch.
@@ -650,7 +650,7 @@ namespace Labyrinth
                 MapListManager.Instance.s_playerState.SetNowUseSkillPlus();
 
                 yield return new WaitForSeconds(1.0f);
-                damageTextList[0].SetText(string.Empty);
+                damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                 // The action count is set back to 0 after each skill, so the check against 2 at
                 // the top of the next call starts fresh.
                 MapListManager.Instance.s_playerState.SetNumberAtk(0);
@@ -665,7 +665,7 @@ namespace Labyrinth
                 //攻撃演出が終わったらターンを切り替える
                 // アニメーションが終わってから次の処理に移る
                 yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                damageTextList[0].SetText(string.Empty);
+                damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                 Destroy(effectobj);// エフェクト終了　animationの速さも変更
                 battleflag = true;
             }
@@ -724,10 +724,10 @@ namespace Labyrinth
                 // and the counter shows it.
                 next_state = State.TurnEnd;
                 yield return new WaitForSeconds(1.0f);
-                damageTextList[1].SetText(string.Empty);
+                damageTextList[(int)damageText.damegetext].SetText(string.Empty);
                 // ターン加算
                 MapListManager.Instance.s_enemyData.SetPulsBattleTurn();
-                battleUiTextList[0].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
+                battleUiTextList[(int)battleUi.turn].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
 
                 battleflag = true;
             }
@@ -736,10 +736,10 @@ namespace Labyrinth
                 // 攻撃演出が終わったらターンを切り替える
                 // アニメーションが終わってから次の処理に移る
                 yield return new WaitForSeconds(0.4f); //攻撃の速さ変更
-                damageTextList[1].SetText(string.Empty);
+                damageTextList[(int)damageText.damegetext].SetText(string.Empty);
 
                 // ターン加算（ターンは各キャラごとで加算だけどターン数の表記は１つで混乱しそう問題あり）
-                battleUiTextList[0].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
+                battleUiTextList[(int)battleUi.turn].SetText(MapListManager.Instance.s_enemyData.GetBattleTurn.ToString());
                 // With 2 or more actions, one is used and the turn does not advance. The counter
                 // is refreshed without changing the turn number.
                 MapListManager.Instance.s_enemyData.SetMinusNumberAtk();
@@ -773,7 +773,7 @@ namespace Labyrinth
                 yobi = yobi + 1 +  itemap;
                 // SetNowAp is given the raw sum. Any cap depends on that setter.
                 MapListManager.Instance.s_playerState.SetNowAp(yobi);
-                apTextList[0].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
+                apTextList[(int)apText.currentAp].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
             }
             else
             {
@@ -782,7 +782,7 @@ namespace Labyrinth
                 yobi = MapListManager.Instance.s_playerState.GetNowAp;
                 yobi = yobi + MapListManager.Instance.s_playerState.GetearnperturnAp + itemap;
                 MapListManager.Instance.s_playerState.SetNowAp(yobi);
-                apTextList[0].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
+                apTextList[(int)apText.currentAp].SetText(MapListManager.Instance.s_playerState.nowAp.ToString());
             }
 
             if(MapListManager.Instance.s_playerState.GetatkcounttoAp != 0)

@@ -39,24 +39,24 @@ namespace Labyrinth
                     // -2 as "-2".
                     if(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk < 0)
                     {
-                        stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                        stateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 
                         Color color;
                         // If perturnDeBuffColor fails to parse, the text keeps whatever colour it
                         // had before.
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            stateTextList[1].color = color;
+                            stateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                     else
                     {
-                        stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                        stateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            stateTextList[1].color = color;
+                            stateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                 }
@@ -70,21 +70,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetBuffDeBuffDef();
                     if(MapListManager.Instance.s_playerState.GetBuffDeBuffDef < 0)
                     {
-                        stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                        stateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            stateTextList[3].color = color;
+                            stateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                     else
                     {
-                        stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                        stateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            stateTextList[3].color = color;
+                            stateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                 }
@@ -101,21 +101,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetBuffDeBuffAtk();
                     if(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk < 0)
                     {
-                        stateTextList[1].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                        stateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            stateTextList[1].color = color;
+                            stateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                     else
                     {
-                        stateTextList[1].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
+                        stateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffAtk.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            stateTextList[1].color = color;
+                            stateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                 }
@@ -129,21 +129,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetBuffDeBuffDef();
                     if(MapListManager.Instance.s_playerState.GetBuffDeBuffDef < 0)
                     {
-                        stateTextList[3].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                        stateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            stateTextList[3].color = color;
+                            stateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                     else
                     {
-                        stateTextList[3].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
+                        stateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_playerState.GetBuffDeBuffDef.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            stateTextList[3].color = color;
+                            stateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                 }
@@ -159,21 +159,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                     if(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
                     {
-                        enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            enemyStateTextList[1].color = color;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            enemyStateTextList[1].color = color;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                 }
@@ -187,21 +187,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
                     if(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
                     {
-                        enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            enemyStateTextList[3].color = color;
+                            enemyStateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            enemyStateTextList[3].color = color;
+                            enemyStateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                 }
@@ -215,21 +215,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                     if(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
                     {
-                        enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            enemyStateTextList[1].color = color;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                        enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            enemyStateTextList[1].color = color;
+                            enemyStateTextList[(int)stateText.bonusAtk].color = color;
                         }
                     }
                 }
@@ -243,21 +243,21 @@ namespace Labyrinth
                     MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
                     if(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
                     {
-                        enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 
                         Color color;
                         if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                         {
-                            enemyStateTextList[3].color = color;
+                            enemyStateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                     else
                     {
-                        enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                        enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                         Color color;
                         if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                         {
-                            enemyStateTextList[3].color = color;
+                            enemyStateTextList[(int)stateText.bonusDef].color = color;
                         }
                     }
                 }
@@ -296,7 +296,7 @@ namespace Labyrinth
                         // keeps effects from overlapping.
                         yield return new WaitForSeconds(0.4f);
 
-                        damageTextList[0].SetText(string.Empty);
+                        damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                         Destroy(effectobj);
 
                         yield return new WaitForSeconds(0.4f);
@@ -372,7 +372,7 @@ namespace Labyrinth
                     if(effectobj != null)
                     {
                         yield return new WaitForSeconds(0.4f);
-                        damageTextList[0].SetText(string.Empty);
+                        damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                         Destroy(effectobj);
 
                         yield return new WaitForSeconds(0.4f);
@@ -481,7 +481,7 @@ namespace Labyrinth
                 if(effectobj != null)
                 {
                     yield return new WaitForSeconds(0.4f);
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);
 
                     yield return new WaitForSeconds(0.4f);
@@ -513,21 +513,21 @@ namespace Labyrinth
                 MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                 if(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
                 {
-                    enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                    enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 
                     Color color;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                     {
-                        enemyStateTextList[1].color = color;
+                        enemyStateTextList[(int)stateText.bonusAtk].color = color;
                     }
                 }
                 else
                 {
-                    enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                    enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                     Color color;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
-                        enemyStateTextList[1].color = color;
+                        enemyStateTextList[(int)stateText.bonusAtk].color = color;
                     }
                 }
             }
@@ -536,7 +536,7 @@ namespace Labyrinth
                 if(effectobj != null)
                 {
                     yield return new WaitForSeconds(0.4f);
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);
 
                     yield return new WaitForSeconds(0.4f);
@@ -563,21 +563,21 @@ namespace Labyrinth
                 MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
                 if(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
                 {
-                    enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                    enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 
                     Color color;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                     {
-                        enemyStateTextList[3].color = color;
+                        enemyStateTextList[(int)stateText.bonusDef].color = color;
                     }
                 }
                 else
                 {
-                    enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                    enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                     Color color;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
-                        enemyStateTextList[3].color = color;
+                        enemyStateTextList[(int)stateText.bonusDef].color = color;
                     }
                 }
             }
@@ -586,7 +586,7 @@ namespace Labyrinth
                 if(effectobj != null)
                 {
                     yield return new WaitForSeconds(0.4f);
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);
 
                     yield return new WaitForSeconds(0.4f);
@@ -613,21 +613,21 @@ namespace Labyrinth
                 MapListManager.Instance.s_enemyData.SetBuffDeBuffAtk();
                 if(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk < 0)
                 {
-                    enemyStateTextList[1].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                    enemyStateTextList[(int)stateText.bonusAtk].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
 
                     Color color;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                     {
-                        enemyStateTextList[1].color = color;
+                        enemyStateTextList[(int)stateText.bonusAtk].color = color;
                     }
                 }
                 else
                 {
-                    enemyStateTextList[1].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
+                    enemyStateTextList[(int)stateText.bonusAtk].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk.ToString());
                     Color color;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
-                        enemyStateTextList[1].color = color;
+                        enemyStateTextList[(int)stateText.bonusAtk].color = color;
                     }
                 }   
             }
@@ -636,7 +636,7 @@ namespace Labyrinth
                 if(effectobj != null)
                 {
                     yield return new WaitForSeconds(0.4f);
-                    damageTextList[0].SetText(string.Empty);
+                    damageTextList[(int)damageText.edamegetext].SetText(string.Empty);
                     Destroy(effectobj);
 
                     yield return new WaitForSeconds(0.4f);
@@ -663,21 +663,21 @@ namespace Labyrinth
                 MapListManager.Instance.s_enemyData.SetBuffDeBuffDef();
                 if(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef < 0)
                 {
-                    enemyStateTextList[3].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                    enemyStateTextList[(int)stateText.bonusDef].SetText(MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
 
                     Color color;
                     if (ColorUtility.TryParseHtmlString(perturnDeBuffColor, out color))
                     {
-                        enemyStateTextList[3].color = color;
+                        enemyStateTextList[(int)stateText.bonusDef].color = color;
                     }
                 }
                 else
                 {
-                    enemyStateTextList[3].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
+                    enemyStateTextList[(int)stateText.bonusDef].SetText("+" + MapListManager.Instance.s_enemyData.GetBuffDeBuffDef.ToString());
                     Color color;
                     if (ColorUtility.TryParseHtmlString("#ffffff", out color))
                     {
-                        enemyStateTextList[3].color = color;
+                        enemyStateTextList[(int)stateText.bonusDef].color = color;
                     }
                 }
             }

@@ -232,19 +232,19 @@ namespace Labyrinth
 					skill.onEnter.AddListener(delegate {
 						SingletonMonoBehaviour<AudioManager>.Instance.SysSeSetUp_ForGame("system_oncursor", 0);
 						SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE(0);
-						G_Text skillText = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Text()
+						G_Text skillTextData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Text()
 							.Find(x => x.id == skillList.textid);
-						infoSkillWindowList[0].SetText(skillList.name);
-						infoSkillWindowList[1].SetText(skillList.level.ToString());
-						infoSkillWindowList[3].SetText(skillList.ap.ToString());
-						infoSkillWindowList[2].SetText(skillText.message);
+						infoSkillWindowList[(int)skillText.name].SetText(skillList.name);
+						infoSkillWindowList[(int)skillText.level].SetText(skillList.level.ToString());
+						infoSkillWindowList[(int)skillText.ap].SetText(skillList.ap.ToString());
+						infoSkillWindowList[(int)skillText.text].SetText(skillTextData.message);
 						skillWindow.SetActive(true);
 					});
 					skill.onExit.AddListener(delegate {
-						infoSkillWindowList[0].SetText(string.Empty);
-						infoSkillWindowList[1].SetText(string.Empty);
-						infoSkillWindowList[3].SetText(string.Empty);
-						infoSkillWindowList[2].SetText(string.Empty);
+						infoSkillWindowList[(int)skillText.name].SetText(string.Empty);
+						infoSkillWindowList[(int)skillText.level].SetText(string.Empty);
+						infoSkillWindowList[(int)skillText.ap].SetText(string.Empty);
+						infoSkillWindowList[(int)skillText.text].SetText(string.Empty);
 						skillWindow.SetActive(false);
 					});
 				}
@@ -772,9 +772,9 @@ namespace Labyrinth
 							itemWindow.SetActive(true);
 						});
 						item.onExit.AddListener(delegate {
-							infoItemWindowList[0].SetText(string.Empty);
-							infoItemWindowList[1].SetText(string.Empty);
-							infoItemWindowList[2].SetText(string.Empty);
+							infoItemWindowList[(int)itemText.name].SetText(string.Empty);
+							infoItemWindowList[(int)itemText.type].SetText(string.Empty);
+							infoItemWindowList[(int)itemText.text].SetText(string.Empty);
 							itemWindow.SetActive(false);
 						});
 						// Only consumable items get a click handler; other owned items only show

@@ -240,49 +240,49 @@ namespace CaltaDex.UI
             DataBaseHolder _sys = SingletonMonoBehaviour<DataBaseHolder>.Instance;
             // Index 0 reads "title_main_bg", and indices 1 to 10 read "title_main_imageN" with the
             // same N. Each resource path is "title/" plus the module name.
-            titleImage[0].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_bg").uigismodulename);
-            titleImage[0].SetPosition(_sys.GetUigis("title_main_bg").uigisdispX, _sys.GetUigis("title_main_bg").uigisdispY);
-            titleImage[0].gameObject.SetActive(_sys.GetUigis("title_main_bg").uigisvisible);
+            titleImage[(int)ImageType.BackGround].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_bg").uigismodulename);
+            titleImage[(int)ImageType.BackGround].SetPosition(_sys.GetUigis("title_main_bg").uigisdispX, _sys.GetUigis("title_main_bg").uigisdispY);
+            titleImage[(int)ImageType.BackGround].gameObject.SetActive(_sys.GetUigis("title_main_bg").uigisvisible);
 
-            titleImage[1].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image1").uigismodulename);
-            titleImage[1].SetPosition(_sys.GetUigis("title_main_image1").uigisdispX, _sys.GetUigis("title_main_image1").uigisdispY);
-            titleImage[1].gameObject.SetActive(_sys.GetUigis("title_main_image1").uigisvisible);
+            titleImage[(int)ImageType.Logo].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image1").uigismodulename);
+            titleImage[(int)ImageType.Logo].SetPosition(_sys.GetUigis("title_main_image1").uigisdispX, _sys.GetUigis("title_main_image1").uigisdispY);
+            titleImage[(int)ImageType.Logo].gameObject.SetActive(_sys.GetUigis("title_main_image1").uigisvisible);
 
-            titleImage[2].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image2").uigismodulename);
-            titleImage[2].SetPosition(_sys.GetUigis("title_main_image2").uigisdispX, _sys.GetUigis("title_main_image2").uigisdispY);
-            titleImage[2].gameObject.SetActive(_sys.GetUigis("title_main_image2").uigisvisible);
+            titleImage[(int)ImageType.Ruler].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image2").uigismodulename);
+            titleImage[(int)ImageType.Ruler].SetPosition(_sys.GetUigis("title_main_image2").uigisdispX, _sys.GetUigis("title_main_image2").uigisdispY);
+            titleImage[(int)ImageType.Ruler].gameObject.SetActive(_sys.GetUigis("title_main_image2").uigisvisible);
 
-            titleImage[3].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image3").uigismodulename);
-            titleImage[3].SetPosition(_sys.GetUigis("title_main_image3").uigisdispX, _sys.GetUigis("title_main_image3").uigisdispY);
-            titleImage[3].gameObject.SetActive(_sys.GetUigis("title_main_image3").uigisvisible);
+            titleImage[(int)ImageType.title_main_image3].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image3").uigismodulename);
+            titleImage[(int)ImageType.title_main_image3].SetPosition(_sys.GetUigis("title_main_image3").uigisdispX, _sys.GetUigis("title_main_image3").uigisdispY);
+            titleImage[(int)ImageType.title_main_image3].gameObject.SetActive(_sys.GetUigis("title_main_image3").uigisvisible);
 
-            titleImage[4].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image4").uigismodulename);
-            titleImage[4].SetPosition(_sys.GetUigis("title_main_image4").uigisdispX, _sys.GetUigis("title_main_image4").uigisdispY);
-            titleImage[4].gameObject.SetActive(_sys.GetUigis("title_main_image4").uigisvisible);
+            titleImage[(int)ImageType.title_main_image4].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image4").uigismodulename);
+            titleImage[(int)ImageType.title_main_image4].SetPosition(_sys.GetUigis("title_main_image4").uigisdispX, _sys.GetUigis("title_main_image4").uigisdispY);
+            titleImage[(int)ImageType.title_main_image4].gameObject.SetActive(_sys.GetUigis("title_main_image4").uigisvisible);
 
-            titleImage[5].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image5").uigismodulename);
-            titleImage[5].SetPosition(_sys.GetUigis("title_main_image5").uigisdispX, _sys.GetUigis("title_main_image5").uigisdispY);
-            titleImage[5].gameObject.SetActive(_sys.GetUigis("title_main_image5").uigisvisible);
+            titleImage[(int)ImageType.title_main_image5].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image5").uigismodulename);
+            titleImage[(int)ImageType.title_main_image5].SetPosition(_sys.GetUigis("title_main_image5").uigisdispX, _sys.GetUigis("title_main_image5").uigisdispY);
+            titleImage[(int)ImageType.title_main_image5].gameObject.SetActive(_sys.GetUigis("title_main_image5").uigisvisible);
 
-            titleImage[6].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image6").uigismodulename);
-            titleImage[6].SetPosition(_sys.GetUigis("title_main_image6").uigisdispX, _sys.GetUigis("title_main_image6").uigisdispY);
-            titleImage[6].gameObject.SetActive(_sys.GetUigis("title_main_image6").uigisvisible);
+            titleImage[(int)ImageType.title_main_image6].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image6").uigismodulename);
+            titleImage[(int)ImageType.title_main_image6].SetPosition(_sys.GetUigis("title_main_image6").uigisdispX, _sys.GetUigis("title_main_image6").uigisdispY);
+            titleImage[(int)ImageType.title_main_image6].gameObject.SetActive(_sys.GetUigis("title_main_image6").uigisvisible);
 
-            titleImage[7].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image7").uigismodulename);
-            titleImage[7].SetPosition(_sys.GetUigis("title_main_image7").uigisdispX, _sys.GetUigis("title_main_image7").uigisdispY);
-            titleImage[7].gameObject.SetActive(_sys.GetUigis("title_main_image7").uigisvisible);
+            titleImage[(int)ImageType.title_main_image7].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image7").uigismodulename);
+            titleImage[(int)ImageType.title_main_image7].SetPosition(_sys.GetUigis("title_main_image7").uigisdispX, _sys.GetUigis("title_main_image7").uigisdispY);
+            titleImage[(int)ImageType.title_main_image7].gameObject.SetActive(_sys.GetUigis("title_main_image7").uigisvisible);
 
-            titleImage[8].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image8").uigismodulename);
-            titleImage[8].SetPosition(_sys.GetUigis("title_main_image8").uigisdispX, _sys.GetUigis("title_main_image8").uigisdispY);
-            titleImage[8].gameObject.SetActive(_sys.GetUigis("title_main_image8").uigisvisible);
+            titleImage[(int)ImageType.title_main_image8].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image8").uigismodulename);
+            titleImage[(int)ImageType.title_main_image8].SetPosition(_sys.GetUigis("title_main_image8").uigisdispX, _sys.GetUigis("title_main_image8").uigisdispY);
+            titleImage[(int)ImageType.title_main_image8].gameObject.SetActive(_sys.GetUigis("title_main_image8").uigisvisible);
 
-            titleImage[9].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image9").uigismodulename);
-            titleImage[9].SetPosition(_sys.GetUigis("title_main_image9").uigisdispX, _sys.GetUigis("title_main_image9").uigisdispY);
-            titleImage[9].gameObject.SetActive(_sys.GetUigis("title_main_image9").uigisvisible);
+            titleImage[(int)ImageType.title_main_image9].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image9").uigismodulename);
+            titleImage[(int)ImageType.title_main_image9].SetPosition(_sys.GetUigis("title_main_image9").uigisdispX, _sys.GetUigis("title_main_image9").uigisdispY);
+            titleImage[(int)ImageType.title_main_image9].gameObject.SetActive(_sys.GetUigis("title_main_image9").uigisvisible);
 
-            titleImage[10].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image10").uigismodulename);
-            titleImage[10].SetPosition(_sys.GetUigis("title_main_image10").uigisdispX, _sys.GetUigis("title_main_image10").uigisdispY);
-            titleImage[10].gameObject.SetActive(_sys.GetUigis("title_main_image10").uigisvisible);
+            titleImage[(int)ImageType.title_main_image10].SetupComponent(LastDirectryName + _sys.GetUigis("title_main_image10").uigismodulename);
+            titleImage[(int)ImageType.title_main_image10].SetPosition(_sys.GetUigis("title_main_image10").uigisdispX, _sys.GetUigis("title_main_image10").uigisdispY);
+            titleImage[(int)ImageType.title_main_image10].gameObject.SetActive(_sys.GetUigis("title_main_image10").uigisvisible);
 
             // The BGM is either resumed, started if idle, or reset to the title track. LoopFlag is
             // forced on only in the resume path.
@@ -336,7 +336,7 @@ namespace CaltaDex.UI
                 SetupButtonImage(titleButton[i], _sys.GetUigis(buttonUigisStr[i]));
             }
 
-            Debug.Log(titleButton[1].name);
+            Debug.Log(titleButton[(int)ButtonType.GameStart].name);
         }
 
 
