@@ -711,7 +711,7 @@ namespace Labyrinth
                 // 攻撃アクション
                 StartCoroutine(EnemyAction(id));
             }
-            else if (MapListManager.Instance.s_playerState.GetNowHp <= 0) //S32で追加
+            else if (MapListManager.Instance.s_playerState.GetNowHp <= 0)
             {
                 // プレイヤーが死んでいた場合は敵ターン飛ばしてゲームオーバーへ
                 next_state = State.Lose;
