@@ -111,8 +111,8 @@ namespace CaltaDex.System
         /// </summary>
         public void SkillLost()
         {
-            int items = MapListManager.Instance.s_haveSkillList.Count;
-            MapListManager.Instance.s_haveSkillList.Remove(items);
+            int skills = MapListManager.Instance.s_haveSkillList.Count;
+            MapListManager.Instance.s_haveSkillList.Remove(skills);
         }
 
         public void GetSkill(string nowLine)
@@ -135,7 +135,7 @@ namespace CaltaDex.System
             string[] splitData = removeOrder.Split(SplitKonma[0]);
             int removeskillNum = int.Parse(splitData[0].Replace("\"", string.Empty));
             Dictionary<int, S_HaveSkillList> haveStatus = MapListManager.Instance.s_haveSkillList;
-            int items = MapListManager.Instance.s_haveSkillList.Count;
+            int skills = MapListManager.Instance.s_haveSkillList.Count;
             bool removed = false;
             bool removedThis = false;
             bool oneRemoved = false;
@@ -144,7 +144,7 @@ namespace CaltaDex.System
             // This walks keys 1..Count, so it expects the owned-skill keys to be contiguous and to
             // start at 1. oneRemoved limits the match to the first hit; later entries with the
             // same num are kept.
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < skills; i++)
             {
                 int numId = i + 1;
                 removedThis = false;
