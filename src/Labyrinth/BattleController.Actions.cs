@@ -173,8 +173,8 @@ namespace Labyrinth
                     MapListManager.Instance.s_playerState.SetNumberAtk(skilldata.numberatk);
                 }
                
-                // The rest of the skill runs over frames inside SkillEffect, and this method returns
-                // immediately.
+                // The rest of the skill runs over frames inside SkillEffect, and this method
+                // returns immediately.
                 StartCoroutine(SkillEffect( skilldata, listindex, MapListManager.Instance.s_playerState.GetNowUseSkill));
 
                 battleflag = false;

@@ -980,8 +980,8 @@ namespace Labyrinth
 		}
 		/// <summary>
 		/// Adds amount to current HP, where a negative value damages, and tweens the bar from the
-		/// old ratio to the new one. With 50/100 HP and amount = 10, the bar goes 0.5 to 0.6 over time
-		/// seconds. The sum is cut to int before it is stored.
+		/// old ratio to the new one. With 50/100 HP and amount = 10, the bar goes 0.5 to 0.6 over
+		/// time seconds. The sum is cut to int before it is stored.
 		/// </summary>
 		public void HpHeal(float amount, float time = 0.5f)
 		{
